@@ -1,0 +1,28 @@
+using System.Collections.Generic;
+using Melrinex.Common.Utils;
+using Melrinex.Common.State;
+using Melrinex.Security.VEM;
+
+namespace Melrinex.Security.Dictionary
+{
+    class EmailDictionary
+    {
+        internal static string GetExceptionByCode(long code, LoggedInUserVem loggedInUserVem)
+        {
+            ELANG elan = (ELANG)(loggedInUserVem.ELanguageId > 0 ? (int)loggedInUserVem.ELanguageId : 1);
+            return GetExceptionByCode(code, elan, string.Empty, string.Empty, string.Empty, string.Empty);
+        }
+
+        private static string GetExceptionByCode(long code, ELANG elan, string param1, string param2, string param3, string param4)
+        {
+            switch (code)
+            {
+                case 101:
+                    return elan != ELANG.English
+                    ? "No es posible continuar, debe realizar una validación de correo electrónico"
+                    : "";
+            }
+            return "";
+        }
+    }
+}
