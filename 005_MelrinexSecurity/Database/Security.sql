@@ -17,8 +17,8 @@ CREATE TABLE IF NOT EXISTS [Partner] (
     Name nvarchar NOT NULL,
     IsActive bit NOT NULL,
     CreationDate datetime NOT NULL,
-    CreationUserId integer NOT NULL,
     UpdateDate datetime NOT NULL,
+    CreationUserId integer NOT NULL,
     UpdaterUserId integer NOT NULL
 );
 
@@ -141,9 +141,9 @@ CREATE TABLE IF NOT EXISTS [Permission] (
     Name nvarchar NOT NULL,
     Description nvarchar NOT NULL,
     CodeName nvarchar NOT NULL,
-    ApplicationId integer NOT NULL,
     IsActive bit NOT NULL,
     IsSystemPermision bit NOT NULL,
+    ApplicationId integer NOT NULL,
     CreationDate datetime NOT NULL,
     UpdateDate datetime NOT NULL,
     CreationUserId integer NOT NULL,
@@ -186,11 +186,11 @@ CREATE TABLE IF NOT EXISTS [PartnerOperationSetting] (
 CREATE TABLE IF NOT EXISTS [AttackHit] (
     Id INTEGER PRIMARY KEY AUTOINCREMENT,
     Ip nvarchar NOT NULL,
+    XML nvarchar NULL,
     Day integer NOT NULL,
     Month integer NOT NULL,
     Year integer NOT NULL,
     Hits integer NOT NULL,
-    XML nvarchar NULL,
     IsActive bit NOT NULL,
     CreationDate datetime NOT NULL,
     UpdateDate datetime NOT NULL
