@@ -754,13 +754,13 @@ namespace Melrinex.Common.Utilities
         {
             switch (comparation)
             {
-                case (long)(EQuantityComparison.None):
+                case (long)(EQuantityComparison.All):
                     return "Ningúno";
-                case (long)(EQuantityComparison.EqualTo):
+                case (long)(EQuantityComparison.Equal):
                     return "Igual a";
                 case (long)(EQuantityComparison.GreaterThan):
                     return "Mayor que";
-                case (long)(EQuantityComparison.LessThan):
+                case (long)(EQuantityComparison.SmallerThan):
                     return "Menor que";
                 default:
                     return "";
