@@ -4,7 +4,6 @@ using Melrinex.Security.Repositories;
 using Melrinex.Security.VEM;
 using Melrinex.Security.Exception;
 using Melrinex.Security.Dictionary;
-using Melrinex.Security.Constants;
 
 namespace Melrinex.Security.BC
 {

@@ -3,7 +3,7 @@ using Melrinex.Security.Repositories;
 using System;
 using System.Collections.Generic;
 using System.Configuration;
-using Melrinex.Common.Constants;
+using Melrinex.Security.Type;
 using Melrinex.Security.Exception;
 using Melrinex.Security.Utilities;
 using Melrinex.Security.VEM;
@@ -77,7 +77,7 @@ namespace Melrinex.Security.BC
                         if(logInUser.FailedPasswordAttempts >= Convert.ToInt64(maxAttemtsAllowed))
                         {
                             logInUser.IsActive = false;
-                            logInUser.ResetPasswordReason = (long)ResetPasswordReasonEnum.ToManyWrongPasswordsReason;
+                            logInUser.ResetPasswordReason = (long)EResetPasswordReason.MaxFailedLoginAttempts;
                         }
                     }                  
                     logInUser.UdateDate = DateTime.Now;
@@ -91,7 +91,7 @@ namespace Melrinex.Security.BC
                         }
                         else
                         {
-                            throw new SecurityFriendlyException(ConvertEnumToReadableString.GetSpanishResetPasswordReasonExceptions((long)ResetPasswordReasonEnum.NullableReason, 1));
+                            throw new SecurityFriendlyException(ConvertEnumToReadableString.GetSpanishResetPasswordReasonExceptions(default(long), 1));
                         }
                     }
                 }

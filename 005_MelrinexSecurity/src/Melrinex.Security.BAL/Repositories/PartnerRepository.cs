@@ -204,5 +204,113 @@ namespace Melrinex.Security.Repositories
                          select u).ToList();
             return users;
         }
+
+        internal List<User> GetUsersByFiltersWithoutSystemUsers(bool status, string firstName, string lastName, long partnerId, long appId)
+        {
+            var users = (from u in SecurityContext.Users
+                         from p in u.Partners
+                         where u.FirstName.Contains(firstName) && u.LastName.Contains(lastName) && u.IsActive == status && p.Id == partnerId && u.IsSystemUser == false
+                         select u).ToList();
+            return users;
+        }
+
+        internal List<UserVem> GetUsersByFiltersWithoutSystemUsers(long partnerId, long appId)
+        {
+            var users = (from u in SecurityContext.Users
+                         from p in u.Partners
+                         where u.IsActive && p.Id == partnerId && u.IsSystemUser == false
+                         select new UserVem() { Id = u.Id, UserName = u.UserName, FirstName = u.FirstName, LastName = u.LastName, Email = u.Email, IsActive = u.IsActive }).ToList();
+            return users;
+        }
+
+        internal List<User> GetUsersByFiltersWithoutSystemUsersByRole(bool status, string firstName, string lastName, long partnerId, long appId, long roleId)
+        {
+            long? roleLevel = SecurityContext.Roles.Where(r => r.Id == roleId).Select(r => r.RoleLevel).FirstOrDefault();
+            var users = (from u in SecurityContext.Users
+                         from p in u.Partners
+                         from r in u.Roles
+                         where u.FirstName.Contains(firstName) && u.LastName.Contains(lastName) && u.IsActive == status && p.Id == partnerId && u.IsSystemUser == false
+                         && r.ApplicationId == appId && r.RoleLevel >= roleLevel
+                         select u).Distinct().ToList();
+            return users;
+        }
+
+        internal List<User> GetUsersByFiltersWithoutSystemUsersByRole(bool status, string firstName, string lastName, long partnerId, long appId, long roleId, string email, string username)
+        {
+            long? roleLevel = SecurityContext.Roles.Where(r => r.Id == roleId).Select(r => r.RoleLevel).FirstOrDefault();
+            var users = (from u in SecurityContext.Users
+                         from p in u.Partners
+                         from r in u.Roles
+                         where u.FirstName.Contains(firstName) && u.LastName.Contains(lastName) && u.IsActive == status && u.UserName.Contains(username) && u.Email.Contains(email) && p.Id == partnerId && u.IsSystemUser == false
+                         && r.ApplicationId == appId && r.RoleLevel >= roleLevel
+                         select u).Distinct().ToList();
+            return users;
+        }
+
+        internal List<User> GetUsersByFiltersWithoutSystemUsersInBranch(bool status, string firstName, string lastName, long partnerId, long appId, long branchId, long roleId)
+        {
+            var userData = GetUsersByFiltersWithoutSystemUsersByRole(status, firstName, lastName, partnerId, appId, roleId);
+            List<User> users = (from u in userData
+                                from b in u.Branches
+                                where b.Id == branchId
+                                select u).ToList();
+            return users;
+        }
+
+        internal List<UserVem> GetLiteUsersByFiltersWithSystemUsersInBranch(bool status, string firstName, string lastName, long partnerId, long appId, long branchId, long roleLevel)
+        {
+            var users = (from u in SecurityContext.Users
+                         from p in u.Partners
+                         from b in u.Branches
+                         from r in u.Roles
+                         where u.FirstName.Contains(firstName) && u.LastName.Contains(lastName) && u.IsActive == status && p.Id == partnerId && b.Id == branchId
+                         && r.ApplicationId == appId && r.PartnerId == partnerId && r.RoleLevel >= roleLevel
+                         select new UserVem() { Id = u.Id, UserName = u.UserName, FirstName = u.FirstName, LastName = u.LastName, Email = u.Email, IsActive = u.IsActive, LastAccessDate = u.LastAccessDate, IsPublic = u.IsPublic, CurrentRoleId = r.Id }).ToList();
+            return users;
+        }
+
+        internal List<UserVem> GetLiteUsersByFiltersWithoutSystemUsersInBranch(bool status, string firstName, string lastName, long partnerId, long appId, long branchId, long roleId, long roleLevel)
+        {
+            var users = (from u in SecurityContext.Users
+                         from p in u.Partners
+                         from b in u.Branches
+                         from r in u.Roles
+                         where u.FirstName.Contains(firstName) && u.LastName.Contains(lastName) && u.IsActive == status && p.Id == partnerId && b.Id == branchId && u.IsSystemUser == false
+                         && r.ApplicationId == appId && r.PartnerId == partnerId && r.RoleLevel >= roleLevel
+                         select new UserVem() { Id = u.Id, UserName = u.UserName, FirstName = u.FirstName, LastName = u.LastName, Email = u.Email, IsActive = u.IsActive, LastAccessDate = u.LastAccessDate, IsPublic = u.IsPublic, CurrentRoleId = r.Id }).ToList();
+            return users;
+        }
+
+        internal List<User> GetUsersByFiltersWithSystemUsersForAgent(long partnerId, long appId)
+        {
+            var users = (from u in SecurityContext.Users
+                         from p in u.Partners
+                         where p.Id == partnerId && u.Roles.Any(r => r.ApplicationId == appId)
+                         select u).ToList();
+            return users;
+        }
+
+        internal List<User> GetUsersByFiltersWithoutSystemUsersForAgent(long partnerId, long appId)
+        {
+            var users = (from u in SecurityContext.Users
+                         from p in u.Partners
+                         where p.Id == partnerId && u.IsSystemUser == false && u.Roles.Any(r => r.ApplicationId == appId)
+                         select u).ToList();
+            return users;
+        }
+
+        internal List<User> GetUsersIsNotSystemByPartnerAndApp(long partnerId, long appId)
+        {
+            return GetUsersByFiltersWithoutSystemUsersForAgent(partnerId, appId);
+        }
+
+        internal List<User> GetNoSystemUserFromPartnerinApp(long partnerId, long appId)
+        {
+            var users = (from u in SecurityContext.Users
+                         from p in u.Partners
+                         where u.IsActive && p.Id == partnerId && u.IsSystemUser == false && u.Roles.Any(r => r.ApplicationId == appId)
+                         select u).ToList();
+            return users;
+        }
     }
 }

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Melrinex.Common.Utils;
+using Melrinex.Common.Utilities;
 using Melrinex.Common.State;
 using Melrinex.Security.VEM;
 

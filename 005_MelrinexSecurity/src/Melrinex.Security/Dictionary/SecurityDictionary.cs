@@ -1,5 +1,5 @@
 using Melrinex.Common.State;
-using Melrinex.Common.Utils;
+using Melrinex.Common.Utilities;
 using Melrinex.Security.VEM;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,4 @@
 using System;
-using Melrinex.Common.VEM.Message;
 
 namespace Melrinex.Security.Exception
 {

@@ -449,7 +449,7 @@ namespace Melrinex.Security.BC
                             permitVemTemp.Description = permit.Description;
                             switch (loggedInUserVem.ELanguageId)
                             {
-                                case (long)Melrinex.Common.ELanguage.ENGLISH:
+                                case (long)Melrinex.Common.State.ELANG.English:
                                     if (string.IsNullOrEmpty(permit.EnName))
                                         throw new Melrinex.Security.Exception.SecurityFriendlyException(
                                             SecurityDictionary.GetExceptionByCode(510, permit.CodeName, loggedInUserVem));
@@ -469,7 +469,7 @@ namespace Melrinex.Security.BC
                     newPermissionCategory.IsActive = permissionCategory.IsActive;
                     switch (loggedInUserVem.ELanguageId)
                     {
-                        case (long)Melrinex.Common.ELanguage.ENGLISH:
+                        case (long)Melrinex.Common.State.ELANG.English:
                             if (string.IsNullOrEmpty(permissionCategory.EnName))
                                 throw new Melrinex.Security.Exception.SecurityFriendlyException(
                                     SecurityDictionary.GetExceptionByCode(511, permissionCategory.CodeName, loggedInUserVem));
@@ -490,7 +490,7 @@ namespace Melrinex.Security.BC
                     newPermissionCategory.PermissionList = new List<PermissionVem>();
                     switch (loggedInUserVem.ELanguageId)
                     {
-                        case (long)Melrinex.Common.ELanguage.ENGLISH:
+                        case (long)Melrinex.Common.State.ELANG.English:
                             if (string.IsNullOrEmpty(permissionCategory.EnName))
                                 throw new Melrinex.Security.Exception.SecurityFriendlyException(
                                 SecurityDictionary.GetExceptionByCode(511, permissionCategory.CodeName, loggedInUserVem));
@@ -539,7 +539,7 @@ namespace Melrinex.Security.BC
                             permitVemTemp.Description = permit.Description;
                             switch (loggedInUserVem.ELanguageId)
                             {
-                                case (long)Melrinex.Common.ELanguage.ENGLISH:
+                                case (long)Melrinex.Common.State.ELANG.English:
                                     if (string.IsNullOrEmpty(permit.EnName))
                                         throw new Melrinex.Security.Exception.SecurityFriendlyException(
                                             SecurityDictionary.GetExceptionByCode(510, permit.CodeName, loggedInUserVem));
@@ -559,7 +559,7 @@ namespace Melrinex.Security.BC
                     newPermissionCategory.IsActive = permissionCategory.IsActive;
                     switch (loggedInUserVem.ELanguageId)
                     {
-                        case (long)Melrinex.Common.ELanguage.ENGLISH:
+                        case (long)Melrinex.Common.State.ELANG.English:
                             if (string.IsNullOrEmpty(permissionCategory.EnName))
                                 throw new Melrinex.Security.Exception.SecurityFriendlyException(
                                     SecurityDictionary.GetExceptionByCode(511, permissionCategory.CodeName, loggedInUserVem));
@@ -605,7 +605,7 @@ namespace Melrinex.Security.BC
                             permitVemTemp.Description = permit.Description;
                             switch (loggedInUserVem.ELanguageId)
                             {
-                                case (long)Melrinex.Common.ELanguage.ENGLISH:
+                                case (long)Melrinex.Common.State.ELANG.English:
                                     if (string.IsNullOrEmpty(permit.EnName))
                                         throw new Melrinex.Security.Exception.SecurityFriendlyException(
                                             SecurityDictionary.GetExceptionByCode(510, permit.CodeName, loggedInUserVem));
@@ -625,7 +625,7 @@ namespace Melrinex.Security.BC
                     newPermissionCategory.IsActive = permissionCategory.IsActive;
                     switch (loggedInUserVem.ELanguageId)
                     {
-                        case (long)Melrinex.Common.ELanguage.ENGLISH:
+                        case (long)Melrinex.Common.State.ELANG.English:
                             if (string.IsNullOrEmpty(permissionCategory.EnName))
                                 throw new Melrinex.Security.Exception.SecurityFriendlyException(
                                     SecurityDictionary.GetExceptionByCode(511, permissionCategory.CodeName, loggedInUserVem));
@@ -672,7 +672,7 @@ namespace Melrinex.Security.BC
                             permitVemTemp.Description = permit.Description;
                             switch (loggedInUserVem.ELanguageId)
                             {
-                                case (long)Melrinex.Common.ELanguage.ENGLISH:
+                                case (long)Melrinex.Common.State.ELANG.English:
                                     if (string.IsNullOrEmpty(permit.EnName))
                                         throw new Melrinex.Security.Exception.SecurityFriendlyException(
                                             SecurityDictionary.GetExceptionByCode(510, permit.CodeName, loggedInUserVem));
@@ -693,7 +693,7 @@ namespace Melrinex.Security.BC
                     newPermissionCategory.IsActive = permissionCategory.IsActive;
                     switch (loggedInUserVem.ELanguageId)
                     {
-                        case (long)Melrinex.Common.ELanguage.ENGLISH:
+                        case (long)Melrinex.Common.State.ELANG.English:
                             if (string.IsNullOrEmpty(permissionCategory.EnName))
                                 throw new Melrinex.Security.Exception.SecurityFriendlyException(
                                     SecurityDictionary.GetExceptionByCode(511, permissionCategory.CodeName, loggedInUserVem));
@@ -726,7 +726,7 @@ namespace Melrinex.Security.BC
                 newPermissionCategory.IsActive = permissionCategory.IsActive;
                 switch (loggedInUserVem.ELanguageId)
                 {
-                    case (long)Melrinex.Common.ELanguage.ENGLISH:
+                    case (long)Melrinex.Common.State.ELANG.English:
                         if (string.IsNullOrEmpty(permissionCategory.EnName))
                             throw new Melrinex.Security.Exception.SecurityFriendlyException(
                                 SecurityDictionary.GetExceptionByCode(511, permissionCategory.CodeName, loggedInUserVem));

@@ -74,5 +74,15 @@ namespace Melrinex.Security.Repositories
             var res = apps.Select(a => new DictionaryVem{Key = a.Id, Value = a.Name}).ToList();
             return res;
         }
+
+        internal List<User> GetAppUsersByFilters(long appId, bool status, string firstName, string lastName)
+        {
+            var result = from u in SecurityContext.Users
+                         from r in u.Roles
+                         where r.ApplicationId == appId && u.FirstName.Contains(firstName) && u.LastName.Contains(lastName) && u.IsActive == status
+                         select u;
+
+            return result.Distinct().ToList();
+        }
     }
 }

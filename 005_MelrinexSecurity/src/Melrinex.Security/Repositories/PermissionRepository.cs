@@ -301,6 +301,28 @@ namespace Melrinex.Security.Repositories
 
         }
 
+        internal List<Permission> GetPermissionsByPermissionCategoriesAndRoleId(long roleId, long permissionCategoryId, bool isActive)
+        {
+            var permissions = (from p in SecurityContext.Permissions
+                               from pc in p.PermissionCategories
+                               from r in p.Roles
+                               where pc.Id == permissionCategoryId && r.Id == roleId && p.IsActive == isActive
+                               select p).ToList();
+
+            return permissions;
+        }
+
+        internal List<Permission> GetPermissionsInRoleByWithSubpermissionId(long subPermissionId, long roleId)
+        {
+            var permissions = (from p in SecurityContext.Permissions
+                               from r in p.Roles
+                               from sp in p.SubPermissions
+                               where r.Id == roleId && sp.Id == subPermissionId
+                               select p).ToList();
+
+            return permissions;
+        }
+
         #endregion
     }
 }

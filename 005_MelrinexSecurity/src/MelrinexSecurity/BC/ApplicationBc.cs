@@ -6,6 +6,7 @@ using Melrinex.Security.Exception;
 using Melrinex.Security.Repositories;
 using Melrinex.Security.VEM;
 using Melrinex.Common.VEM;
+using ApplicationVem = Melrinex.Security.VEM.ApplicationVem;
 
 namespace Melrinex.Security.BC
 {

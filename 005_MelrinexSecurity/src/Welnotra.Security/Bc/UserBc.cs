@@ -9,6 +9,7 @@ using System.Configuration;
 using Melrinex.Security.Exception;
 using System.Linq;
 using Melrinex.Security.Utilities;
+using Melrinex.Security.Type;
 
 namespace Melrinex.Security.BC
 {
@@ -82,7 +83,7 @@ namespace Melrinex.Security.BC
                         if (user.FailedPasswordAttempts >= maxAttemptsToDeactiveUser)
                         {
                             user.IsActive = false;
-                            user.ResetPasswordReason = (long)PasswordEnum.ToManyAttempts;
+                            user.ResetPasswordReason = (long)EResetPasswordReason.MaxFailedLoginAttempts;
                         }
                     }
 
@@ -155,7 +156,7 @@ namespace Melrinex.Security.BC
                         if (user.FailedPasswordAttempts >= maxAttemptsToDeactiveUser)
                         {
                             user.IsActive = false;
-                            user.ResetPasswordReason = (long)PasswordEnum.ToManyAttempts;
+                            user.ResetPasswordReason = (long)EResetPasswordReason.MaxFailedLoginAttempts;
                         }
                     }
 
@@ -656,7 +657,7 @@ namespace Melrinex.Security.BC
                 userToBeReset.UdateDate = DateTime.Now;
                 userToBeReset.UdaterUserId = loggerUserVem.Id;
                 userToBeReset.IsPasswordGenerationRequired = true;
-                userToBeReset.ResetPasswordReason = (long)PasswordEnum.PasswordResetByAdministrator;
+                userToBeReset.ResetPasswordReason = (long)EResetPasswordReason.ResetPasswordRequest;
                 userToBeReset.FailedPasswordAttempts = 0;
 
                 UserRepository.UpdateUser();
@@ -677,7 +678,7 @@ namespace Melrinex.Security.BC
             user.Password = PasswordGenerator.CreateRandomPassword(8);
             user.UdateDate = DateTime.Now;
             user.IsPasswordGenerationRequired = true;
-            user.ResetPasswordReason = (long)PasswordEnum.PasswordResetByAdministrator;
+            user.ResetPasswordReason = (long)EResetPasswordReason.ResetPasswordRequest;
             user.FailedPasswordAttempts = 0;
             user.UdaterUserId = userId;
 
@@ -1978,7 +1979,7 @@ namespace Melrinex.Security.BC
                     long appId = 0;
                     long partnerId = 0;
                     bool isSystemUser = false;
-                    roleBc.GetAppIdAndPartnerByRoleId(userToCreate.CurrentRoleId, out appId, out partnerId, out isSystemUser);
+                    roleBc.GetAppIdAndPartnerByRoleId(userToCreate.CurrentRoleId, ref appId, ref partnerId, ref isSystemUser);
                     if (!isSystemUser)
                         VerifyNumberOfUsers(appId, partnerId,loggedInUserVem.ELanguageId);
 
@@ -2854,7 +2855,7 @@ namespace Melrinex.Security.BC
                 long appId = 0;
                 long partnerId = 0;
                 bool isSystemRole = false;
-                roleBc.GetAppIdAndPartnerByRoleId(userToCreate.CurrentRoleId, out appId, out partnerId,out isSystemRole);
+                roleBc.GetAppIdAndPartnerByRoleId(userToCreate.CurrentRoleId, ref appId, ref partnerId,ref isSystemRole);
                 if (!isSystemRole)
                     VerifyNumberOfUsers(appId, partnerId, eLang);
                 User created = new User();

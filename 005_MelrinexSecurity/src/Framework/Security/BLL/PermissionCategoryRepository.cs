@@ -110,5 +110,34 @@ namespace Melrinex.Security.Repositories
                 Select(h => h.p).
                 ToList();
         }
+
+        internal List<Permission> GetPermissionListByPermissionCategoryAndRole(long permissionCategoryId, long roleId)
+        {
+            return GetPermissionListByPermissionCategoryAndRoleId(permissionCategoryId, roleId);
+        }
+
+        internal List<Permission> GetPermissionListByPermissionCategoryAndRoleId(long permissionCategoryId, long roleId)
+        {
+            return (from p in SecurityContext.Permissions from pC in p.PermissionCategories from r in p.Roles select new { p, pC, r }).
+                Where(h => h.pC.Id == permissionCategoryId && h.r.Id == roleId && h.p.IsActive).
+                Select(h => h.p).
+                ToList();
+        }
+
+        internal List<Permission> GetPermissionListByPermissionCategoryAndRoleIdWithoutIsActiveValidation(long permissionCategoryId, long roleId)
+        {
+            return (from p in SecurityContext.Permissions from pC in p.PermissionCategories from r in p.Roles select new { p, pC, r }).
+                Where(h => h.pC.Id == permissionCategoryId && h.r.Id == roleId).
+                Select(h => h.p).
+                ToList();
+        }
+
+        internal List<Permission> GetPermissionListNotInPermissionCategoryAndRoleId(long permissionCategoryId, long roleId)
+        {
+            return (from p in SecurityContext.Permissions from pC in p.PermissionCategories select new { p, pC }).
+                Where(h => h.pC.Id == permissionCategoryId && h.p.IsActive && !h.p.Roles.Any(r => r.Id == roleId)).
+                Select(h => h.p).
+                ToList();
+        }
     }
 }

@@ -7,7 +7,7 @@ namespace Melrinex.Security.Dictionary
     {
         internal static string GetExceptionByCode(long code, LoggedInUserVem loggedInUserVem)
         {
-            ELANG userlanguage = loggedInUserVem.ELanguageId > 0 ? (ELANG)loggedInUserVem.ELanguageId : ELANG.Español;
+            ELANG userlanguage = loggedInUserVem.ELanguageId > 0 ? (ELANG)loggedInUserVem.ELanguageId : ELANG.Spanish;
             return GetExceptionByCode(code, userlanguage);
         }
 
@@ -18,7 +18,7 @@ namespace Melrinex.Security.Dictionary
                 case 101:
                     switch (elan)
                     {
-                        case ELANG.Español:
+                        case ELANG.Spanish:
                             return "La contraseña no coincide verifique y vuelva a intentarlo";
                         default:
                             return "The passonf doesn't match, verify and try again";
@@ -26,7 +26,7 @@ namespace Melrinex.Security.Dictionary
                 case 102:
                     switch (elan)
                     {
-                        case ELANG.Español:
+                        case ELANG.Spanish:
                             return "El usuario debe cambiar su contraseña antes de continuar.";
                         default:
                             return "The user must change his password before continue";
@@ -34,7 +34,7 @@ namespace Melrinex.Security.Dictionary
                     case 103:
                     switch (elan)
                     {
-                        case ELANG.Español:
+                        case ELANG.Spanish:
                             return "El usuario que necesita no está disponible para mayor información contacte a su Administrador.";
                         default:
                             return "The user is not available, cantact to your system administrator for more information.";

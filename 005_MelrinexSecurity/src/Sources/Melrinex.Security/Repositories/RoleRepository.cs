@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Melrinex.Security.EDM;
 using Melrinex.Security.VEM;
-using Melrinex.Common.Exceptions;
-using Melrinex.Common.Utils;
+using Melrinex.Common.Exception;
+using Melrinex.Common.Utilities;
 using Melrinex.Logging;
 
 namespace Melrinex.Security.Repositories
@@ -183,5 +183,32 @@ namespace Melrinex.Security.Repositories
 
             return r1;
         } 
+
+        internal IEnumerable<Role> GetRoleBySubpermissionId(long permissionId, long subPermissionId)
+        {
+            var r1 = _securityContext.Roles
+                .SelectMany(r => r.Permissions, (r, p) => new { r = r, p = p })
+                .Where(h => h.p.Id == permissionId && h.p.SubPermissions.Any(sp => sp.Id == subPermissionId))
+                .Select(h => h.r).Distinct().ToList();
+
+            return r1;
+        }
+
+        internal SubPermission GetSubPermissionFromRoleUserApp(long roleId, long subPermissionId, long userId, long appId)
+        {
+            return GetSubPermissionFromRoleUserApp(roleId, subPermissionId, userId, appId, 1);
+        }
+
+        internal SubPermission GetSubPermissionFromRoleUserApp(long roleId, long subPermissionId, long userId, long appId, long status)
+        {
+            bool isActive = status != 0;
+            return (from r in _securityContext.Roles
+                    from u in r.Users
+                    from p in r.Permissions
+                    from sp in p.SubPermissions
+                    where r.Id == roleId && u.Id == userId && r.ApplicationId == appId && sp.Id == subPermissionId
+                    && r.IsActive && p.IsActive && sp.IsActive == isActive
+                    select sp).FirstOrDefault();
+        }
     }
 }

@@ -8,6 +8,7 @@ using Melrinex.Security.Exception;
 using Melrinex.Security.Repositories;
 using Melrinex.Security.VEM;
 using Melrinex.Security.Dictionary;
+using ELanguages = Melrinex.Common.State.ELANG;
 
 namespace Melrinex.Security.BC
 {
