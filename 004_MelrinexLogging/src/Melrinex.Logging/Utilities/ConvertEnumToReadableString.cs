@@ -10,7 +10,7 @@ namespace Melrinex.Logging.Utilities
         {
             switch (eLang)
             {
-                case 1:
+                case 2:
                     switch (eEntityType)
                     {
                         case (long)Type.EEntitiyType.Allowance:

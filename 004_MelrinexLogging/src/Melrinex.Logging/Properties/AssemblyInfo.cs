@@ -1,0 +1,3 @@
+using System.Data.Objects.DataClasses;
+
+[assembly: EdmSchemaAttribute()]
