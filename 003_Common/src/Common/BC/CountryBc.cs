@@ -137,7 +137,7 @@ namespace Melrinex.Common.BC
         {
             var postalCodes = this.EStatesCountryRepository.GetPostalCodeList(locality, municipality, stateCode, postalCode);
 
-            var vemPostalCode = new List<EPostalCodeVem>();
+            var vemPostalCode = postalCodes;
 
             return vemPostalCode;
         }
