@@ -15,13 +15,11 @@ namespace Melrinex.AgentsPoolAgent.BC
     {
         private readonly AgentsPoolServiceEntities _agentsPoolAgentContext;
         private readonly AgentRepository _agentRepository;
-        private readonly ApplicationRepository _applicationRepository;
 
         public AgentBc()
         {
             _agentsPoolAgentContext = new AgentsPoolServiceEntities();
             _agentRepository = new AgentRepository(_agentsPoolAgentContext);
-            _applicationRepository = new ApplicationRepository(_agentsPoolAgentContext);
         }
 
         public void AddOrUpdate(AgentVem agentVem, LoggedInUserVem loggedInUserVem)

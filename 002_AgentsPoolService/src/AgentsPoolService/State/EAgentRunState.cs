@@ -1,0 +1,11 @@
+namespace Melrinex.AgentsPoolService.State
+{
+    public enum EAgentRunState
+    {
+        NotRunning,
+        Running,
+        Sleeping,
+        Suspended,
+        ForceRestart
+    }
+}

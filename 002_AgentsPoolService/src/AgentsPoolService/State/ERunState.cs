@@ -1,0 +1,9 @@
+namespace Melrinex.AgentsPoolService.State
+{
+    public enum ERunState
+    {
+        Free,
+        Execution,
+        Stopped
+    }
+}
