@@ -963,7 +963,7 @@ namespace Melrinex.Agent.Common.Ftp
                 connection.Credentials = new NetworkCredential(userName, password);
             }
 
-            connection.Timeout = timeOut;
+            connection.Timeout = timeOut * 1000;
             connection.KeepAlive = keepAlive;
             connection.UsePassive = usePassive;
             connection.EnableSsl = enableSsl;
