@@ -67,7 +67,7 @@ namespace Melrinex.Agent.Common.Agent
             {
                 string message = string.Format("StopAgent is TRUE");
                 _logger.WriteEntry(message, EventLogEntryType.Information);
-                KillProcess(_agent.ProcessAgent);
+                if (_agent.ProcessAgent != null) KillProcess(_agent.ProcessAgent);
             }
 
         }
