@@ -1,26 +1,26 @@
-CREATE TABLE Agent (
-    Id INTEGER PRIMARY KEY AUTOINCREMENT,
-    Name text NOT NULL,
-    Description text NULL,
-    ApplicationId integer NOT NULL,
-    Path text NULL,
-    SleepingTime integer NOT NULL,
-    State integer NOT NULL,
-    AgentRunState integer NULL,
-    KeepAlive integer NOT NULL,
-    IsActive integer NOT NULL,
-    IsDebugging integer NULL,
-    LastRunDate datetime NULL,
-    Settings text NULL,
-    Commentaries text NULL,
-    CreationDate datetime NOT NULL,
-    UpdateDate datetime NOT NULL,
-    CreationUserId integer NOT NULL,
-    UpdateUserId integer NOT NULL
+-- Tables of the AgentsPoolServiceEntities model (SQLite).
+CREATE TABLE IF NOT EXISTS [Agent] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [Name] nvarchar NOT NULL,
+    [Description] nvarchar,
+    [ApplicationId] integer NOT NULL,
+    [Path] nvarchar,
+    [SleepingTime] integer NOT NULL,
+    [State] integer NOT NULL,
+    [AgentRunState] integer,
+    [KeepAlive] bit NOT NULL,
+    [IsActive] bit NOT NULL,
+    [IsDebugging] bit,
+    [LastRunDate] datetime,
+    [Settings] nvarchar,
+    [Commentaries] nvarchar,
+    [CreationDate] datetime NOT NULL,
+    [UpdateDate] datetime NOT NULL,
+    [CreationUserId] integer NOT NULL,
+    [UpdateUserId] integer NOT NULL
 );
-
-CREATE TABLE Service (
-    Id INTEGER PRIMARY KEY AUTOINCREMENT,
-    Name text NOT NULL,
-    IsActive integer NOT NULL
+CREATE TABLE IF NOT EXISTS [Service] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [Name] nvarchar NOT NULL,
+    [IsActive] bit NOT NULL
 );
