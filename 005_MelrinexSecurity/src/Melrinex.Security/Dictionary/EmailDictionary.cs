@@ -20,7 +20,7 @@ namespace Melrinex.Security.Dictionary
                 case 101:
                     return elan != ELANG.English
                     ? "No es posible continuar, debe realizar una validación de correo electrónico"
-                    : "";
+                    : "Unable to continue, you must validate your e-mail address";
             }
             return "";
         }

@@ -1059,7 +1059,7 @@ namespace Melrinex.Security.BC
 
                 if (role == null)
                 {
-                    throw new SecurityFriendlyException(Dictionary.SecurityDictionary.GetExceptionByCode(818,user.FirstName + " " + user.LastName,user.Id.ToString(),loggedInUserVem));
+                    throw new SecurityFriendlyException(Dictionary.SecurityDictionary.GetExceptionByCode(818,user.FirstName,user.LastName,user.Id.ToString(),loggedInUserVem));
                 }
 
                 user.CurrentRoleId = role.Id;
