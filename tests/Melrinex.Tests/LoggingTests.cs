@@ -27,12 +27,12 @@ namespace Melrinex.Tests
         {
             long appId = ++nextAppId;
             var bc = new ObjectLogBc();
-            bc.AddOrUpdateObjectLog(new ObjectLogVem { ApplicationId = appId, PartnerId = 3, BranchId = 4, ObjectId = 77, ObjectType = (long)EEntitiyType.User, Xml = Xml("created") });
-            bc.AddOrUpdateObjectLog(77, Xml("created", "renamed"), EEntitiyType.User, "detail", appId, 4, 3);
+            bc.AddOrUpdateObjectLog(new ObjectLogVem { ApplicationId = appId, PartnerId = 3, BranchId = 4, ObjectId = 900077, ObjectType = (long)EEntitiyType.User, Xml = Xml("created") });
+            bc.AddOrUpdateObjectLog(900077, Xml("created", "renamed"), EEntitiyType.User, "detail", appId, 4, 3);
 
             var logs = new ObjectLogBc().GetObjectLogByFilters(3, 4, (long)EEntitiyType.User, DateTime.Now.Month, DateTime.Now.Year, appId);
             var log = Assert.Single(logs);
-            Assert.Equal(77, log.ObjectId);
+            Assert.Equal(900077, log.ObjectId);
             Assert.Equal(Xml("created", "renamed"), log.Xml);
         }
 
@@ -41,20 +41,20 @@ namespace Melrinex.Tests
         {
             long appId = ++nextAppId;
             var bc = new ObjectLogBc();
-            bc.AddOrUpdateObjectLog(10, Xml("a", "b"), EEntitiyType.User, null, appId, 1, 5);
-            bc.AddOrUpdateObjectLog(11, Xml("c"), EEntitiyType.User, null, appId, 2, 5);
-            bc.AddOrUpdateObjectLog(12, Xml("d"), EEntitiyType.Allowance, null, appId, 1, 6);
+            bc.AddOrUpdateObjectLog(900010, Xml("a", "b"), EEntitiyType.User, null, appId, 1, 5);
+            bc.AddOrUpdateObjectLog(900011, Xml("c"), EEntitiyType.User, null, appId, 2, 5);
+            bc.AddOrUpdateObjectLog(900012, Xml("d"), EEntitiyType.Allowance, null, appId, 1, 6);
             long month = DateTime.Now.Month, year = DateTime.Now.Year;
 
-            Assert.Equal(new long[] { 10, 11 }, bc.GetObjectLogByFilters(5, 0, (long)EEntitiyType.User, month, year, appId).Select(l => l.ObjectId).OrderBy(i => i));
-            Assert.Equal(new long[] { 10 }, bc.GetObjectLogByFilters(5, 1, (long)EEntitiyType.User, month, year, appId).Select(l => l.ObjectId));
-            Assert.Equal(new long[] { 12 }, bc.GetObjectLogByFilters(0, 1, (long)EEntitiyType.Allowance, month, year, appId).Select(l => l.ObjectId));
+            Assert.Equal(new long[] { 900010, 900011 }, bc.GetObjectLogByFilters(5, 0, (long)EEntitiyType.User, month, year, appId).Select(l => l.ObjectId).OrderBy(i => i));
+            Assert.Equal(new long[] { 900010 }, bc.GetObjectLogByFilters(5, 1, (long)EEntitiyType.User, month, year, appId).Select(l => l.ObjectId));
+            Assert.Equal(new long[] { 900012 }, bc.GetObjectLogByFilters(0, 1, (long)EEntitiyType.Allowance, month, year, appId).Select(l => l.ObjectId));
             Assert.Empty(bc.GetObjectLogByFilters(5, 0, (long)EEntitiyType.User, month, year - 1, appId));
 
-            ObjectLogVem byObject = bc.GetObjectLogByObjectId(10, (long)EEntitiyType.User, month, year);
+            ObjectLogVem byObject = bc.GetObjectLogByObjectId(900010, (long)EEntitiyType.User, month, year);
             Assert.Equal(5, byObject.PartnerId);
             Assert.Equal(new[] { "a", "b" }, byObject.CommentList.OrderBy(c => c.Key).Select(c => c.Value["Comment"]));
-            Assert.Null(bc.GetObjectLogByObjectId(10, (long)EEntitiyType.Allowance, month, year));
+            Assert.Null(bc.GetObjectLogByObjectId(900010, (long)EEntitiyType.Allowance, month, year));
         }
 
         [Fact]
@@ -62,9 +62,9 @@ namespace Melrinex.Tests
         {
             long appId = ++nextAppId;
             var bc = new ObjectLogBc();
-            bc.AddOrUpdateObjectLog(20, Xml("x"), EEntitiyType.User, null, appId, 0, 1);
-            bc.AddOrUpdateObjectLog(21, Xml("y"), EEntitiyType.User, null, appId, 0, 1);
-            bc.AddOrUpdateObjectLog(22, Xml("z"), EEntitiyType.Allowance, null, appId, 0, 1);
+            bc.AddOrUpdateObjectLog(900020, Xml("x"), EEntitiyType.User, null, appId, 0, 1);
+            bc.AddOrUpdateObjectLog(900021, Xml("y"), EEntitiyType.User, null, appId, 0, 1);
+            bc.AddOrUpdateObjectLog(900022, Xml("z"), EEntitiyType.Allowance, null, appId, 0, 1);
 
             var entities = bc.GetEntitiesByApplicationId(appId);
             Assert.Equal(new long[] { 1, 2 }, entities.Keys.ToArray());
