@@ -55,6 +55,9 @@ namespace Melrinex.Tests
             Assert.Equal(0, new RoleBc().GetRoleIdByCode(code, appId, partnerId));
             bc.ActivateRole(roleId, admin);
             Assert.Contains(new RoleBc().GetRoleByAppStatusAndPartner(appId, true, partnerId, admin), r => r.Id == roleId);
+            new RoleBc().DeactivateRolesByAppAndPartner(appId, partnerId, admin);
+            Assert.Empty(new RoleBc().GetRoleByAppStatusAndPartner(appId, true, partnerId, admin));
+            bc.ActivateRole(roleId, admin);
 
             // Level 0 and non-system users are refused.
             var levelZero = new RoleVem { Name = "Zero", CodeName = SecuritySetUp.Unique("Z"), RoleLevel = 0 };
@@ -277,6 +280,17 @@ namespace Melrinex.Tests
             new PermissionCategoryBc().GetPermissionCategoryNotInRolId(roleId, appId, notInRole, admin);
             Assert.Equal(new[] { freeCategoryId }, notInRole.Select(c => c.Id));
 
+            // For the logged-in role: the category's permissions in the role, and those it may still take.
+            long otherPermissionId = Permission(appId);
+            new PermissionCategoryBc().UpdatePermissionsFromPermissionCategory(categoryId, new List<PermissionVem> { new PermissionVem { Id = permissionId }, new PermissionVem { Id = otherPermissionId } }, admin);
+            LoggedInUserVem user = SecuritySetUp.LoggedIn(SecuritySetUp.CreateUser(partnerId, roleId).Id, appId, partnerId, roleId);
+            var inRole = new List<PermissionVem>();
+            new PermissionCategoryBc().GetPermissionsByPermissionCategoryId(categoryId, inRole, user);
+            Assert.Equal(new[] { permissionId }, inRole.Select(p => p.Id));
+            var toTake = new List<PermissionCategoryVem>();
+            new PermissionCategoryBc().GetPermissionCategoryNotInRolId(roleId, toTake, user);
+            Assert.Equal(new[] { otherPermissionId }, Assert.Single(toTake).PermissionList.Select(p => p.Id));
+
             bc.UpdatePermissionCategoryInfo(categoryId, new PermissionCategoryVem { Name = "Renamed", CodeName = code, DefaultCategory = true }, admin);
             Assert.Throws<SecurityFriendlyException>(() => new PermissionCategoryBc().GetPermissionCategoryByRolId(roleId, appId, new List<PermissionCategoryVem>(), englishAdmin));
             PermissionCategoryVem read = new PermissionCategoryBc().GetPermissionCategoryById(categoryId, admin);
@@ -294,7 +308,7 @@ namespace Melrinex.Tests
             string cloneCode = SecuritySetUp.Unique("CATCLONE");
             long cloneId = new PermissionCategoryBc().ClonePermissionCategory(categoryId, new PermissionCategoryVem { Name = cloneCode, CodeName = cloneCode }, otherRoleId, appId, admin);
             Assert.Equal(new[] { cloneId }, new PermissionCategoryBc().GetPermissionCategoryListByAppId(appId, otherRoleId, true, admin).Select(c => c.Id));
-            Assert.Equal(new[] { permissionId }, new PermissionBc().GetPermissonListByCategoryIdAndRolId(otherRoleId, cloneId, partnerId, true, admin).Select(p => p.Id));
+            Assert.Equal(new[] { permissionId, otherPermissionId }, new PermissionBc().GetPermissonListByCategoryIdAndRolId(otherRoleId, cloneId, partnerId, true, admin).Select(p => p.Id).OrderBy(i => i));
 
             new PermissionCategoryBc().AssignRolListToPermissionCategory(freeCategoryId, new List<long> { roleId, otherRoleId }, admin);
             Assert.Equal(new[] { roleId, otherRoleId }, new RoleBc().GetRoleLisFtByCategoryId(freeCategoryId, admin).Select(r => r.Id).OrderBy(i => i));
@@ -302,7 +316,6 @@ namespace Melrinex.Tests
             new PermissionCategoryBc().AssignRolToPermissionCategories(new List<long> { freeCategoryId }, otherRoleId, admin);
             Assert.Equal(new[] { otherRoleId }, new RoleBc().GetRoleLisFtByCategoryId(freeCategoryId, admin).Select(r => r.Id));
 
-            LoggedInUserVem user = SecuritySetUp.LoggedIn(SecuritySetUp.CreateUser(partnerId, roleId).Id, appId, partnerId, roleId);
             Assert.Throws<SecurityFriendlyException>(() => new PermissionCategoryBc().CreateNewPermissionCategory(new PermissionCategoryVem { Name = "x", CodeName = "x" }, appId, user));
             Assert.Throws<SecurityFriendlyException>(() => new PermissionCategoryBc().CreateNewPermissionCategoryWithRoleId(new PermissionCategoryVem { Name = "y", CodeName = "y" }, appId, long.MaxValue, admin));
         }

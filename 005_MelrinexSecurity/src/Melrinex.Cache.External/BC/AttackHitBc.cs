@@ -100,7 +100,8 @@ namespace Melrinex.Security.BC
                 var hitVem = new AttackHitVem
                                  {
                                      Id = hit.Id,
-                                     Ip = hit.Ip
+                                     Ip = hit.Ip,
+                                     InsideHits = new List<AttackHitVem>()
                                  };
                 XMLCreator.GetAttackHitList(hit.XML, hitVem.InsideHits);
                 hits.Add(hitVem);
