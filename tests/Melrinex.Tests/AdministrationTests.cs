@@ -109,6 +109,8 @@ namespace Melrinex.Tests
 
             Assert.Equal(new[] { user.Id, lower.Id }, new PartnerBc().GetUsersFromPartnerByFilters(true, "", "", partnerId, appId, loggedIn).Select(u => u.Id).OrderBy(i => i));
             Assert.Equal(new[] { 1L, user.Id, lower.Id, higher.Id }, new PartnerBc().GetUsersFromPartnerByFilters(true, "", "", partnerId, appId, admin).Select(u => u.Id).OrderBy(i => i));
+            Assert.Equal(new[] { lower.Id }, new PartnerBc().GetUsersFromPartnerByFilters(true, "", "", partnerId, appId, lower.Email, "", loggedIn).Select(u => u.Id));
+            Assert.Empty(new PartnerBc().GetUsersFromPartnerByFilters(true, "", "", partnerId, appId, "", higher.UserName, loggedIn));
             loggedIn.BranchId = branchId;
             Assert.Equal(new[] { lower.Id }, new PartnerBc().GetUsersFromPartnerByFiltersInBranch(true, "", "", loggedIn).Select(u => u.Id));
             Assert.Equal(new[] { lower.Id }, new PartnerBc().GetLiteUsersFromPartnerByFiltersInBranch(true, "", "", loggedIn).Select(u => u.Id));

@@ -290,6 +290,9 @@ namespace Melrinex.Tests
             var toTake = new List<PermissionCategoryVem>();
             new PermissionCategoryBc().GetPermissionCategoryNotInRolId(roleId, toTake, user);
             Assert.Equal(new[] { otherPermissionId }, Assert.Single(toTake).PermissionList.Select(p => p.Id));
+            var withPermissions = new List<PermissionCategoryVem>();
+            new PermissionCategoryBc().GetPermissionsAndCategoriesByAppId(appId, withPermissions, user);
+            Assert.Equal(new[] { permissionId }, Assert.Single(withPermissions).PermissionList.Select(p => p.Id));
 
             bc.UpdatePermissionCategoryInfo(categoryId, new PermissionCategoryVem { Name = "Renamed", CodeName = code, DefaultCategory = true }, admin);
             Assert.Throws<SecurityFriendlyException>(() => new PermissionCategoryBc().GetPermissionCategoryByRolId(roleId, appId, new List<PermissionCategoryVem>(), englishAdmin));
