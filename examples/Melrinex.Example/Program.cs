@@ -1,9 +1,5 @@
 using System;
-using System.Configuration;
-using System.Data.EntityClient;
-using System.Data.SQLite;
 using System.IO;
-using System.Linq;
 using Melrinex.Logging.BC;
 using Melrinex.Logging.Type;
 using Melrinex.Logging.VEM;
@@ -24,10 +20,7 @@ namespace Melrinex.Example
             string baseDirectory = AppDomain.CurrentDomain.BaseDirectory;
             Directory.SetCurrentDirectory(baseDirectory);
             SqliteHost.Start();
-            string connection = new EntityConnectionStringBuilder(ConfigurationManager.ConnectionStrings["SecurityEntities"].ConnectionString).ProviderConnectionString;
-            File.Delete(new SQLiteConnectionStringBuilder(connection).DataSource);
-            foreach (string script in Directory.GetFiles(Path.Combine(baseDirectory, "Database"), "*.sql").OrderBy(s => s))
-                SqliteHost.RunScript(connection, script);
+            SqliteHost.CreateDatabase("SecurityEntities", Path.Combine(baseDirectory, "Database"));
 
             // The system administrator that Security.sql creates.
             var admin = new LoggedInUserVem { UserId = 1, PartnerId = 1, AppId = 1, RoleId = 1, ELanguageId = 1 };

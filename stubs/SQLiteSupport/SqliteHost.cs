@@ -3,6 +3,7 @@
 // set-up, a program) calls SqliteHost.Start() once before it creates the first ObjectContext.
 using System;
 using System.Configuration;
+using System.Data.EntityClient;
 using System.Data.SQLite;
 using System.IO;
 using System.Linq;
@@ -56,18 +57,22 @@ namespace SQLiteSupport
         }
 
         /// <summary>
-        /// Runs a plain SQL script (statements separated by semicolons) on the database of the connection string.
+        /// Creates a new database for the named connection string (an EF one) from the plain SQL scripts of a folder.
         /// </summary>
-        public static void RunScript(string connectionString, string scriptPath)
+        public static void CreateDatabase(string connectionStringName, string scriptFolder)
         {
+            string entities = ConfigurationManager.ConnectionStrings[connectionStringName].ConnectionString;
+            string connectionString = new EntityConnectionStringBuilder(entities).ProviderConnectionString;
+            File.Delete(new SQLiteConnectionStringBuilder(connectionString).DataSource);
             using (var connection = new SQLiteConnection(connectionString))
             {
                 connection.Open();
-                using (var command = connection.CreateCommand())
-                {
-                    command.CommandText = File.ReadAllText(scriptPath);
-                    command.ExecuteNonQuery();
-                }
+                foreach (string script in Directory.GetFiles(scriptFolder, "*.sql").OrderBy(s => s))
+                    using (var command = connection.CreateCommand())
+                    {
+                        command.CommandText = File.ReadAllText(script);
+                        command.ExecuteNonQuery();
+                    }
             }
         }
 

@@ -1,9 +1,5 @@
 using System;
-using System.Configuration;
-using System.Data.EntityClient;
-using System.Data.SQLite;
 using System.IO;
-using System.Linq;
 using SQLiteSupport;
 
 namespace Melrinex.Tests
@@ -30,11 +26,7 @@ namespace Melrinex.Tests
                 Directory.SetCurrentDirectory(BaseDirectory);
                 Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", "local:" + Path.Combine(BaseDirectory, "eventlog"));
                 SqliteHost.Start();
-                string entities = ConfigurationManager.ConnectionStrings["LoggingEntities"].ConnectionString;
-                string connection = new EntityConnectionStringBuilder(entities).ProviderConnectionString;
-                File.Delete(new SQLiteConnectionStringBuilder(connection).DataSource);
-                foreach (string script in Directory.GetFiles(Path.Combine(BaseDirectory, "Database"), "*.sql").OrderBy(s => s))
-                    SqliteHost.RunScript(connection, script);
+                SqliteHost.CreateDatabase("SecurityEntities", Path.Combine(BaseDirectory, "Database"));
                 created = true;
             }
         }
