@@ -11,6 +11,7 @@ using Melrinex.Agent.Common.Agent;
 using Melrinex.Agent.Common.Ftp;
 using Melrinex.AgentsPoolAgent.BC;
 using Melrinex.AgentsPoolService.EDM;
+using Melrinex.AgentsPoolService.Repositories;
 using Melrinex.AgentsPoolService.State;
 using Melrinex.AgentsPoolService.VEM;
 using Melrinex.Security.Exception;
@@ -160,17 +161,18 @@ namespace Melrinex.Tests
         public void ServicesAreStoredAndQueriedByNameAndState()
         {
             string name = Unique("service");
-            using (var context = new AgentsPoolServiceEntities())
-            {
-                context.Services.AddObject(new Service { Name = name, IsActive = true });
-                context.Services.AddObject(new Service { Name = name + "off", IsActive = false });
-                context.SaveChanges();
-            }
-            using (var context = new AgentsPoolServiceEntities())
-            {
-                Assert.Equal(new[] { name }, context.Services.Where(s => s.Name.Contains(name) && s.IsActive).Select(s => s.Name).ToList());
-                Assert.Equal(new[] { name + "off" }, context.Services.Where(s => s.Name.Contains(name) && !s.IsActive).Select(s => s.Name).ToList());
-            }
+            var repository = new ServiceRepository(new AgentsPoolServiceEntities());
+            var service = new Service { Name = name, IsActive = true };
+            repository.AddNewService(service);
+            repository.AddNewService(new Service { Name = name + "off", IsActive = false });
+
+            Assert.Equal(name, repository.GetServiceById(service.Id).Name);
+            Assert.Equal(new[] { name }, repository.GetServiceByFilters(name, true).Select(s => s.Name));
+            Assert.Equal(new[] { name + "off" }, repository.GetServiceByFilters(name, false).Select(s => s.Name));
+            Assert.Contains(repository.GetAllServices(), s => s.Id == service.Id);
+            service.IsActive = false;
+            repository.UpdateService();
+            Assert.DoesNotContain(new ServiceRepository(new AgentsPoolServiceEntities()).GetAllServices(), s => s.Id == service.Id);
         }
 
         private class DeactivatingAgent : AgentBase

@@ -1,6 +1,7 @@
 using System.Data.Objects.DataClasses;
 
 [assembly: EdmSchemaAttribute()]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Melrinex.Tests")]
 
 namespace Melrinex.AgentsPoolService.EDM
 {
