@@ -119,6 +119,24 @@ namespace Melrinex.Tests
         }
 
         [Fact]
+        public void Mexico_CountryAndItsStatesAreFoundByTheSpanishName()
+        {
+            var u = Unique();
+            var mexico = Add(new ECountry { Country = "México", Key = "MX" + u, c_Pais = "MEX" });
+            var state = Add(new EState { CountryId = mexico.Id, State = "México" });
+            var other = Add(new EState { CountryId = mexico.Id, State = "Jalisco" + u });
+            var stateBc = new StateBc();
+            var convert = new ConvertEnumToReadableString();
+
+            Assert.Equal(mexico.Id, new CountryBc().GetAddressCountriesMexico().Single().Id);
+            Assert.Equal(mexico.Id, stateBc.GetCountryByCountryName("MEXICO"));
+            Assert.Equal(state.Id, stateBc.GetStateByStateName("ESTADO DE MÉXICO"));
+            Assert.Equal(new[] { state.Id, other.Id }, stateBc.GetAddressMexicoStates().Select(s => s.Id).OrderBy(i => i));
+            Assert.Equal("México", convert.GetAddressCountriesMexico()[mexico.Id.ToString()]);
+            Assert.Equal(new[] { state.Id.ToString(), other.Id.ToString() }, convert.GetAddressMexicoStates().Keys.OrderBy(k => long.Parse(k)));
+        }
+
+        [Fact]
         public void Municipalities_AreFoundByIdCodeAndName()
         {
             var u = Unique();
@@ -229,6 +247,19 @@ namespace Melrinex.Tests
             Assert.Equal("Pesos", ConvertEnumToReadableString.GetSpanishCurrencyName(ECurrency.MXN));
             Assert.Equal("Efectivo,Cheque nominativo", ConvertEnumToReadableString.GetSpanishSatPaymentMethodTitleForCodeList("01,02,"));
             Assert.Equal("", ConvertEnumToReadableString.GetSpanishSatPaymentMethodTitleForCodeList("01,A2"));
+        }
+
+        [Fact]
+        public void ReadableTexts_YearListsBeforeAndAfterAYear()
+        {
+            var convert = new ConvertEnumToReadableString();
+            Assert.Equal(new[] { "2000", "1999", "1998" }, convert.GetYearsByParameters(3, 0, 0, 2000).Keys);
+            Assert.Equal(new[] { "1998", "1999", "2000", "2001" }, convert.GetYearsByParameters(0, 2, 1, 2000).Keys);
+            Assert.Equal(new[] { "2000", "2001", "2002" }, convert.GetYearsByParameters(0, 0, 2, 2000).Keys);
+            Assert.Equal(new[] { "1998", "1999", "2000" }, convert.GetYearsByParameters(0, 2, 0, 2000).Keys);
+            var year = DateTime.Now.Year;
+            Assert.Equal(Enumerable.Range(year - 4, 5).Reverse().Select(y => y.ToString()), convert.GetYearsByParameters(0, 0, 0, 0).Keys);
+            Assert.Equal(new[] { year.ToString(), (year - 1).ToString() }, convert.Getyears(2).Keys);
         }
 
         [Fact]
