@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Melrinex.Security.BC;
@@ -247,6 +248,19 @@ namespace Melrinex.Tests
         }
 
         [Fact]
+        public void SubPermissionsNotInAnApplicationAreTheActiveOnesNotGiven()
+        {
+            long given = SubPermission(), otherGiven = SubPermission(), free = SubPermission(), inactive = SubPermission();
+            new SubPermissionBc().DeactivateSubPermissionById(inactive, admin);
+
+            List<long> available = new SubPermissionBc().GetSubPermissionsInApplications(admin).Select(s => s.Id).ToList();
+            Assert.Equal(new[] { given, otherGiven, free }, available.Intersect(new[] { given, otherGiven, free, inactive }));
+            List<long> notIn = new PermissionBc().GetSubpermitionNoInApplication(new List<SubPermissionVem> { new SubPermissionVem { Id = given }, new SubPermissionVem { Id = otherGiven } }, admin).Select(s => s.Id).ToList();
+            Assert.Equal(new[] { free }, notIn.Intersect(new[] { given, otherGiven, free, inactive }));
+            Assert.Equal(notIn.Distinct().Count(), notIn.Count);
+        }
+
+        [Fact]
         public void PermissionCategoriesAreCreatedClonedAssignedAndListedInTheUserLanguage()
         {
             long appId, partnerId, roleId;
@@ -321,6 +335,34 @@ namespace Melrinex.Tests
 
             Assert.Throws<SecurityFriendlyException>(() => new PermissionCategoryBc().CreateNewPermissionCategory(new PermissionCategoryVem { Name = "x", CodeName = "x" }, appId, user));
             Assert.Throws<SecurityFriendlyException>(() => new PermissionCategoryBc().CreateNewPermissionCategoryWithRoleId(new PermissionCategoryVem { Name = "y", CodeName = "y" }, appId, long.MaxValue, admin));
+        }
+
+        [Fact]
+        public void RoleCategoriesAreReadWithTheirPermissionsAndCopiedToAnotherRole()
+        {
+            long appId, partnerId, roleId;
+            SecuritySetUp.CreateApplicationPartnerRole(out appId, out partnerId, out roleId);
+            long permissionId = Permission(appId), categoryId = Category(appId);
+            new RoleBc().CreateNewRoleAssignation(roleId, categoryId, permissionId, SubPermission(), admin);
+            var bc = new PermissionCategoryBc();
+            long emptyCategoryId = bc.CreateNewPermissionCategoryWithRoleId(new PermissionCategoryVem { Name = "Empty", CodeName = SecuritySetUp.Unique("CAT"), EnName = "Empty" }, appId, roleId, admin);
+            long otherRoleId = SecuritySetUp.CreateRole(appId, partnerId, 6);
+            long otherCategoryId = bc.CreateNewPermissionCategoryWithRoleId(new PermissionCategoryVem { Name = "Other", CodeName = SecuritySetUp.Unique("CAT"), EnName = "Other" }, appId, otherRoleId, admin);
+            LoggedInUserVem user = SecuritySetUp.LoggedIn(SecuritySetUp.CreateUser(partnerId, roleId).Id, appId, partnerId, roleId);
+
+            // Only the role's categories holding permissions of the role, each with its permissions under the category name.
+            var categories = new List<PermissionCategoryVem>();
+            var permissionsByCategory = new Dictionary<string, List<PermissionVem>>();
+            new PermissionCategoryBc().GetPermissionCategoryByRolIdWithDictionary(roleId, categories, permissionsByCategory, user);
+            Assert.Equal(new[] { categoryId }, categories.Select(c => c.Id));
+            Assert.Equal(new[] { permissionId }, permissionsByCategory[categories[0].Name].Select(p => p.Id));
+
+            // The copy replaces the other role's categories with the role's.
+            new PermissionCategoryBc().CloneRelationshipByRolId(roleId, otherRoleId);
+            Func<long, IEnumerable<long>> rolesOf = category => new RoleBc().GetRoleLisFtByCategoryId(category, admin).Select(r => r.Id).OrderBy(i => i);
+            Assert.Equal(new[] { roleId, otherRoleId }, rolesOf(categoryId));
+            Assert.Equal(new[] { roleId, otherRoleId }, rolesOf(emptyCategoryId));
+            Assert.Empty(rolesOf(otherCategoryId));
         }
     }
 }

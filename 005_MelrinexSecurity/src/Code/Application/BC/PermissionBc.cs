@@ -599,10 +599,8 @@ namespace Melrinex.Security.BC
 
                 foreach (var subPermissionInOther in subPermissionInOthers)
                 {
-                    foreach(var  subPermission in subPermissions)
+                    if (!subPermissions.Contains(subPermissionInOther))
                     {
-                        if (subPermissionInOthers.Contains(subPermission) )
-                        {
                             var subpermissionVem = new SubPermissionVem()
                                                        {
                                                            CodeName = subPermissionInOther.CodeName,
@@ -614,7 +612,6 @@ namespace Melrinex.Security.BC
                                                        };
 
                             list.Add(subpermissionVem);
-                        }
                     }
 
                     
