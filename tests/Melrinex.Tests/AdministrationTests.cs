@@ -90,6 +90,21 @@ namespace Melrinex.Tests
         }
 
         [Fact]
+        public void PartnerRolesToUpdateIncludeItsSystemRoleAndAnyActiveUserListsTheApplicationPartners()
+        {
+            long appId, partnerId, roleId;
+            SecuritySetUp.CreateApplicationPartnerRole(out appId, out partnerId, out roleId);
+            long systemRoleId = SystemRole(appId, partnerId);
+            long otherPartnerId = SecuritySetUp.CreatePartner(appId);
+            SecuritySetUp.CreateRole(appId, otherPartnerId, 5);
+            LoggedInUserVem user = SecuritySetUp.LoggedIn(SecuritySetUp.CreateUser(partnerId, roleId).Id, appId, partnerId, roleId);
+
+            Assert.Equal(new[] { roleId, systemRoleId }, new PartnerBc().GetRolesFromParnerByPartnerAndAppToUpdaeRolesInAppWithDifferentPartner(partnerId, appId, user).Select(r => r.Id));
+            Assert.Equal(new[] { partnerId, otherPartnerId }, new PartnerBc().GetPartnersByApplicationIdForNoSysadmin(appId, user).Select(p => p.Id).OrderBy(i => i));
+            Assert.Throws<SecurityFriendlyException>(() => new PartnerBc().GetPartnersByApplicationId(appId, user));
+        }
+
+        [Fact]
         public void PartnerRolesAndUsersAreListedUpToTheLoggedInRoleLevel()
         {
             long appId, partnerId, roleId;

@@ -179,6 +179,39 @@ namespace Melrinex.Tests
         }
 
         [Fact]
+        public void UsersAreCreatedWithoutRoleAsPublicUsersAndAtTheLoggedInBranch()
+        {
+            long appId, partnerId, roleId;
+            SecuritySetUp.CreateApplicationPartnerRole(out appId, out partnerId, out roleId);
+            LoggedInUserVem admin = SecuritySetUp.SystemAdmin();
+            var bc = new UserBc();
+
+            long withoutRoleId = bc.CreateUserWithoutRole(SecuritySetUp.NewUser(partnerId, roleId), admin);
+            Assert.Equal(partnerId, bc.GetFirstPartnerByUserId(withoutRoleId));
+            Assert.False(bc.UserHasRoleInApp(withoutRoleId, appId, admin));
+            UserVem publicUser = SecuritySetUp.NewUser(0, 0);
+            long publicId = bc.CreatePublicUser(publicUser, 1);
+            Assert.Equal("Public Role", bc.GetRole(publicId, appId, partnerId).Name);
+            Assert.Throws<SecurityFriendlyException>(() => bc.CreatePublicUser(publicUser, 1));
+
+            var branches = new BranchBc();
+            string first = SecuritySetUp.Unique("Branch"), second = SecuritySetUp.Unique("Branch");
+            branches.CreateNewBranch(new BranchVem { Name = first, PartnerId = partnerId }, admin);
+            branches.CreateNewBranch(new BranchVem { Name = second, PartnerId = partnerId }, admin);
+            long[] branchIds = branches.PublicGetBranchNamesByPartnerId(partnerId).Select(b => b.Id).OrderBy(i => i).ToArray();
+            UserVem byEmail = SecuritySetUp.NewUser(partnerId, roleId);
+            byEmail.UserName = byEmail.Email;
+            byEmail.BranchId = branchIds[1];
+            Assert.Equal(new[] { branchIds[1] }, bc.GetBranchFromUserId(bc.CreateUserIfEmailIsUserNameWithBranch(byEmail, 1), appId, partnerId).Select(b => b.Id));
+
+            // Created by a user logged in at a branch: the user gets that branch.
+            long systemRoleId = new RoleBc().CreateRoleAndCheckIfSystemRole(new RoleVem { Name = "System", CodeName = SecuritySetUp.Unique("SYS"), Description = "System", RoleLevel = 1, IsSystemRole = true, Permissions = new List<PermissionVem>() }, appId, partnerId, admin);
+            LoggedInUserVem atBranch = SecuritySetUp.LoggedIn(1, appId, partnerId, systemRoleId);
+            atBranch.BranchId = branchIds[0];
+            Assert.Equal(new[] { branchIds[0] }, bc.GetBranchFromUserId(bc.CreateUserWithBranchLogged(SecuritySetUp.NewUser(partnerId, roleId), atBranch), appId, partnerId).Select(b => b.Id));
+        }
+
+        [Fact]
         public void LoggedInUserIsValidatedAndSubPermissionsAuthorised()
         {
             long appId, partnerId, roleId;

@@ -148,6 +148,13 @@ namespace Melrinex.Tests
             new UserBc().SkipEmailValidationRequired(user.Id, manager);
             Assert.True(new UserBc().EmailValidationSkipped(user.Id, manager));
             Assert.Throws<SecurityFriendlyException>(() => new UserBc().SkipEmailValidationRequired(user.Id, manager));
+
+            // Set back to the user name: both are to be renewed, and the advanced check refuses the user until then.
+            Assert.Equal(user.Id, new UserBc().ReturnUserBasicsIfValidAdvancedSecurity(self).Id);
+            new UserBc().MarkPasswordAndMailConfirmationRequiredAndSetPaswordAsUserName(user.Id, manager.UserId, appId);
+            Assert.Equal(user.UserName, Stored(user.Id).Password);
+            Assert.True(new UserBc().GetUserById(user.Id, manager).IsEmailConfirmationRequired);
+            Assert.Throws<PasswordException>(() => new UserBc().ReturnUserBasicsIfValidAdvancedSecurity(self));
         }
 
         [Fact]
@@ -281,6 +288,33 @@ namespace Melrinex.Tests
             Assert.Equal(new[] { active.Id, above.Id, otherPartner.Id }, Ids(apps.GetUsersFromPartnerByFilters(true, first, "", appId, admin)));
             Assert.Equal(new[] { inactive.Id }, Ids(apps.GetUsersFromPartnerByFilters(false, first, "", appId, admin)));
             Assert.Throws<SecurityFriendlyException>(() => apps.GetUsersFromPartnerByFilters(true, first, "", appId, manager));
+        }
+
+        [Fact]
+        public void PartnerUsersOfAnApplicationAreListedMovedToAnotherPartnerAndDeactivated()
+        {
+            long appId, partnerId, roleId;
+            LoggedInUserVem manager = Manager(out appId, out partnerId, out roleId);
+            UserVem user = SecuritySetUp.CreateUser(partnerId, roleId);
+            long otherPartnerId = SecuritySetUp.CreatePartner(appId);
+            var bc = new UserBc();
+
+            Assert.Equal(new[] { manager.UserId, user.Id }, Ids(bc.GetLiteUsersFromPartnerinApp(partnerId, appId, manager)));
+            Assert.Equal(new[] { manager.UserId, user.Id }, Ids(bc.GetNoSystemUsersInApp(manager)));
+            Assert.Equal(new[] { partnerId }, bc.GetPartnersFromUserId(user.Id, appId).Select(p => p.Id));
+            Assert.False(bc.IsUserAllowedToCreatePartner(user.Id, appId));
+            Assert.True(bc.PartnerHasUserInApplication(partnerId, appId, manager));
+            Assert.False(bc.PartnerWithoutRoleHasUserInApp(otherPartnerId, appId, manager));
+
+            // Moved to the other partner: a member of it without a role of it.
+            bc.AddPartnerToUser(new List<PartnerVem> { new PartnerVem { Id = otherPartnerId } }, user.Id, appId, manager);
+            Assert.Equal(new[] { otherPartnerId }, bc.GetPartnerByUserId(user.Id, appId, manager).Select(p => p.Id));
+            Assert.True(bc.PartnerWithoutRoleHasUserInApp(otherPartnerId, appId, manager));
+            Assert.False(bc.PartnerHasUserInApplication(otherPartnerId, appId, manager));
+
+            // Only the non-system users still in the partner are deactivated.
+            bc.DeactivateUserIsNotSystemFromPartnerInApp(partnerId, appId, SecuritySetUp.SystemAdmin());
+            Assert.Equal(new[] { false, true }, new[] { Stored(manager.UserId).IsActive, Stored(user.Id).IsActive });
         }
     }
 }
