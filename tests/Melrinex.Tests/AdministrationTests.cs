@@ -132,11 +132,22 @@ namespace Melrinex.Tests
 
             Assert.Equal(new[] { roleId, lowerRoleId, higherRoleId }.OrderBy(i => i), new PartnerBc().GetRolesFromParnerId(partnerId, appId, loggedIn).Select(r => r.Id).OrderBy(i => i));
             Assert.Contains(new PartnerBc().GetRolesFromParnerId(partnerId, appId, admin), r => r.Id == systemRoleId);
+
+            // A non-system user is shown the permissions and sub-permissions that follow a system one.
+            long systemSubId = new SubPermissionBc().CreateNewSubPermission(new SubPermissionVem { Name = "SystemSub", Description = "System", CodeName = SecuritySetUp.Unique("SUB"), IsSubpermissionSystem = true }, admin);
+            long subId = new SubPermissionBc().CreateNewSubPermission(new SubPermissionVem { Name = "Sub", EnName = "Sub", Description = "Sub", CodeName = SecuritySetUp.Unique("SUB") }, admin);
+            long systemPermissionId = new PermissionBc().CreateNewPermission(new PermissionVem { Name = "System", Description = "System", CodeName = SecuritySetUp.Unique("PERM"), AppId = appId, IsSystemPermission = true }, admin);
+            long permissionId = new PermissionBc().CreateNewPermission(new PermissionVem { Name = "Open", EnName = "Open", Description = "Open", CodeName = SecuritySetUp.Unique("PERM"), AppId = appId, SubPermissions = new List<SubPermissionVem> { new SubPermissionVem { Id = systemSubId }, new SubPermissionVem { Id = subId } } }, admin);
+            new RoleBc().AssignPermissionToRol(roleId, new List<long> { systemPermissionId, permissionId }, admin);
+            PermissionVem open = Assert.Single(new PartnerBc().GetRolesFromParnerId(partnerId, appId, loggedIn).Single(r => r.Id == roleId).Permissions);
+            Assert.Equal(permissionId + " " + subId, open.Id + " " + Assert.Single(open.SubPermissions).Id);
             loggedIn.ELanguageId = 2;
             Assert.Throws<SecurityFriendlyException>(() => new PartnerBc().GetRolesFromParnerIdWithRoleLevel(partnerId, appId, loggedIn));
             new RoleBc().UpdateRole(lowerRoleId, new RoleVem { Name = "Bajo", EnName = "Low", CodeName = "LOW", Description = "Low", RoleLevel = 8 }, admin);
             new RoleBc().UpdateRole(roleId, new RoleVem { Name = "Medio", EnName = "Middle", CodeName = "MID", Description = "Middle", RoleLevel = 5 }, admin);
-            Assert.Equal(new[] { "Low", "Middle" }, new PartnerBc().GetRolesFromParnerIdWithRoleLevel(partnerId, appId, loggedIn).Select(r => r.Name).OrderBy(n => n));
+            List<RoleVem> levelRoles = new PartnerBc().GetRolesFromParnerIdWithRoleLevel(partnerId, appId, loggedIn);
+            Assert.Equal(new[] { "Low", "Middle" }, levelRoles.Select(r => r.Name).OrderBy(n => n));
+            Assert.Equal("Open Sub", levelRoles.Single(r => r.Id == roleId).Permissions.Select(p => p.Name + " " + Assert.Single(p.SubPermissions).Name).Single());
             Assert.Equal(new[] { lowerRoleId }, new PartnerBc().GetRolesByFiltersFromParnerId(partnerId, appId, "Baj", true, loggedIn).Select(r => r.Id));
         }
 

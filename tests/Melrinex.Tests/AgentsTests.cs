@@ -370,6 +370,7 @@ namespace Melrinex.Tests
                 Assert.True(ftp.DownloadHasFinished);
                 Assert.Equal(data, File.ReadAllBytes(local));
                 Assert.True(progress > 1);
+                Assert.Equal(data.Length, ftp.TotalDownloadedBytes);
                 Assert.Equal(1, completed);
 
                 File.WriteAllBytes(local, data.Take(7000).ToArray());

@@ -32,7 +32,9 @@ namespace Melrinex.Tests
             Assert.Equal(id, new BloquedIpBc().CreateBloquedIp(new BloquedIpVem { Ip = ip }));
             Assert.True(new BloquedIpBc().IsIpBloqued(ip));
             Assert.Equal(id, new BloquedIpBc().UnBloqueIp(ip));
+            Assert.False(new BloquedIpBc().IsIpBloqued(ip));
             Assert.Equal(id, new BloquedIpBc().BloqueIp(ip));
+            Assert.True(new BloquedIpBc().IsIpBloqued(ip));
             Assert.Equal(new[] { id }, new BloquedIpBc().GetAllBloquedIps().Where(b => b.Ip == ip).Select(b => b.Id));
         }
 
@@ -52,6 +54,7 @@ namespace Melrinex.Tests
 
             AttackHitVem day = Assert.Single(new AttackHitBc().GetAttackHitsByFilters(ip, DateTime.Today, DateTime.Today));
             Assert.Equal(id, day.Id);
+            Assert.Equal(id, Assert.Single(new AttackHitBc().GetAttackHitsByFilters(ip, DateTime.Today.AddDays(-40), DateTime.Today.AddDays(40))).Id);
             Assert.Equal(new[] { "/login", "/page", "/login", "/admin" }, day.InsideHits.Select(h => h.URL));
             Assert.Equal(new[] { "POST", "GET", "POST", "POST" }, day.InsideHits.Select(h => h.Method));
             Assert.Equal("/admin/users", day.InsideHits.Last().RequestedURL);

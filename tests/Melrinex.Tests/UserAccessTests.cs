@@ -65,10 +65,9 @@ namespace Melrinex.Tests
             Assert.Equal(user.Id.ToString(), new UserTokenBc().GetUserByToken(login["Token"])["Id"]);
             Assert.Null(new UserTokenBc().GetUserByToken(Guid.NewGuid().ToString()));
 
-            // A token stored without a due date has expired.
             string stored = Guid.NewGuid().ToString();
             Assert.NotEqual(0, new UserTokenBc().CreateNewUserToken(user.Id, appId, stored, SecuritySetUp.SystemAdmin()));
-            Assert.Null(new UserTokenBc().GetUserByToken(stored));
+            Assert.Equal(user.Id.ToString(), new UserTokenBc().GetUserByToken(stored)["Id"]);
 
             // Failed attempts deactivate the user at MaxAttemptsToDeactiveUser (3); its token is refused then.
             Assert.Null(new UserTokenBc().GetUserByUserLogin(user.UserName, "wrong"));

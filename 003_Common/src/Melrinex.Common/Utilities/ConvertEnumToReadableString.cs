@@ -503,7 +503,7 @@ namespace Melrinex.Common.Utilities
                 case ESatPaymentMethod.NotApply2:
                     return "Not apply";
                 case ESatPaymentMethod.PartialPurchaseDevolution:
-                    return "Devolución parcial de compra";
+                    return "Partial purchase devolution";
                 default:
                     return "";
             }

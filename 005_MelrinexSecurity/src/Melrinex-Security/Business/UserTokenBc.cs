@@ -38,6 +38,7 @@ namespace Melrinex.Security.BC
                     IsActive = true,
                     UserId = partnerId,
                     Token = token,
+                    DueDate = DateTime.Now.AddMonths(1),
                     UpdateDate = DateTime.Now,
                     UpdaterUserId = userVem.Id
                 };

@@ -37,12 +37,8 @@ namespace Melrinex.Security.Repositories
         {
             var result =
                 _securityContext.AttackHits.Where(r => r.Ip == ip
-                                    && r.Day >= fromDay
-                                    && r.Month >= fromMonth
-                                    && r.Year >= fromYear
-                                    && r.Day <= toDay
-                                    && r.Month <= toMonth
-                                    && r.Year <= toYear)
+                                    && r.Year * 10000 + r.Month * 100 + r.Day >= fromYear * 10000 + fromMonth * 100 + fromDay
+                                    && r.Year * 10000 + r.Month * 100 + r.Day <= toYear * 10000 + toMonth * 100 + toDay)
                                     .ToList();
             return result;
         }

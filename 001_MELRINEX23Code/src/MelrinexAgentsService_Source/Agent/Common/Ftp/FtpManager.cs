@@ -317,6 +317,7 @@ namespace Melrinex.Agent.Common.Ftp
                                 {
                                     localFileStream.Write(chunk, 0, readedBytes);
                                     readedBytes = ftpStream.Read(chunk, 0, chunk.Length);
+                                    TotalDownloadedBytes += readedBytes;
 
                                     if (OnDownloadProgressChanged != null)
                                         OnDownloadProgressChanged(this, EventArgs.Empty);

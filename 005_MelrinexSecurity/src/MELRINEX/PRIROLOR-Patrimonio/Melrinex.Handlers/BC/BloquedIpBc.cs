@@ -51,7 +51,7 @@ namespace Melrinex.Security.BC
         public bool IsIpBloqued(string ip)
         {
             BlockedIp hit = _bloquedIpRepository.GetBloquedIpByIp(ip);
-            if (hit != null)
+            if (hit != null && hit.IsBlocked)
                 return true;
 
             return false;

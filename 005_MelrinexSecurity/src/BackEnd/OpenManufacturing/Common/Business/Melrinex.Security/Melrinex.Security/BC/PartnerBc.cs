@@ -347,7 +347,7 @@ namespace Melrinex.Security.BC
                         {
                             if (!consultUser.IsSystemUser && permission.IsSystemPermision)
                             {
-                                break;
+                                continue;
                             }
 
                             var permissionVem = new PermissionVem();
@@ -361,7 +361,7 @@ namespace Melrinex.Security.BC
                                 {
                                     if (!consultUser.IsSystemUser && subPermission.IsSystemPermission)
                                     {
-                                        break;
+                                        continue;
                                     }
                                     var subPermissionVem = new SubPermissionVem();
                                     subPermissionVem.Id = subPermission.Id;
@@ -429,7 +429,7 @@ namespace Melrinex.Security.BC
                         {
                             if (!consultUser.IsSystemUser && permission.IsSystemPermision)
                             {
-                                break;
+                                continue;
                             }
 
                             var permissionVem = new PermissionVem();
@@ -448,7 +448,7 @@ namespace Melrinex.Security.BC
                                 {
                                     if (!consultUser.IsSystemUser && subPermission.IsSystemPermission)
                                     {
-                                        break;
+                                        continue;
                                     }
                                     var subPermissionVem = new SubPermissionVem();
                                     subPermissionVem.Id = subPermission.Id;
