@@ -105,6 +105,8 @@ namespace Melrinex.Tests
 
             Assert.Equal(0, bc.GetStateCodeByStateId(other.Id));
             Assert.Equal(0, bc.GetStateIdBySap("Nada" + u));
+            Assert.Equal(0, bc.GetStateByStateName("Nada" + u));
+            Assert.Equal(0, bc.GetCountryByCountryName("Nada" + u));
             Assert.Equal("", bc.GetSpanishAddressState(-1));
             Assert.Null(bc.GetStateById(-1));
         }
@@ -217,6 +219,7 @@ namespace Melrinex.Tests
             Assert.Equal("03", bc.GetPaymentMethodCodeByName("Transferencia electrónica de fondos"));
             Assert.Equal("Cheque nominativo", bc.GetPaymentMethodNameByCode("02"));
             Assert.Equal("Efectivo ,Tarjeta de Crédito ", bc.GetPaymentMethodNamesByCodeList("01,04"));
+            Assert.Equal("Efectivo ,Tarjeta de Crédito ", bc.GetPaymentMethodNamesByCodeList("01,,04"));
             Assert.DoesNotContain("1000", bc.GetPaymentMethodList(false).Keys);
             Assert.Equal("Descuento Pago", bc.GetPaymentMethodList(true)["1000"]);
             Assert.Equal("Payment discount", bc.GetPaymentMethodList(true, ELANG.English)["1000"]);
@@ -247,6 +250,8 @@ namespace Melrinex.Tests
             Assert.Equal("Pesos", ConvertEnumToReadableString.GetSpanishCurrencyName(ECurrency.MXN));
             Assert.Equal("Efectivo,Cheque nominativo", ConvertEnumToReadableString.GetSpanishSatPaymentMethodTitleForCodeList("01,02,"));
             Assert.Equal("", ConvertEnumToReadableString.GetSpanishSatPaymentMethodTitleForCodeList("01,A2"));
+            Assert.Equal("Efectivo,Cheque nominativo", ConvertEnumToReadableString.GetSpanishSatPaymentMethodTitleForCodeList("01,,02"));
+            Assert.Equal("", ConvertEnumToReadableString.GetSpanishSatPaymentMethodTitleForCodeList(""));
         }
 
         [Fact]
@@ -277,7 +282,7 @@ namespace Melrinex.Tests
             Assert.True(Utilities.IsApproximately(10.001, 10.004, 0.01));
             Assert.False(Utilities.IsApproximately(10.0, 10.5, 0.01));
             Assert.Equal("1.50", Utilities.AddDecimalsToDouble(1.5, 2));
-            Assert.Equal("7", Utilities.AddDecimalsToDouble(7, 2));
+            Assert.Equal("7.00", Utilities.AddDecimalsToDouble(7, 2));
             var error = Utilities.ValidateFields(
                 new System.Collections.Generic.Dictionary<string, string> { { "Nombre", "" } },
                 new System.Collections.Generic.Dictionary<string, string> { { "Monto", "x" } },

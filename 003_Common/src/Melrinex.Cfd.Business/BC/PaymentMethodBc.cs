@@ -60,7 +60,7 @@ namespace Melrinex.Common.BC
     public string GetPaymentMethodNamesByCodeList(string codeList)
     {
       string response = "";
-      var codes = codeList.Split(',');
+      var codes = codeList.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
       foreach (string code in codes)
       {
         var name = (ESatPaymentMethod)Convert.ToInt64(code);

@@ -34,7 +34,9 @@ namespace Melrinex.Common.BC
       if (state == "DF" || state == "df" || state == "D.F." || state == "D.F")
         state = "Distrito Federal";
       var stateFinded = EStatesCountryRepository.GetStateByName(state);
-      return stateFinded.Id;
+      if (stateFinded != null)
+        return stateFinded.Id;
+      return 0;
     }
 
     public long GetCountryByCountryName(string contry)
@@ -42,7 +44,9 @@ namespace Melrinex.Common.BC
       if (contry == "MEXICO" || contry == "Mexico" || contry == "MÉXICO" || contry == "mexico")
         contry = "México";
       var countryFinded = EStatesCountryRepository.GetCountryFromName(contry);
-      return countryFinded.Id;
+      if (countryFinded != null)
+        return countryFinded.Id;
+      return 0;
     }
 
     /// <param name="countryId"> país seleccionado para desplegar los estados que contiene</param>

@@ -513,7 +513,7 @@ namespace Melrinex.Common.Utilities
         {
             string paymentModeTitles = "";
             if (paymentModes.Any(x => Char.IsLetter(x))) { return ""; }
-            string[] paymentModesArray = paymentModes.Trim(',').Split(',');
+            string[] paymentModesArray = paymentModes.Trim(',').Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
 
 
             foreach (string paymentModeCode in paymentModesArray)

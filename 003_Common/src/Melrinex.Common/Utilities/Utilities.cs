@@ -158,7 +158,7 @@ namespace Melrinex.Common.Utilities
             }
             catch (System.Exception)
             {
-                return split[0];
+                return decimals > 0 && value % 1 == 0 ? split[0] + "." + new string('0', decimals) : split[0];
             }
         }
 
