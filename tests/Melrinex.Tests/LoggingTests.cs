@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
 using Melrinex.Logging.BC;
+using Melrinex.Logging.EDM;
+using Melrinex.Logging.Repository;
 using Melrinex.Logging.Type;
 using Melrinex.Logging.VEM;
 using Xunit;
@@ -55,6 +57,16 @@ namespace Melrinex.Tests
             Assert.Equal(5, byObject.PartnerId);
             Assert.Equal(new[] { "a", "b" }, byObject.CommentList.OrderBy(c => c.Key).Select(c => c.Value["Comment"]));
             Assert.Null(bc.GetObjectLogByObjectId(900010, (long)EEntitiyType.Allowance, month, year));
+
+            var repository = new ObjectLogRepository(new LoggingEntities());
+            Assert.Equal(900010, Assert.Single(repository.GetObjectLogByFilters(0, 0, 1, 900010, (long)EEntitiyType.User)).ObjectId);
+            Assert.Equal(900010, Assert.Single(repository.GetObjectLogByFilters(0, appId, 1, 900010, (long)EEntitiyType.User)).ObjectId);
+            Assert.Equal(900010, Assert.Single(repository.GetObjectLogByFilters(5, appId, 1, 900010, (long)EEntitiyType.User)).ObjectId);
+
+            bc.AddOrUpdateObjectLog(900013, "<Log><Entry Date=\"2026-01-10T10:00:00\" Comment=\"e\" /><Entry Date=\"2026-01-10T10:00:00\" Comment=\"f\" /></Log>", EEntitiyType.Allowance, null, appId, 3, 7);
+            var sameDate = bc.GetObjectLogByObjectId(900013, (long)EEntitiyType.Allowance, month, year).CommentList;
+            Assert.Equal(new[] { "e", "f" }, sameDate.OrderBy(c => c.Key).Select(c => c.Value["Comment"]));
+            Assert.Equal(new DateTime(2026, 1, 10, 10, 0, 0), sameDate.Keys.Min());
         }
 
         [Fact]

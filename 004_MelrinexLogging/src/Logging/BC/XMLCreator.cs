@@ -27,9 +27,10 @@ namespace Melrinex.Logging.BC
                     if (xmlAttribute.LocalName == "Date")
                         date = Convert.ToDateTime(xmlAttribute.Value);
                 }
-                DateTime date2 = date.AddMilliseconds(DateTime.Now.Millisecond);
-                if (!objectLogVem.CommentList.ContainsKey(date2))
-                    objectLogVem.CommentList.Add(date2, commentsDic);
+                DateTime date2 = date;
+                while (objectLogVem.CommentList.ContainsKey(date2))
+                    date2 = date2.AddTicks(1);
+                objectLogVem.CommentList.Add(date2, commentsDic);
             }
         }
     }

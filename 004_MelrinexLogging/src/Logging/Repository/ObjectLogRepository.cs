@@ -86,14 +86,14 @@ namespace Melrinex.Logging.Repository
                             {
                                 objectLogs = (from o in _securityEntities.Log
                                               where o.ObjectType == objectType && o.ObjectId == objectId
-                                                    && o.BranchId == 0 && o.AppId == 0 && o.PartnerId == 0
+                                                    && o.BranchId == branchId && o.AppId == appId && o.PartnerId == partnerId
                                               select o).Take(500).ToList();
                             }
                             else
                             {
                                 objectLogs = (from o in _securityEntities.Log
                                               where o.ObjectId == objectId
-                                                    && o.BranchId == 0 && o.AppId == 0 && o.PartnerId == 0
+                                                    && o.BranchId == branchId && o.AppId == appId && o.PartnerId == partnerId
                                               select o).Take(500).ToList();
                             }
                         }
@@ -103,13 +103,13 @@ namespace Melrinex.Logging.Repository
                             {
                                 objectLogs = (from o in _securityEntities.Log
                                               where o.ObjectType == objectType
-                                                    && o.BranchId == 0 && o.AppId == 0 && o.PartnerId == 0
+                                                    && o.BranchId == branchId && o.AppId == appId && o.PartnerId == partnerId
                                               select o).Take(500).ToList();                                
                             }
                             else
                             {
                                 objectLogs = (from o in _securityEntities.Log
-                                              where o.BranchId == 0 && o.AppId == 0 && o.PartnerId == 0
+                                              where o.BranchId == branchId && o.AppId == appId && o.PartnerId == partnerId
                                               select o).Take(500).ToList();
                             }
                         }                        
@@ -122,14 +122,14 @@ namespace Melrinex.Logging.Repository
                             {
                                 objectLogs = (from o in _securityEntities.Log
                                               where o.ObjectType == objectType && o.ObjectId == objectId
-                                                    && o.AppId == 0 && o.PartnerId == 0
+                                                    && o.AppId == appId && o.PartnerId == partnerId
                                               select o).Take(500).ToList();
                             }
                             else
                             {
                                 objectLogs = (from o in _securityEntities.Log
                                               where o.ObjectId == objectId
-                                                    && o.AppId == 0 && o.PartnerId == 0
+                                                    && o.AppId == appId && o.PartnerId == partnerId
                                               select o).Take(500).ToList();
                             }
                         }
@@ -139,13 +139,13 @@ namespace Melrinex.Logging.Repository
                             {
                                 objectLogs = (from o in _securityEntities.Log
                                               where o.ObjectType == objectType
-                                                    && o.AppId == 0 && o.PartnerId == 0
+                                                    && o.AppId == appId && o.PartnerId == partnerId
                                               select o).Take(500).ToList();
                             }
                             else
                             {
                                 objectLogs = (from o in _securityEntities.Log
-                                              where o.AppId == 0 && o.PartnerId == 0
+                                              where o.AppId == appId && o.PartnerId == partnerId
                                               select o).Take(500).ToList();
                             }
                         }
@@ -161,14 +161,14 @@ namespace Melrinex.Logging.Repository
                             {
                                 objectLogs = (from o in _securityEntities.Log
                                               where o.ObjectType == objectType && o.ObjectId == objectId
-                                                    && o.BranchId == 0 && o.PartnerId == 0
+                                                    && o.BranchId == branchId && o.PartnerId == partnerId
                                               select o).Take(500).ToList();
                             }
                             else
                             {
                                 objectLogs = (from o in _securityEntities.Log
                                               where o.ObjectId == objectId
-                                                    && o.BranchId == 0 && o.PartnerId == 0
+                                                    && o.BranchId == branchId && o.PartnerId == partnerId
                                               select o).Take(500).ToList();
                             }
                         }
@@ -178,13 +178,13 @@ namespace Melrinex.Logging.Repository
                             {
                                 objectLogs = (from o in _securityEntities.Log
                                               where o.ObjectType == objectType
-                                                    && o.BranchId == 0 && o.PartnerId == 0
+                                                    && o.BranchId == branchId && o.PartnerId == partnerId
                                               select o).Take(500).ToList();
                             }
                             else
                             {
                                 objectLogs = (from o in _securityEntities.Log
-                                              where o.BranchId == 0 && o.PartnerId == 0
+                                              where o.BranchId == branchId && o.PartnerId == partnerId
                                               select o).Take(500).ToList();
                             }
                         }
@@ -197,14 +197,14 @@ namespace Melrinex.Logging.Repository
                             {
                                 objectLogs = (from o in _securityEntities.Log
                                               where o.ObjectType == objectType && o.ObjectId == objectId
-                                                    && o.PartnerId == 0
+                                                    && o.PartnerId == partnerId
                                               select o).Take(500).ToList();
                             }
                             else
                             {
                                 objectLogs = (from o in _securityEntities.Log
                                               where o.ObjectId == objectId
-                                                    && o.PartnerId == 0
+                                                    && o.PartnerId == partnerId
                                               select o).Take(500).ToList();
                             }
                         }
@@ -214,13 +214,13 @@ namespace Melrinex.Logging.Repository
                             {
                                 objectLogs = (from o in _securityEntities.Log
                                               where o.ObjectType == objectType
-                                                    && o.PartnerId == 0
+                                                    && o.PartnerId == partnerId
                                               select o).Take(500).ToList();
                             }
                             else
                             {
                                 objectLogs = (from o in _securityEntities.Log
-                                              where o.PartnerId == 0
+                                              where o.PartnerId == partnerId
                                               select o).Take(500).ToList();
                             }
                         }
@@ -239,14 +239,14 @@ namespace Melrinex.Logging.Repository
                             {
                                 objectLogs = (from o in _securityEntities.Log
                                               where o.ObjectType == objectType && o.ObjectId == objectId
-                                                    && o.BranchId == 0 && o.AppId == 0
+                                                    && o.BranchId == branchId && o.AppId == appId
                                               select o).Take(500).ToList();
                             }
                             else
                             {
                                 objectLogs = (from o in _securityEntities.Log
                                               where o.ObjectId == objectId
-                                                    && o.BranchId == 0 && o.AppId == 0 
+                                                    && o.BranchId == branchId && o.AppId == appId 
                                               select o).Take(500).ToList();
                             }
                         }
@@ -256,13 +256,13 @@ namespace Melrinex.Logging.Repository
                             {
                                 objectLogs = (from o in _securityEntities.Log
                                               where o.ObjectType == objectType
-                                                    && o.BranchId == 0 && o.AppId == 0
+                                                    && o.BranchId == branchId && o.AppId == appId
                                               select o).Take(500).ToList();
                             }
                             else
                             {
                                 objectLogs = (from o in _securityEntities.Log
-                                              where o.BranchId == 0 && o.AppId == 0
+                                              where o.BranchId == branchId && o.AppId == appId
                                               select o).Take(500).ToList();
                             }
                         }
@@ -275,14 +275,14 @@ namespace Melrinex.Logging.Repository
                             {
                                 objectLogs = (from o in _securityEntities.Log
                                               where o.ObjectType == objectType && o.ObjectId == objectId
-                                                    && o.AppId == 0
+                                                    && o.AppId == appId
                                               select o).Take(500).ToList();
                             }
                             else
                             {
                                 objectLogs = (from o in _securityEntities.Log
                                               where o.ObjectId == objectId
-                                                    && o.AppId == 0
+                                                    && o.AppId == appId
                                               select o).Take(500).ToList();
                             }
                         }
@@ -292,13 +292,13 @@ namespace Melrinex.Logging.Repository
                             {
                                 objectLogs = (from o in _securityEntities.Log
                                               where o.ObjectType == objectType
-                                                    && o.AppId == 0
+                                                    && o.AppId == appId
                                               select o).Take(500).ToList();
                             }
                             else
                             {
                                 objectLogs = (from o in _securityEntities.Log
-                                              where o.AppId == 0
+                                              where o.AppId == appId
                                               select o).Take(500).ToList();
                             }
                         }
@@ -314,14 +314,14 @@ namespace Melrinex.Logging.Repository
                             {
                                 objectLogs = (from o in _securityEntities.Log
                                               where o.ObjectType == objectType && o.ObjectId == objectId
-                                                    && o.BranchId == 0
+                                                    && o.BranchId == branchId
                                               select o).Take(500).ToList();
                             }
                             else
                             {
                                 objectLogs = (from o in _securityEntities.Log
                                               where o.ObjectId == objectId
-                                                    && o.BranchId == 0
+                                                    && o.BranchId == branchId
                                               select o).Take(500).ToList();
                             }
                         }
@@ -331,13 +331,13 @@ namespace Melrinex.Logging.Repository
                             {
                                 objectLogs = (from o in _securityEntities.Log
                                               where o.ObjectType == objectType
-                                                    && o.BranchId == 0
+                                                    && o.BranchId == branchId
                                               select o).Take(500).ToList();
                             }
                             else
                             {
                                 objectLogs = (from o in _securityEntities.Log
-                                              where o.BranchId == 0
+                                              where o.BranchId == branchId
                                               select o).Take(500).ToList();
                             }
                         }

@@ -25,9 +25,10 @@ namespace Melrinex.Logging.BC
 
         public void AddOrUpdateObjectLog(ObjectLogVem objectLogVem)
         {
-            int month = DateTime.Now.Month;
+            DateTime now = DateTime.Now;
+            int month = now.Month;
 
-            int year = DateTime.Now.Year;
+            int year = now.Year;
             Log objectLog = _objectLogRepository.GetObjectLogByObjectId(objectLogVem.ObjectId, objectLogVem.ObjectType, month, year);
             if (objectLog == null)
             {

@@ -1,3 +1,4 @@
 using System.Data.Objects.DataClasses;
 
 [assembly: EdmSchemaAttribute()]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Melrinex.Tests")]
