@@ -378,6 +378,9 @@ namespace Melrinex.Tests
                 resume.Download();
                 Assert.Equal(data, File.ReadAllBytes(local));
                 Assert.Equal(20000, resume.GetFileSize(server.Url + "data.bin"));
+                File.WriteAllBytes(Path.Combine(server.Folder, "my data.bin"), data.Take(5).ToArray());
+                Assert.Equal(5, resume.GetFileSize(server.Url + "my data.bin"));
+                resume.DeleteFile(server.Url + "my data.bin");
 
                 var upload = new FtpManager(server.Url, local, server.Url + "up.bin", 2, 30, server.User, server.Password, true, false);
                 int uploaded = 0;

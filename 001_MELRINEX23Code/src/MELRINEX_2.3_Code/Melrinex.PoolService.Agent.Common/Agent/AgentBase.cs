@@ -45,7 +45,7 @@ namespace Melrinex.Agent.Common.Agent
             AgentBc agentBc = new AgentBc();
             agentBc.UpdateAgentRunStateById(_agentId, EAgentRunState.Sleeping);
             long totalLoops = _waitTime / 5000;
-            for (int i = 0; i <= totalLoops; i++)
+            for (int i = 0; i < totalLoops; i++)
             {
                 Thread.Sleep(5000);
                 VerifyAgentData();

@@ -23,7 +23,10 @@ namespace Melrinex.Agent.Common.Agent
                 _hasHandle = true;
             }
             if (!_hasHandle)
+            {
+                _mutex.Close();
                 throw new TimeoutException("Timeout waiting for exclusive access on SingleGlobalInstance: " + name);
+            }
         }
 
         public void Dispose()

@@ -407,7 +407,7 @@ namespace Melrinex.Agent.Common.Ftp
                         {
                             totalTime += _triesDuration[triesUsed];
                         }
-                        AverageTimeWhenDownloadFailed = totalTime.Milliseconds;
+                        AverageTimeWhenDownloadFailed = (int)(totalTime.TotalSeconds / _triesDuration.Length);
                         OnDownloadFailed(this, EventArgs.Empty);
                     }
                 }
@@ -567,7 +567,7 @@ namespace Melrinex.Agent.Common.Ftp
                         {
                             totalTime += _triesDuration[triesUsed];
                         }
-                        AverageTimeWhenDownloadFailed = totalTime.Milliseconds;
+                        AverageTimeWhenDownloadFailed = (int)(totalTime.TotalSeconds / _triesDuration.Length);
                         OnDownloadFailed(this, EventArgs.Empty);
                     }
                     throw new Exception("Download Fail: " + exceptionMessage);
@@ -638,6 +638,7 @@ namespace Melrinex.Agent.Common.Ftp
                     System.IO.Stream ftpStream = uploadFtpConnection.GetRequestStream();
                     #endregion
 
+                    using (ftpStream)
                     using (System.IO.FileStream localFileStream = new System.IO.FileStream(TargetFileLocalPath, System.IO.FileMode.Open))
                     {
                         // <summary>Sets the position of the file in local, if the file already existed in the Ftp server then the file will continue downloading from the point it was left</summary>
@@ -758,7 +759,7 @@ namespace Melrinex.Agent.Common.Ftp
                         {
                             totalTime += _triesDuration[triesUsed];
                         }
-                        AverageTimeWhenDownloadFailed = totalTime.Milliseconds;
+                        AverageTimeWhenDownloadFailed = (int)(totalTime.TotalSeconds / _triesDuration.Length);
                         OnUploadFailed(this, EventArgs.Empty);
                     }
                     throw new Exception("Upload Fail: " + exceptionMessage);
@@ -814,16 +815,21 @@ namespace Melrinex.Agent.Common.Ftp
             System.IO.Stream streamFile = response.GetResponseStream();
             System.IO.StreamReader streamReaderFIle = new System.IO.StreamReader(streamFile);
 
-            string file = streamReaderFIle.ReadLine();
-            while (file != null)
+            try
             {
-                files.Add(file);
-                file = streamReaderFIle.ReadLine();
+                string file = streamReaderFIle.ReadLine();
+                while (file != null)
+                {
+                    files.Add(file);
+                    file = streamReaderFIle.ReadLine();
+                }
             }
-
-            streamFile.Close();
-            streamReaderFIle.Close();
-            response.Close();
+            finally
+            {
+                streamFile.Close();
+                streamReaderFIle.Close();
+                response.Close();
+            }
 
             return files;
         }
@@ -847,16 +853,21 @@ namespace Melrinex.Agent.Common.Ftp
             System.IO.Stream streamFile = response.GetResponseStream();
             System.IO.StreamReader streamReaderFIle = new System.IO.StreamReader(streamFile);
 
-            string file = streamReaderFIle.ReadLine();
-            while (file != null)
+            try
             {
-                files.Add(file);
-                file = streamReaderFIle.ReadLine();
+                string file = streamReaderFIle.ReadLine();
+                while (file != null)
+                {
+                    files.Add(file);
+                    file = streamReaderFIle.ReadLine();
+                }
             }
-
-            streamFile.Close();
-            streamReaderFIle.Close();
-            response.Close();
+            finally
+            {
+                streamFile.Close();
+                streamReaderFIle.Close();
+                response.Close();
+            }
 
             return files;
         }
@@ -899,8 +910,11 @@ namespace Melrinex.Agent.Common.Ftp
                 response.Close();
                 return true;
             }
-            catch (Exception)
+            catch (WebException ex)
             {
+                FtpWebResponse response = ex.Response as FtpWebResponse;
+                if (response == null || response.StatusCode != FtpStatusCode.ActionNotTakenFileUnavailable)
+                    throw;
                 return false;
             }
         }
@@ -948,8 +962,8 @@ namespace Melrinex.Agent.Common.Ftp
         private FtpWebRequest CreateConnectionToFtpServer(
             string ftpUrl, string userName, string password, int timeOut, bool keepAlive, bool usePassive, bool enableSsl)
         {
-            ftpUrl = ftpUrl.Replace(" ", "").Trim();
-            if (!(ftpUrl.Contains("ftps") && ftpUrl.Contains("sftp")))
+            ftpUrl = ftpUrl.Trim();
+            if (!(ftpUrl.Contains("ftps") || ftpUrl.Contains("sftp")))
             {
                 Uri testUri = new Uri(ftpUrl);
                 ftpUrl = testUri.ToString();
