@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Melrinex.Security.BC;
+using Melrinex.Security.EDM;
 using Melrinex.Security.Exception;
+using Melrinex.Security.Repositories;
 using Melrinex.Security.VEM;
 using Xunit;
 
@@ -41,6 +43,10 @@ namespace Melrinex.Tests
             PartnerVem withRoles = new PartnerBc().CreateNewPartnerToZalvavexTech(SecuritySetUp.Unique("Partner"), true, appId, 1);
             Assert.Equal(2, new PartnerBc().GetRolesFromParnerByPartnerIdAndApplicartionId(withRoles.Id, appId, admin).Count);
             PartnerVem site = new PartnerBc().CreateNewPartnerForTelrerexSite(SecuritySetUp.Unique("Site"), appId, 1);
+            Assert.NotEqual(0, new PartnerBc().CreateNewPartner(SecuritySetUp.Unique("Partner"), SecuritySetUp.CreateApplication(), 1).Id);
+            var partnerRepository = new PartnerRepository(new SecurityEntities());
+            Assert.Equal(new[] { roles[1].Id }, partnerRepository.GetPartnerRolesByStatus(partner.Id, true).Select(r => r.Id));
+            Assert.Empty(partnerRepository.GetPartnerRolesByStatus(partner.Id, false));
             Assert.Empty(new PartnerBc().GetRolesFromParnerByPartnerIdAndApplicartionId(site.Id, appId, admin));
             PartnerVem distributed = new PartnerBc().CreateNewPartnerToZalvavexTechByDistributor(SecuritySetUp.Unique("Dist"), true, 0, 1);
             Assert.Equal(distributed.Name, new PartnerBc().GetPartnersName(distributed.Id));
@@ -87,6 +93,14 @@ namespace Melrinex.Tests
             PartnerVem read = new PartnerBc().GetPartnerById(otherPartnerId);
             Assert.Equal(new object[] { name, true, "System Administrator" }, new object[] { read.Name, read.IsActive, read.UpdaterName });
             Assert.Throws<SecurityFriendlyException>(() => new PartnerBc().UpdatePartnerInfo(new PartnerVem { Id = otherPartnerId }, admin));
+
+            // The active partners of a user leave out a deactivated one.
+            var context = new SecurityEntities();
+            context.Partners.Single(p => p.Id == otherPartnerId).IsActive = false;
+            context.SaveChanges();
+            List<long> userPartners = new UserRepository(new SecurityEntities()).GetUserPartners(1).Select(p => p.Id).ToList();
+            Assert.Contains(partnerId, userPartners);
+            Assert.DoesNotContain(otherPartnerId, userPartners);
         }
 
         [Fact]
@@ -187,6 +201,7 @@ namespace Melrinex.Tests
             Assert.Contains(new BranchBc().GetAllOutletBranch(user), b => b.Id == branchId);
             Assert.Equal(name, new BranchBc().GetOutletBranchById(branchId, user).Name);
 
+            Assert.Throws<SecurityFriendlyException>(() => new BranchBc().AddBranchToSystemUsers(branchId, SecuritySetUp.LoggedIn(long.MaxValue, appId, partnerId, roleId)));
             new BranchBc().AddBranchToSystemUsers(branchId, admin);
             Assert.Contains(new UserBc().GetBranchFromUserId(1, appId, partnerId), b => b.Id == branchId);
             Assert.Throws<SecurityFriendlyException>(() => new BranchBc().DeactivateBranchById(long.MaxValue, user));
@@ -210,7 +225,9 @@ namespace Melrinex.Tests
             Assert.Equal(new[] { partnerId }, new ApplicationBc().GetPartnersFromAppByFilters(true, "", appId, admin).Select(p => p.Id));
             Assert.Equal(new[] { user.Id }, new ApplicationBc().GetUsersFromPartnerByFilters(true, "", "", appId, admin).Select(u => u.Id));
 
+            Assert.Throws<SecurityFriendlyException>(() => bc.DeactivateApplicationById(appId, loggedIn));
             bc.DeactivateApplicationById(appId, admin);
+            Assert.Throws<SecurityFriendlyException>(() => bc.ActivateApplicationById(appId, loggedIn));
             Assert.Equal(new[] { appId }, new ApplicationBc().GetAppByFilters(name, false, admin).Select(a => a.Id));
             Assert.DoesNotContain(new ApplicationBc().GetAllActiveList(admin), a => a.Id == appId);
             bc.ActivateApplicationById(appId, admin);

@@ -245,6 +245,7 @@ namespace Melrinex.Tests
             LoggedInUserVem user = SecuritySetUp.LoggedIn(SecuritySetUp.CreateUser(partnerId, roleId).Id, appId, partnerId, roleId);
             Assert.Throws<SecurityFriendlyException>(() => new SubPermissionBc().CreateNewSubPermission(new SubPermissionVem { Name = "User", CodeName = SecuritySetUp.Unique("SUB") }, user));
             Assert.Throws<SecurityFriendlyException>(() => new SubPermissionBc().DeactivateSubPermissionById(subId, user));
+            Assert.Throws<SecurityFriendlyException>(() => new SubPermissionBc().UpdateSubpermissionInfo(new SubPermissionVem { Id = subId, Name = "User", CodeName = "User" }, user));
         }
 
         [Fact]

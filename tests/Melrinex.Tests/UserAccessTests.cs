@@ -28,6 +28,7 @@ namespace Melrinex.Tests
             Assert.Equal(new[] { 2, appId, partnerId }, new[] { seats.NumberOfUsers, seats.ApplicationId, seats.PartnerId });
             Assert.True(seats.IsActive);
             Assert.Throws<SecurityFriendlyException>(() => bc.CreateOrUpdateUsersApplication(new UsersApplicationVem { NumberOfUsers = 9 }, appId, partnerId, manager));
+            Assert.Throws<SecurityFriendlyException>(() => bc.DeactivateUsersApplicationsByAppAndPartner(appId, partnerId, manager));
 
             // The manager and one user take both seats: a further user is refused, and so is activating one.
             UserVem user = SecuritySetUp.CreateUser(partnerId, roleId);
@@ -69,7 +70,9 @@ namespace Melrinex.Tests
             Assert.NotEqual(0, new UserTokenBc().CreateNewUserToken(user.Id, appId, stored, SecuritySetUp.SystemAdmin()));
             Assert.Equal(user.Id.ToString(), new UserTokenBc().GetUserByToken(stored)["Id"]);
 
-            // Failed attempts deactivate the user at MaxAttemptsToDeactiveUser (3); its token is refused then.
+            // Failed attempts deactivate the user at MaxAttemptsToDeactiveUser (3), a success in between starts the count again; its token is refused then.
+            Assert.Null(new UserTokenBc().GetUserByUserLogin(user.UserName, "wrong"));
+            Assert.NotNull(new UserTokenBc().GetUserByUserLogin(user.UserName, user.Password));
             Assert.Null(new UserTokenBc().GetUserByUserLogin(user.UserName, "wrong"));
             Assert.Null(new UserTokenBc().GetUserByUserLogin(user.UserName, "wrong"));
             var locked = Assert.Throws<SecurityFriendlyException>(() => new UserTokenBc().GetUserByUserLogin(user.UserName, "wrong"));

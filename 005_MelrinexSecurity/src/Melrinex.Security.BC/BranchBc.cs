@@ -124,6 +124,8 @@ namespace Melrinex.Security.BC
 
         public void AddBranchToSystemUsers(long branchId, LoggedInUserVem loggedInUserVem)
         {
+            var userBc = new UserBc();
+            var loggedInUser = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
             var users = _userRepository.GetActiveSystemUsers();
             var branch = _branchRepository.GetBranchById(branchId);
             if (branch != null)

@@ -98,6 +98,7 @@ namespace Melrinex.Security.BC
                 }
                 return null;
             }
+            logInUser.FailedPasswordAttempts = 0;
             return GetOrCreateTokenByUser(logInUser);
         }
 

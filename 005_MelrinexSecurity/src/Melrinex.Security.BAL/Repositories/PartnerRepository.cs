@@ -124,11 +124,11 @@ namespace Melrinex.Security.Repositories
 
         internal List<Role> GetPartnerRolesByStatus(long partnerId, bool status)
         {
-            var partner = (from p in SecurityContext.Partners
+            var roles = (from p in SecurityContext.Partners
                            from r in p.Roles
                            where p.Id == partnerId && r.IsActive == status && r.IsSystemRole == false
-                           select p).FirstOrDefault();
-            return partner.Roles.ToList();
+                           select r).ToList();
+            return roles;
         }
 
         internal void UpdatePartner()

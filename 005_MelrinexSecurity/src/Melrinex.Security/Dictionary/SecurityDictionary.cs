@@ -118,8 +118,8 @@ namespace Melrinex.Security.Dictionary
                         : "You cannot change the partner name for an empty value (" + param1 + ") or there is no partner with the Id (" + param2 + ")";                
                 case 306:
                     return elan != ELANG.English
-                        ? "El usuario con id (" + param2 + " - " + param2 + ") no es usuario de sistema"
-                        : "The user id: (" + param2 + " - " + param2 + ") is not system user";
+                        ? "El usuario con id (" + param1 + " - " + param2 + ") no es usuario de sistema"
+                        : "The user id: (" + param1 + " - " + param2 + ") is not system user";
                 case 401:
                     return elan != ELANG.English
                         ? "Por favor, para continuar, configure en consola la fecha inicial de operaciones de este partner."

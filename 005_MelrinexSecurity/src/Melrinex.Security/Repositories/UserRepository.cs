@@ -99,12 +99,12 @@ namespace Melrinex.Security.Repositories
 
         internal List<Partner> GetUserPartners(long id)
         {
-            var user = SecurityContext.Users
+            var partners = SecurityContext.Users
                 .SelectMany(u => u.Partners, (u, p) => new {u, p})
                 .Where(h => h.u.Id == id && h.p.IsActive)
-                .Select(h => h.u)
-                .FirstOrDefault();
-            return user.Partners.ToList();
+                .Select(h => h.p)
+                .ToList();
+            return partners;
         }
 
         internal List<User> GetSystemUsers()

@@ -472,6 +472,9 @@ namespace Melrinex.Security.BC
         {
             var userBc = new UserBc();
             userBc.ReturnUserBasicsIfValid(loggedInUserVem);
+            User loggedInUser = UserRepository.GetUserById(loggedInUserVem.UserId);
+            if (!(loggedInUser.IsSystemUser && loggedInUser.IsActive))
+                throw new SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(105, loggedInUserVem));
 
             EDM.Application applicationEntity = ApplicationRepository.GetAppById(applicationId);
 
@@ -495,6 +498,9 @@ namespace Melrinex.Security.BC
         {
             var userBc = new UserBc();
             userBc.ReturnUserBasicsIfValid(loggedInUserVem);
+            User loggedInUser = UserRepository.GetUserById(loggedInUserVem.UserId);
+            if (!(loggedInUser.IsSystemUser && loggedInUser.IsActive))
+                throw new SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(105, loggedInUserVem));
 
             EDM.Application applicationEntity = ApplicationRepository.GetAppById(applicationId);
 

@@ -6,6 +6,7 @@ using System.Xml.Serialization;
 using Melrinex.Security.EDM;
 
 [assembly: EdmSchemaAttribute()]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Melrinex.Tests")]
 [assembly: EdmRelationshipAttribute("Melrinex.SecurityModel", "User_Role", "User", RelationshipMultiplicity.Many, typeof(User), "Role", RelationshipMultiplicity.Many, typeof(Role))]
 [assembly: EdmRelationshipAttribute("Melrinex.SecurityModel", "Partner_User", "Partner", RelationshipMultiplicity.Many, typeof(Partner), "User", RelationshipMultiplicity.Many, typeof(User))]
 [assembly: EdmRelationshipAttribute("Melrinex.SecurityModel", "Branch_User", "Branch", RelationshipMultiplicity.Many, typeof(Branch), "User", RelationshipMultiplicity.Many, typeof(User))]

@@ -69,6 +69,8 @@ namespace Melrinex.Security.BC
             if (sysUser.IsSystemUser && sysUser.IsActive)
             {
                 var thenUsersApplication = this._usersApplicationRepository.GetUsersApplicationById(usersApplicationId);
+                if (thenUsersApplication == null)
+                    throw new Exception.SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(604, loggedInUserVem));
 
                 thenUsersApplication.NumberOfUsers = theUsersApplication.NumberOfUsers;
                 thenUsersApplication.UpdateDate = DateTime.Now;
@@ -172,6 +174,10 @@ namespace Melrinex.Security.BC
 
         public void DeactivateUsersApplicationsByAppAndPartner(long appId, long partnerId, LoggedInUserVem loggedInUserVem)
         {
+            var sysUser = this._userRepository.GetUserById(loggedInUserVem.UserId);
+            if (!(sysUser.IsSystemUser && sysUser.IsActive))
+                throw new Exception.SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(608, loggedInUserVem));
+
             var usersApplications = _usersApplicationRepository.GetUsersApplicationsByAppAndPartner(appId, partnerId);
 
             if (usersApplications != null)
@@ -199,6 +205,8 @@ namespace Melrinex.Security.BC
             userBc.ReturnUserBasicsIfValid(loggedInUserVem);
 
             var usersApplication = this._usersApplicationRepository.GetUsersApplicationById(usersApplicationId);
+            if (usersApplication == null)
+                throw new Exception.SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(604, loggedInUserVem));
             usersApplicationVem.Id = usersApplication.Id;
             usersApplicationVem.NumberOfUsers = usersApplication.NumberOfUsers;
 

@@ -60,6 +60,8 @@ namespace Melrinex.Security.BC
         public long UnBloqueIp(string ip)
         {
             BlockedIp hit = _bloquedIpRepository.GetBloquedIpByIp(ip);
+            if (hit == null)
+                return 0;
             hit.IsBlocked = false;
             hit.UpdateDate = DateTime.Now;
             _bloquedIpRepository.UpdateBloquedIp();
@@ -69,6 +71,8 @@ namespace Melrinex.Security.BC
         public long BloqueIp(string ip)
         {
             BlockedIp hit = _bloquedIpRepository.GetBloquedIpByIp(ip);
+            if (hit == null)
+                return CreateBloquedIp(new BloquedIpVem { Ip = ip });
             hit.IsBlocked = true;
             hit.UpdateDate = DateTime.Now;
             _bloquedIpRepository.UpdateBloquedIp();

@@ -190,6 +190,9 @@ namespace Melrinex.Security.BC
 
             var userBc = new UserBc();
             UserVem userVem = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
+            User user = _userRepository.GetUserById(loggedInUserVem.UserId);
+            if (!(user.IsSystemUser && user.IsActive))
+                throw new SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(702, loggedInUserVem));
 
             SubPermission subPermission = _subPermissionRepository.GetSubPermissionOrDeactivatedSubpermissionById(subPermissionVem.Id);
             if (subPermission != null)

@@ -513,6 +513,7 @@ namespace Melrinex.Security.BC
         {
             Role systemRole = PartnerRepository.GetPartnerSystemRoleByApplication(partnerId, appId);
             UserBc UserBc = new UserBc();
+            if (systemRole != null)
             UserBc.AddRolesToSystemUsers(systemRole.Id);
 
         }
