@@ -67,6 +67,7 @@ namespace Melrinex.Tests
             levelZero.RoleLevel = 3;
             Assert.Throws<SecurityFriendlyException>(() => bc.CreateRole(levelZero, appId, partnerId, user));
             Assert.Throws<SecurityFriendlyException>(() => bc.DeactivateRole(roleId, user));
+            Assert.NotEqual(0, bc.CreateRoleAndCheckIfSystemRole(new RoleVem { Name = "Bare", CodeName = SecuritySetUp.Unique("BARE"), Description = "No permission list", RoleLevel = 4 }, appId, partnerId, admin));
         }
 
         [Fact]
@@ -95,6 +96,9 @@ namespace Melrinex.Tests
             Assert.Equal(new[] { permissionId }, new RoleBc().GetRoleById(cloneId, admin).Permissions.Select(p => p.Id));
             Assert.Contains(new RoleBc().GetRoleLisFtByCategoryId(categoryId, admin), r => r.Id == cloneId);
             Assert.Equal(new[] { cloneId, roleId }.OrderBy(i => i), new RoleBc().GetLiteRolesByPermisionId(permissionId, admin).Select(r => r.Id).Where(i => i != copyId).OrderBy(i => i));
+            // A clone of a missing role is refused and leaves no role behind.
+            Assert.Throws<SecurityFriendlyException>(() => new RoleBc().CloneRole(long.MaxValue, appId, new RoleVem { Name = "Lost", CodeName = cloneCode + "X", Description = "Clone", RoleLevel = 6, PartnerId = partnerId }, admin));
+            Assert.Equal(0, new RoleBc().GetRoleIdByCode(cloneCode + "X", appId, partnerId));
         }
 
         [Fact]
@@ -202,6 +206,12 @@ namespace Melrinex.Tests
             bc.DeassignatePermisionFromRole(permissionId, roleId, admin);
             Assert.Empty(new PermissionBc().GetPermissionsInRoleByRoleId(appId, roleId, partnerId, admin));
 
+            // Without an existing category and role no permission is stored.
+            var lost = new PermissionVem { Name = "Lost", CodeName = SecuritySetUp.Unique("LOST"), Description = "Lost", AppId = appId };
+            Assert.Throws<SecurityFriendlyException>(() => new PermissionBc().CreateNewPermissionWithCategory(lost, long.MaxValue, roleId, admin));
+            Assert.Throws<SecurityFriendlyException>(() => new PermissionBc().CreateNewPermissionWithCategory(lost, categoryId, long.MaxValue, admin));
+            Assert.DoesNotContain(new PermissionBc().GetPermissionsForAppByAppId(appId, admin), p => p.CodeName == lost.CodeName);
+
             LoggedInUserVem user = SecuritySetUp.LoggedIn(SecuritySetUp.CreateUser(partnerId, roleId).Id, appId, partnerId, roleId);
             Assert.Throws<SecurityFriendlyException>(() => new PermissionBc().CreateNewPermission(new PermissionVem { Name = "x", CodeName = "x", AppId = appId }, user));
             Assert.Throws<SecurityFriendlyException>(() => new PermissionBc().DeactivatePermissionById(long.MaxValue, admin));
@@ -245,6 +255,14 @@ namespace Melrinex.Tests
             LoggedInUserVem user = SecuritySetUp.LoggedIn(SecuritySetUp.CreateUser(partnerId, roleId).Id, appId, partnerId, roleId);
             Assert.Throws<SecurityFriendlyException>(() => new SubPermissionBc().CreateNewSubPermission(new SubPermissionVem { Name = "User", CodeName = SecuritySetUp.Unique("SUB") }, user));
             Assert.Throws<SecurityFriendlyException>(() => new SubPermissionBc().DeactivateSubPermissionById(subId, user));
+
+            // The sub-permissions of a permission are filtered by their own state.
+            bc.DeactivateSubPermissionById(subId, admin);
+            foreach (LoggedInUserVem caller in new[] { admin, user })
+            {
+                Assert.Equal(new[] { subId }, new PermissionBc().GetSubpermissionsByFiltersFromPermission(permissionId, false, "", caller).Select(s => s.Id));
+                Assert.Empty(new PermissionBc().GetSubpermissionsByFiltersFromPermission(permissionId, true, "", caller));
+            }
         }
 
         [Fact]
@@ -335,6 +353,9 @@ namespace Melrinex.Tests
 
             Assert.Throws<SecurityFriendlyException>(() => new PermissionCategoryBc().CreateNewPermissionCategory(new PermissionCategoryVem { Name = "x", CodeName = "x" }, appId, user));
             Assert.Throws<SecurityFriendlyException>(() => new PermissionCategoryBc().CreateNewPermissionCategoryWithRoleId(new PermissionCategoryVem { Name = "y", CodeName = "y" }, appId, long.MaxValue, admin));
+            var refused = new List<PermissionCategoryVem>();
+            new PermissionCategoryBc().GetPermissionCategoryByFilters("y", appId, true, refused, admin);
+            Assert.Empty(refused);
         }
 
         [Fact]

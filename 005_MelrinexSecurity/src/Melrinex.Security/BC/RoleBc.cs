@@ -114,6 +114,8 @@ namespace Melrinex.Security.BC
             if (user.IsSystemUser&&user.IsActive)
             {
                var role = _roleRepository.GetRoleById(roleId);
+                if (role == null)
+                    throw new SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(604  , loggedInUserVem));
                 if (theRole.RoleLevel != 0)
                 {
                
@@ -160,6 +162,8 @@ namespace Melrinex.Security.BC
                 if(user.IsSystemUser&&user.IsActive)
                 {
                     var role = _roleRepository.GetRoleById(roleId);
+                    if (role == null)
+                        throw new SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(604, loggedInUserVem));
 
                     role.Permissions.Clear();
                     role.PermissionCategories.Clear();
@@ -497,6 +501,7 @@ namespace Melrinex.Security.BC
                     role.Name = theRole.Name;
                     role.IsSystemRole = theRole.IsSystemRole;
                    
+                    if (theRole.Permissions == null) theRole.Permissions = new List<PermissionVem>();
 
                     foreach (var permissionVem in theRole.Permissions)
                     {
@@ -575,7 +580,7 @@ namespace Melrinex.Security.BC
             foreach (var s in list)
             {
                 var roleLevel = _roleRepository.GetRoleLevelByRoleId(s);
-                dic.Add(s, roleLevel);
+                dic[s] = roleLevel;
             }
 
             if (dic.ContainsValue(loggeRoleLevel))
@@ -1072,7 +1077,8 @@ namespace Melrinex.Security.BC
             var userVem = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
 
            var roleO= _roleRepository.GetRoleById(roleId);
-
+            if (roleO == null)
+                throw new SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(604, loggedInUserVem));
 
             var role = new Role();
             role.Name = roleVem.Name;
@@ -1260,7 +1266,8 @@ namespace Melrinex.Security.BC
             var userVem = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
 
             var role = _roleRepository.GetRoleById(roleId);
-          
+            if (role == null)
+                throw new SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(604, loggedInUserVem));
 
             roleVem.Name = role.Name;
             roleVem.EnName = role.EnName;

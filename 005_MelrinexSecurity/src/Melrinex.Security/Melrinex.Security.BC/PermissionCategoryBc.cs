@@ -58,9 +58,11 @@ namespace Melrinex.Security.BC
         public long CreateNewPermissionCategoryWithRoleId(PermissionCategoryVem permissionVem, long appId, long roleId,
                                                           LoggedInUserVem loggedInUserVem)
         {
+            Role rol = _rolRepository.GetRoleById(roleId);
+            if (rol == null)
+                throw new Melrinex.Security.Exception.SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(604, loggedInUserVem));
             long newPermissionId = CreateNewPermissionCategory(permissionVem, appId, loggedInUserVem);
             PermissionCategory permission = _permissionCategoryRepository.GetPermissionCategoriesById(newPermissionId);
-            Role rol = _rolRepository.GetRoleById(roleId);
             if (rol != null)
             {
                 permission.Roles.Add(rol);
@@ -77,6 +79,9 @@ namespace Melrinex.Security.BC
             if (systemUser.IsSystemUser && systemUser.IsActive)
             {
                 PermissionCategory permit = _permissionCategoryRepository.GetPermissionCategoriesById(permissionId);
+                if (permit == null)
+                    throw new
+                        Melrinex.Security.Exception.SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(506, permissionId.ToString(), loggedInUserVem));
                 permit.Name = permission.Name;
                 permit.UpdateDate = DateTime.Now;
                 permit.UpdaterUserId = systemUser.Id;
@@ -213,6 +218,9 @@ namespace Melrinex.Security.BC
                             permit.Roles.Remove(rol);
                     }
                 }
+                Role roleToRemove = _rolRepository.GetRoleById(roleId);
+                if (permissionlist.Count == 0 && roleToRemove != null)
+                    permissionCategory.Roles.Remove(roleToRemove);
                 _permissionCategoryRepository.UpdatePermissionCategory();
             }
         }
@@ -276,6 +284,8 @@ namespace Melrinex.Security.BC
             var userBc = new UserBc();
             userBc.ReturnUserBasicsIfValid(loggedInUserVem);
             PermissionCategory permitCategory = _permissionCategoryRepository.GetPermissionCategoriesById(permissionCategoryId);
+            if (permitCategory == null)
+                throw new Melrinex.Security.Exception.SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(509, loggedInUserVem));
 
             List<Permission> permissions = _permissionRepository.GetPermissionsByAppId(appId, partnerId);
             foreach (Permission permit in permitCategory.Permissions)
@@ -310,6 +320,8 @@ namespace Melrinex.Security.BC
             var userBc = new UserBc();
             userBc.ReturnUserBasicsIfValid(loggedInUserVem);
             PermissionCategory permitCategory = _permissionCategoryRepository.GetPermissionCategoriesById(permissionCategoryId);
+            if (permitCategory == null)
+                throw new Melrinex.Security.Exception.SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(509, loggedInUserVem));
 
             List<Permission> permissions = _permissionRepository.GetPermissionsByAppId(appId, partnerId);
             foreach (Permission permit in permitCategory.Permissions)
@@ -523,7 +535,7 @@ namespace Melrinex.Security.BC
             foreach (PermissionCategory permissionCategory in permissionCategories)
             {
                 List<Permission> permissions =
-                    _permissionCategoryRepository.GetPermissionListByPermissionCategoryAndRoleId(permissionCategory.Id, loggedInUserVem.RoleId);
+                    _permissionCategoryRepository.GetPermissionListByPermissionCategoryAndRoleId(permissionCategory.Id, rolId);
                 if (permissions.Count > 0)
                 {
                     var permissionIds = new List<long>();
@@ -589,7 +601,7 @@ namespace Melrinex.Security.BC
             foreach (PermissionCategory permissionCategory in permissionCategories)
             {
                 List<Permission> permissions =
-                    _permissionCategoryRepository.GetPermissionListByPermissionCategoryAndRoleId(permissionCategory.Id, loggedInUserVem.RoleId);
+                    _permissionCategoryRepository.GetPermissionListByPermissionCategoryAndRoleId(permissionCategory.Id, rolId);
                 if (permissions.Count > 0)
                 {
                     var permissionIds = new List<long>();
@@ -639,7 +651,10 @@ namespace Melrinex.Security.BC
                     if (permissionCategory.DefaultCategory.HasValue)
                         newPermissionCategory.DefaultCategory = permissionCategory.DefaultCategory.Value;
                     permissionCategoryVems.Add(newPermissionCategory);
-                    dictionaryVem.Add(newPermissionCategory.Name, newPermissionCategory.PermissionList);
+                    if (dictionaryVem.ContainsKey(newPermissionCategory.Name))
+                        dictionaryVem[newPermissionCategory.Name] = dictionaryVem[newPermissionCategory.Name].Concat(newPermissionCategory.PermissionList).ToList();
+                    else
+                        dictionaryVem.Add(newPermissionCategory.Name, newPermissionCategory.PermissionList);
                 }
             }
         }
@@ -656,7 +671,7 @@ namespace Melrinex.Security.BC
             foreach (PermissionCategory permissionCategory in permissionCategories)
             {
                 List<Permission> permissions =
-                    _permissionCategoryRepository.GetPermissionListNotInPermissionCategoryAndRoleId(permissionCategory.Id, loggedInUserVem.RoleId);
+                    _permissionCategoryRepository.GetPermissionListNotInPermissionCategoryAndRoleId(permissionCategory.Id, rolId);
                 if (permissions.Count > 0)
                 {
                     var newPermissionCategory = new PermissionCategoryVem();

@@ -155,8 +155,7 @@ namespace Melrinex.Security.Repositories
                                     p.IsActive == isActive &&
                                     r.Id == roleId &&
                                     r.PartnerId == partnerId
-                                orderby p.Id descending
-                                select p).Distinct().ToList();
+                                select p).Distinct().OrderByDescending(p => p.Id).ToList();
             return myPermission;
 
         }
@@ -170,8 +169,7 @@ namespace Melrinex.Security.Repositories
                                     p.IsActive &&
                                     r.Id == roleId &&
                                     r.PartnerId == partnerId
-                                orderby p.Id descending
-                                select p).Distinct().ToList();
+                                select p).Distinct().OrderByDescending(p => p.Id).ToList();
             return myPermission;
 
         }
@@ -233,7 +231,7 @@ namespace Melrinex.Security.Repositories
             var subpermissions = (from sp in SecurityContext.SubPermissions
                                   from p in sp.Permissions
                                   where p.Id == permisionId
-                                  && p.IsActive == state
+                                  && sp.IsActive == state
                                   && sp.Name.Contains(name)
                                   && sp.IsSystemPermission == false
                                   select sp).ToList();
@@ -249,7 +247,7 @@ namespace Melrinex.Security.Repositories
             var subpermissions = (from sp in SecurityContext.SubPermissions
                                   from p in sp.Permissions
                                   where p.Id == permisionId
-                                  && p.IsActive == state
+                                  && sp.IsActive == state
                                   && sp.Name.Contains(name)
                                   select sp).ToList();
 
@@ -278,7 +276,7 @@ namespace Melrinex.Security.Repositories
                                   from p in sp.Permissions
                                   where p.Id == permisionId
                                   && sp.IsActive
-                                  orderby p.Id
+                                  orderby sp.Id
                                   select sp).ToList();
 
             return subpermissions;

@@ -20,6 +20,7 @@ namespace Melrinex.Security.Repositories
                     && (roleLevel == 0 || h.r.RoleLevel >= roleLevel)
                     && (maxRoleLevel == 0 || h.r.RoleLevel <= maxRoleLevel))
                 .Select(h => h.u)
+                .Distinct()
                 .ToList();
             return result;
         }
@@ -38,6 +39,7 @@ namespace Melrinex.Security.Repositories
                     && (isConsulterSysAdmin || h.u.IsSystemUser == false)
                     && (roleLevel == 0 || h.r.RoleLevel >= roleLevel))
                 .Select(h => h.u)
+                .Distinct()
                 .ToList();
             return result;
         }

@@ -88,14 +88,18 @@ namespace Melrinex.Security.BC
 
         public long CreateNewPermissionWithCategory(PermissionVem permissionVem, long permissionCategoryId, long roleId,LoggedInUserVem loggedInUserVem)
         {
+            var roleEntity = _roleRepository.GetRoleById(roleId);
+            //Obten Categoria de permiso
+            PermissionCategory permissionCategoryEntity = _categoryRepository.GetPermissionCategoriesById(permissionCategoryId);
+            //Sin categoria o sin mandante no se crea el permiso
+            if (permissionCategoryEntity == null || roleEntity == null)
+                throw new SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(604, loggedInUserVem));
+
             //Crear nuevo permiso
             long permissionId = CreateNewPermission(permissionVem, loggedInUserVem);
 
-            var roleEntity = _roleRepository.GetRoleById(roleId);
             //Obten Permiso
             Permission newPermissionEntity = PermissionRepository.GetPermissionsById(permissionId);
-            //Obten Categoria de permiso
-            PermissionCategory permissionCategoryEntity = _categoryRepository.GetPermissionCategoriesById(permissionCategoryId);
 
             //Si existe la categoria
             if (permissionCategoryEntity != null)
@@ -545,6 +549,8 @@ namespace Melrinex.Security.BC
             if (loggedUserEntity.IsSystemUser && loggedUserEntity.IsActive)
             {
                 Permission permissionEntity = PermissionRepository.GetPermissionsById(permissionId);
+                if (permissionEntity == null)
+                    throw new SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(506, permissionId.ToString(), loggedInUserVem));
 
                 permissionEntity.Name = permission.Name;
                 permissionEntity.IsSystemPermision = permission.IsSystemPermission;
@@ -955,6 +961,8 @@ namespace Melrinex.Security.BC
                 foreach (long permissionId in permissionsId)
                 {
                     permissionEntity = PermissionRepository.GetPermissionsById(permissionId);
+                    if (permissionEntity == null)
+                        throw new SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(506, permissionId.ToString(), loggedInUserVem));
                     if (!assignate)
                     {
                         if (permissionEntity.SubPermissions.Contains(subpermissionEntity))
@@ -965,8 +973,8 @@ namespace Melrinex.Security.BC
                         if (!permissionEntity.SubPermissions.Contains(subpermissionEntity))
                             permissionEntity.SubPermissions.Add(subpermissionEntity);
                     }
-                    PermissionRepository.UpdatePermission();
                 }
+                PermissionRepository.UpdatePermission();
             }
             else
             {
@@ -982,6 +990,8 @@ namespace Melrinex.Security.BC
             if (loggedUserEntity.IsSystemUser && loggedUserEntity.IsActive)
             {
                 var permissionEntity = PermissionRepository.GetPermissionsById(permissionId);
+                if (permissionEntity == null)
+                    throw new SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(506, permissionId.ToString(), loggedInUserVem));
                 permissionEntity.SubPermissions.Clear();
                 SubPermission sp;
                 foreach( var subp in subpermissionVems)
@@ -1056,7 +1066,7 @@ namespace Melrinex.Security.BC
                 }
                 else
                 {
-                    throw new SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(506, permissionVem.Id.ToString(), loggedInUserVem));
+                    throw new SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(506, permissionId.ToString(), loggedInUserVem));
                 }
 
             }

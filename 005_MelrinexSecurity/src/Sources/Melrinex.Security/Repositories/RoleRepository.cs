@@ -74,7 +74,7 @@ namespace Melrinex.Security.Repositories
         internal List<Permission> GetPermissionsByRoleId(long roleId)
         {
             var r1 = _securityContext.Roles.Where(r => r.Id == roleId).FirstOrDefault();
-            return r1.Permissions.ToList();
+            return r1 == null ? new List<Permission>() : r1.Permissions.ToList();
         }
 
         internal List<Role> GetRolesFromAppIdAndUserId(long appId, long userId)
