@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Melrinex.Security.BC;
+using Melrinex.Security.EDM;
 using Melrinex.Security.Exception;
+using Melrinex.Security.Repositories;
 using Melrinex.Security.VEM;
 using Xunit;
 
@@ -249,6 +251,12 @@ namespace Melrinex.Tests
             Assert.Contains(1L, Ids(bc.GetSystemUserInPartner(partnerId, appId, admin)));
             Assert.DoesNotContain(1L, Ids(bc.GetSystemUserNoInPartner(partnerId, appId, admin)));
             Assert.Throws<SecurityFriendlyException>(() => bc.GetAllSystemUser(manager));
+
+            // A user with two matching roles is listed once.
+            new UserBc().AddRolesToUser(otherRoleId, active.Id);
+            var repository = new UserRepository(new SecurityEntities());
+            Assert.Equal(new[] { active.Id }, repository.GetUserByFilters(first, "", true, partnerId, appId, 0, 0, false).Select(u => u.Id));
+            Assert.Equal(new[] { active.Id }, repository.GetUserByFiltersWithoutRoles(first, "", "", true, partnerId, appId, 0, new List<long>(), false).Select(u => u.Id));
         }
 
         [Fact]
