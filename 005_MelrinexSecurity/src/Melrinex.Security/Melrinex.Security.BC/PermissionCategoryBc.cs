@@ -218,9 +218,12 @@ namespace Melrinex.Security.BC
                             permit.Roles.Remove(rol);
                     }
                 }
-                Role roleToRemove = _rolRepository.GetRoleById(roleId);
-                if (permissionlist.Count == 0 && roleToRemove != null)
-                    permissionCategory.Roles.Remove(roleToRemove);
+                if (permissionlist.Count == 0)
+                {
+                    Role roleToRemove = _rolRepository.GetRoleById(roleId);
+                    if (roleToRemove != null)
+                        permissionCategory.Roles.Remove(roleToRemove);
+                }
                 _permissionCategoryRepository.UpdatePermissionCategory();
             }
         }
