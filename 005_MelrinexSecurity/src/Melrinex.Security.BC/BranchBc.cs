@@ -125,7 +125,7 @@ namespace Melrinex.Security.BC
         public void AddBranchToSystemUsers(long branchId, LoggedInUserVem loggedInUserVem)
         {
             var userBc = new UserBc();
-            var loggedInUser = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
+            userBc.ReturnUserBasicsIfValid(loggedInUserVem);
             var users = _userRepository.GetActiveSystemUsers();
             var branch = _branchRepository.GetBranchById(branchId);
             if (branch != null)
