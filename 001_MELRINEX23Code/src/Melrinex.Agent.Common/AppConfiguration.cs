@@ -22,7 +22,7 @@ namespace Melrinex.Agent.Common
         {
             var userLiteVm = new UserLiteVm();
             userLiteVm.AppId = GetApplicationId();
-            userLiteVm.PartnerId = GetPartnerId(); ;
+            userLiteVm.PartnerId = GetPartnerId();
             userLiteVm.UserId = GetAppUserId();
             userLiteVm.RoleId = GetAppUserRoleId();
             userLiteVm.BranchId = GetBranchId();
@@ -43,16 +43,16 @@ namespace Melrinex.Agent.Common
 
         public static bool RunDemoAgents()
         {
-            bool runPIAgents = false;
+            bool runDemoAgents = false;
             var appSettings = ConfigurationManager.AppSettings;
 
             if (appSettings["RunDemoAgents"] != null)
             {
                 if (appSettings["RunDemoAgents"] == "true")
-                    runPIAgents = true;
+                    runDemoAgents = true;
             }
 
-            return runPIAgents;
+            return runDemoAgents;
         }
 
         public static string GetMessageProcessorPath_DemoInstance()

@@ -582,7 +582,7 @@ namespace Melrinex.Agent.Common.Ftp
         /// <exception cref="WebException">Exception generated when there's a connection problem</exception>
         public void UploadFile()
         {
-            long fileExistInFtpServer = 0;
+            long localFileLength = 0;
             int tries = TriesToDownload;
             bool readPosition = false;
             string exceptionMessage = string.Empty;
@@ -614,11 +614,11 @@ namespace Melrinex.Agent.Common.Ftp
 
                         // <summary>Gets the length of the file in local</summary>
                         if (System.IO.File.Exists(TargetFileLocalPath))
-                            fileExistInFtpServer = new System.IO.FileInfo(TargetFileLocalPath).Length;
+                            localFileLength = new System.IO.FileInfo(TargetFileLocalPath).Length;
 
-                        Offset = fileExistInFtpServer;
+                        Offset = localFileLength;
 
-                        if (fileExistInFtpServer == Length)
+                        if (localFileLength == Length)
                         {
                             UploadHasFinished = true;
                             break;
@@ -697,11 +697,11 @@ namespace Melrinex.Agent.Common.Ftp
                     ftpStream.Close();
 
                     if (System.IO.File.Exists(TargetFileLocalPath))
-                        fileExistInFtpServer = new System.IO.FileInfo(TargetFileLocalPath).Length;
+                        localFileLength = new System.IO.FileInfo(TargetFileLocalPath).Length;
                     else
-                        fileExistInFtpServer = 0;
+                        localFileLength = 0;
 
-                    if (fileExistInFtpServer == Length)
+                    if (localFileLength == Length)
                     {
                         UploadHasFinished = true;
                         break;
@@ -813,21 +813,21 @@ namespace Melrinex.Agent.Common.Ftp
 
             FtpWebResponse response = (FtpWebResponse)connection.GetResponse();
             System.IO.Stream streamFile = response.GetResponseStream();
-            System.IO.StreamReader streamReaderFIle = new System.IO.StreamReader(streamFile);
+            System.IO.StreamReader streamReaderFile = new System.IO.StreamReader(streamFile);
 
             try
             {
-                string file = streamReaderFIle.ReadLine();
+                string file = streamReaderFile.ReadLine();
                 while (file != null)
                 {
                     files.Add(file);
-                    file = streamReaderFIle.ReadLine();
+                    file = streamReaderFile.ReadLine();
                 }
             }
             finally
             {
                 streamFile.Close();
-                streamReaderFIle.Close();
+                streamReaderFile.Close();
                 response.Close();
             }
 
@@ -851,21 +851,21 @@ namespace Melrinex.Agent.Common.Ftp
 
             FtpWebResponse response = (FtpWebResponse)connection.GetResponse();
             System.IO.Stream streamFile = response.GetResponseStream();
-            System.IO.StreamReader streamReaderFIle = new System.IO.StreamReader(streamFile);
+            System.IO.StreamReader streamReaderFile = new System.IO.StreamReader(streamFile);
 
             try
             {
-                string file = streamReaderFIle.ReadLine();
+                string file = streamReaderFile.ReadLine();
                 while (file != null)
                 {
                     files.Add(file);
-                    file = streamReaderFIle.ReadLine();
+                    file = streamReaderFile.ReadLine();
                 }
             }
             finally
             {
                 streamFile.Close();
-                streamReaderFIle.Close();
+                streamReaderFile.Close();
                 response.Close();
             }
 
@@ -942,8 +942,7 @@ namespace Melrinex.Agent.Common.Ftp
             request.Credentials = new NetworkCredential(username, password);
             request.Method = WebRequestMethods.Ftp.DownloadFile;
             FtpWebResponse response = (FtpWebResponse)request.GetResponse();
-            System.IO.Stream responseStream = response.GetResponseStream();
-            return responseStream;
+            return response.GetResponseStream();
         }
         #endregion
 

@@ -32,15 +32,13 @@ namespace Melrinex.Agent.Common.Agent
 
         public void StopExecution()
         {
-            string message = string.Format("Seting StopAgent to TRUE");
-            _logger.WriteEntry(message, EventLogEntryType.Information);
+            _logger.WriteEntry("Seting StopAgent to TRUE", EventLogEntryType.Information);
             _stopAgent = true;
         }
 
         public void RestartExecution()
         {
-            string message = string.Format("Restarting execution");
-            _logger.WriteEntry(message, EventLogEntryType.Information);
+            _logger.WriteEntry("Restarting execution", EventLogEntryType.Information);
             _stopAgent = false;
             RunMainExecution();
         }
@@ -65,8 +63,7 @@ namespace Melrinex.Agent.Common.Agent
 
             if (_stopAgent)
             {
-                string message = string.Format("StopAgent is TRUE");
-                _logger.WriteEntry(message, EventLogEntryType.Information);
+                _logger.WriteEntry("StopAgent is TRUE", EventLogEntryType.Information);
                 if (_agent.ProcessAgent != null) KillProcess(_agent.ProcessAgent);
             }
 
