@@ -44,8 +44,8 @@ namespace Melrinex.AgentsPoolAgent.BC
                 agent.State = (long)ERunState.Free;
                 agent.ApplicationId = agentVem.ApplicationId;
                 agent.IsDebugging = false;
-                var applicationPermissionBc = new ApplicationBc();
-                applicationPermissionBc.VerifyappInModule(agentVem.ApplicationId, loggedInUserVem);
+                var applicationBc = new ApplicationBc();
+                applicationBc.VerifyappInModule(agentVem.ApplicationId, loggedInUserVem);
             }
             agent.UpdateDate = DateTime.Now;
             agent.UpdateUserId = loggedInUserVem.UserId;
@@ -60,11 +60,11 @@ namespace Melrinex.AgentsPoolAgent.BC
 
         }
 
-        public long ActivateAgentByAgentId(long AgentId, LoggedInUserVem loggedInUserVem)
+        public long ActivateAgentByAgentId(long agentId, LoggedInUserVem loggedInUserVem)
         {
             var userBc = new UserBc();
             var user = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
-            var agent = _agentRepository.GetAgentById(AgentId);
+            var agent = _agentRepository.GetAgentById(agentId);
             agent.IsActive = true;
             agent.UpdateDate = DateTime.Now;
             agent.UpdateUserId = user.Id;
@@ -72,11 +72,11 @@ namespace Melrinex.AgentsPoolAgent.BC
             return agent.Id;
         }
 
-        public long DeactivateAgentByAgentId(long AgentId, LoggedInUserVem loggedInUserVem)
+        public long DeactivateAgentByAgentId(long agentId, LoggedInUserVem loggedInUserVem)
         {
             var userBc = new UserBc();
             var user = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
-            var agent = _agentRepository.GetAgentById(AgentId);
+            var agent = _agentRepository.GetAgentById(agentId);
             if (agent != null)
             {
                 if (agent.IsDebugging != true)
@@ -119,13 +119,13 @@ namespace Melrinex.AgentsPoolAgent.BC
             var agent = _agentRepository.GetAgentById(agentId);
             if (agent != null && agent.IsActive == false)
             {
-                UpdateAgentRunStateById(Convert.ToInt64(agentId), EAgentRunState.NotRunning);
+                UpdateAgentRunStateById(agentId, EAgentRunState.NotRunning);
                 return agent.IsActive;
             }
             else if (agent != null)
             {
                 if (agent.AgentRunState != (long)EAgentRunState.Suspended)
-                    UpdateAgentRunStateById(Convert.ToInt64(agentId), EAgentRunState.Running);
+                    UpdateAgentRunStateById(agentId, EAgentRunState.Running);
                 return agent.IsActive;
             }
             return false;
@@ -290,23 +290,23 @@ namespace Melrinex.AgentsPoolAgent.BC
             }
         }
 
-        public void GetAgentById(long AgentId, AgentVem AgentVem, LoggedInUserVem loggedInUserVem)
+        public void GetAgentById(long agentId, AgentVem agentVem, LoggedInUserVem loggedInUserVem)
         {
             var userBc = new UserBc();
             var user = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
-            var agent = _agentRepository.GetAgentById(AgentId);
-            AgentVem.CreationDate = agent.CreationDate;
-            AgentVem.IsActive = agent.IsActive;
-            AgentVem.Name = agent.Name;
-            AgentVem.Id = agent.Id;
-            AgentVem.Description = agent.Description;
-            AgentVem.UpdateDate = agent.UpdateDate;
+            var agent = _agentRepository.GetAgentById(agentId);
+            agentVem.CreationDate = agent.CreationDate;
+            agentVem.IsActive = agent.IsActive;
+            agentVem.Name = agent.Name;
+            agentVem.Id = agent.Id;
+            agentVem.Description = agent.Description;
+            agentVem.UpdateDate = agent.UpdateDate;
 
             var creatorNameUser = userBc.ReturnUserBasicsById(agent.CreationUserId);
-            AgentVem.CreatorName = creatorNameUser.FirstName + " " + creatorNameUser.LastName;
+            agentVem.CreatorName = creatorNameUser.FirstName + " " + creatorNameUser.LastName;
 
             var updaterNameUser = userBc.ReturnUserBasicsById(agent.UpdateUserId);
-            AgentVem.UpdaterName = updaterNameUser.FirstName + " " + updaterNameUser.LastName;
+            agentVem.UpdaterName = updaterNameUser.FirstName + " " + updaterNameUser.LastName;
         }
         public int GetSleepingTimeFromDataBase(long agentId)
         {
