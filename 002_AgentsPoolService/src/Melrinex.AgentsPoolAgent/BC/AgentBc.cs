@@ -293,7 +293,7 @@ namespace Melrinex.AgentsPoolAgent.BC
         public void GetAgentById(long agentId, AgentVem agentVem, LoggedInUserVem loggedInUserVem)
         {
             var userBc = new UserBc();
-            var user = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
+            userBc.ReturnUserBasicsIfValid(loggedInUserVem);
             var agent = _agentRepository.GetAgentById(agentId);
             agentVem.CreationDate = agent.CreationDate;
             agentVem.IsActive = agent.IsActive;
