@@ -8,12 +8,12 @@ namespace Melrinex.Common.Bc
 {
   public class MunicipalityBc
   {
-    private readonly CommonEntities _satEntities;
+    private readonly CommonEntities _commonEntities;
     private readonly MunicipalityRepository _municipalityRepository;
     public MunicipalityBc()
     {
-      _satEntities = new CommonEntities();
-      _municipalityRepository = new MunicipalityRepository(_satEntities);
+      _commonEntities = new CommonEntities();
+      _municipalityRepository = new MunicipalityRepository(_commonEntities);
     }
 
     public MunicipalityVem GetMunicipalityById(long id)
@@ -24,8 +24,8 @@ namespace Melrinex.Common.Bc
 
     public List<MunicipalityVem> GetMunicipalityDescriptionByFullCode(string code)
     {
-     var localities = _municipalityRepository.GetLocalitiesByFullCode(code);
-     return localities;
+     var municipalities = _municipalityRepository.GetMunicipalitiesByFullCode(code);
+     return municipalities;
     }
     public Dictionary<string, string> GetMunicipalityByCode(string code)
     {

@@ -23,7 +23,7 @@ namespace Melrinex.Common.Repositories
         /// </summary>
         /// <param name="name">Text to search in the description</param>
         /// <returns>A max of 100 results</returns>
-        internal List<MunicipalityVem> GetLocalitiesByDescription(string name)
+        internal List<MunicipalityVem> GetMunicipalitiesByDescription(string name)
         {
             //To improve performance we just expect the Code, ID and Description values to be loaded
             var municipalities = (from c in _commonEntities.EMunicipalities
@@ -72,11 +72,11 @@ namespace Melrinex.Common.Repositories
         internal List<MunicipalityVem> GetMunicipalitiesByName(string name)
         {
             //To improve performance we just expect the Code, ID,Description and StateCode values to be loaded
-            var statesByName = (from c in _commonEntities.EMunicipalities
+            var municipalities = (from c in _commonEntities.EMunicipalities
                                 where c.Description.Contains(name)
                                 orderby c.StateCode
                                 select new MunicipalityVem{Id=c.Id,Code=c.Code,Description=c.Description,StateCode=c.StateCode}).Take(100).ToList();
-            return statesByName;
+            return municipalities;
         }
         
         /// <summary>
@@ -96,7 +96,7 @@ namespace Melrinex.Common.Repositories
         /// This query returns the municipalities whose code equals the given code
         /// </summary>
         /// <param name="code">The full code of the municipality</param>
-        internal List<MunicipalityVem> GetLocalitiesByFullCode(string code)
+        internal List<MunicipalityVem> GetMunicipalitiesByFullCode(string code)
         {
             //To improve performance we just expect the Code, ID,Description and StateCode values to be loaded
             var municipalities = (from c in _commonEntities.EMunicipalities

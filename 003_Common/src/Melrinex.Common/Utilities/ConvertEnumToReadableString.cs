@@ -17,7 +17,7 @@ namespace Melrinex.Common.Utilities
     {
         #region Propertis
 
-        private readonly CommonEntities _cfdContext;
+        private readonly CommonEntities _commonEntities;
         public EStateCountryRepository EStatesCountryRepository;
 
         #endregion
@@ -26,8 +26,8 @@ namespace Melrinex.Common.Utilities
 
         public ConvertEnumToReadableString()
         {
-            _cfdContext = new CommonEntities();
-            EStatesCountryRepository = new EStateCountryRepository(_cfdContext);
+            _commonEntities = new CommonEntities();
+            EStatesCountryRepository = new EStateCountryRepository(_commonEntities);
         }
 
         #endregion
@@ -712,21 +712,21 @@ namespace Melrinex.Common.Utilities
 
         public string GetSpanishAddressState(long stateId)
         {
-            var states = EStatesCountryRepository.GetStateFromId(stateId);
-            return states == null ? "" : states.State;
+            var state = EStatesCountryRepository.GetStateFromId(stateId);
+            return state == null ? "" : state.State;
         }
 
         public string GetSpanishLanguage(long lang)
         {
             switch (lang)
             {
-                case 1:
+                case (long)ELANG.Spanish:
                     return "Español";
-                case 2:
+                case (long)ELANG.English:
                     return "Inglés";
-                case 4:
+                case (long)ELANG.Portuguese:
                     return "Portugués";
-                case 3:
+                case (long)ELANG.French:
                     return "Francés";
                 default:
                     return "";
@@ -737,13 +737,13 @@ namespace Melrinex.Common.Utilities
         {
             switch (lang)
             {
-                case 1:
+                case (long)ELANG.Spanish:
                     return "sp";
-                case 2:
+                case (long)ELANG.English:
                     return "en";
-                case 4:
+                case (long)ELANG.Portuguese:
                     return "pt";
-                case 3:
+                case (long)ELANG.French:
                     return "fr";
                 default:
                     return "";
@@ -811,7 +811,7 @@ namespace Melrinex.Common.Utilities
             foreach (var name in names)
             {
                 long value = (int)Enum.Parse(typeof(ELANG), name);
-                if (value == 1 || value == 2)
+                if (value == (long)ELANG.Spanish || value == (long)ELANG.English)
                     list.Add(value.ToString(), GetSpanishLanguage(value));
             }
             return list;
@@ -824,7 +824,7 @@ namespace Melrinex.Common.Utilities
             foreach (var name in names)
             {
                 long value = (int)Enum.Parse(typeof(ELANG), name);
-                if (value == 1 || value == 2)
+                if (value == (long)ELANG.Spanish || value == (long)ELANG.English)
                 {
                     if (eLang == (long)ELANG.English)
                         list.Add(value.ToString(), ((ELANG)(value)).ToString());
@@ -842,7 +842,7 @@ namespace Melrinex.Common.Utilities
             foreach (var name in names)
             {
                 long value = (int)Enum.Parse(typeof(ELANG), name);
-                if (value == 1 || value == 2)
+                if (value == (long)ELANG.Spanish || value == (long)ELANG.English)
                     list.Add(GetSpanishLanguageCode(value), GetSpanishLanguage(value));
             }
             return list;
@@ -869,9 +869,9 @@ namespace Melrinex.Common.Utilities
         public Dictionary<string, string> GetAddressCountriesMexico()
         {
             var list = new Dictionary<string, string>();
-            var acountryObj = EStatesCountryRepository.GetCountryFromName("México");
-            if (acountryObj != null)
-                list.Add(acountryObj.Id.ToString(), acountryObj.Country);
+            var country = EStatesCountryRepository.GetCountryFromName("México");
+            if (country != null)
+                list.Add(country.Id.ToString(), country.Country);
             return list;
         }
 
@@ -981,9 +981,9 @@ namespace Melrinex.Common.Utilities
             return list;
         }
 
-        public string GetSpanishClientType(EClientType docType)
+        public string GetSpanishClientType(EClientType clientType)
         {
-            switch (docType)
+            switch (clientType)
             {
                 case EClientType.Fisica:
                     return "Física";
@@ -996,9 +996,9 @@ namespace Melrinex.Common.Utilities
             }
         }
 
-        public static string GetSpanishClientSubType(EClientSubType docType)
+        public static string GetSpanishClientSubType(EClientSubType clientSubType)
         {
-            switch (docType)
+            switch (clientSubType)
             {
                 case EClientSubType.RegimenSimplificado:
                     return "Régimen Simplificado";

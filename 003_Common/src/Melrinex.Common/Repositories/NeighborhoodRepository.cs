@@ -28,7 +28,7 @@ namespace Melrinex.Common.Repositories
         /// Gets a collection of localities where its name contains the name passed as a parameter
         /// </summary>
         /// <param name="name">name to search for</param>
-        internal List<NeighborhoodVem> GetLocalitiesByDescription(string name)
+        internal List<NeighborhoodVem> GetNeighborhoodsByDescription(string name)
         {
             List<NeighborhoodVem> neighborhoods =
                 _commonEntities.ENeighborhoods.Where(c => c.Name.Contains(name)).Select(c => new NeighborhoodVem

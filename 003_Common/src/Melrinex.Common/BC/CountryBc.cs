@@ -8,12 +8,12 @@ namespace Melrinex.Common.BC
 {
     public class CountryBc
     {
-        private readonly CommonEntities CfdContext;
+        private readonly CommonEntities _commonEntities;
         public EStateCountryRepository EStatesCountryRepository;
         public CountryBc()
         {
-            this.CfdContext = new CommonEntities();
-            this.EStatesCountryRepository = new EStateCountryRepository(this.CfdContext);
+            this._commonEntities = new CommonEntities();
+            this.EStatesCountryRepository = new EStateCountryRepository(this._commonEntities);
         }
 
         public string GetSpanishAddressCountry(long countryId)
@@ -84,17 +84,12 @@ namespace Melrinex.Common.BC
 
         public List<CountryVem> GetCountriesByName(string name)
         {
-            List<CountryVem> countryVemList;
-            countryVemList = this.EStatesCountryRepository.GetCountriesFromName(name);
-            return countryVemList;
+            return this.EStatesCountryRepository.GetCountriesFromName(name);
         }
 
         public CountryVem GetCountryByCode(string code)
         {
-            CountryVem country;
-            country = this.EStatesCountryRepository.GetCountryByCode(code);
-
-            return country;
+            return this.EStatesCountryRepository.GetCountryByCode(code);
         }
 
         public CountryVem GetCountryById(long id)
@@ -137,9 +132,7 @@ namespace Melrinex.Common.BC
         {
             var postalCodes = this.EStatesCountryRepository.GetPostalCodeList(locality, municipality, stateCode, postalCode);
 
-            var vemPostalCode = postalCodes;
-
-            return vemPostalCode;
+            return postalCodes;
         }
 
         public List<EPostalCodeVem> GetAddressPostalCode(string postalCode)

@@ -7,12 +7,12 @@ namespace Melrinex.Common.BC
 {
   public class StateBc
   {
-    private readonly CommonEntities CfdContext;
+    private readonly CommonEntities _commonEntities;
     public EStateCountryRepository EStatesCountryRepository;
     public StateBc()
     {
-      CfdContext = new CommonEntities();
-      EStatesCountryRepository = new EStateCountryRepository(CfdContext);
+      _commonEntities = new CommonEntities();
+      EStatesCountryRepository = new EStateCountryRepository(_commonEntities);
     }
     /// <summary>
     ///  El sistema cuenta con la opcion de descargar el campo en español
@@ -39,11 +39,11 @@ namespace Melrinex.Common.BC
       return 0;
     }
 
-    public long GetCountryByCountryName(string contry)
+    public long GetCountryByCountryName(string country)
     {
-      if (contry == "MEXICO" || contry == "Mexico" || contry == "MÉXICO" || contry == "mexico")
-        contry = "México";
-      var countryFinded = EStatesCountryRepository.GetCountryFromName(contry);
+      if (country == "MEXICO" || country == "Mexico" || country == "MÉXICO" || country == "mexico")
+        country = "México";
+      var countryFinded = EStatesCountryRepository.GetCountryFromName(country);
       if (countryFinded != null)
         return countryFinded.Id;
       return 0;
@@ -57,10 +57,10 @@ namespace Melrinex.Common.BC
       var addressStatesList = new List<StateVem>();
       foreach (var addressState in addressStates)
       {
-        var StateVem = new StateVem();
-        StateVem.Name = addressState.State;
-        StateVem.Id = addressState.Id;
-        addressStatesList.Add(StateVem);
+        var stateVem = new StateVem();
+        stateVem.Name = addressState.State;
+        stateVem.Id = addressState.Id;
+        addressStatesList.Add(stateVem);
       }
       return addressStatesList;
     }

@@ -16,45 +16,33 @@ namespace Melrinex.Common.Repositories
 
         internal EPaymentMethod GetpaymentMethodIdByName(string paymentMethodName)
         {
-            EPaymentMethod paymentMethod;
-            paymentMethod = CommonEntities.EPaymentMethods.Where(s => s.Name == paymentMethodName).FirstOrDefault();
-            return paymentMethod;
+            return CommonEntities.EPaymentMethods.Where(s => s.Name == paymentMethodName).FirstOrDefault();
         }
 
         internal EPaymentMethod GetPaymentMethodById(long paymentMethodId)
         {
-            EPaymentMethod paymentMethod;
-            paymentMethod = CommonEntities.EPaymentMethods.Where(s => s.Id == paymentMethodId).FirstOrDefault();
-            return paymentMethod;
+            return CommonEntities.EPaymentMethods.Where(s => s.Id == paymentMethodId).FirstOrDefault();
         }
 
         internal EPaymentMethod GetPaymentMethodByName(string paymentMethodName)
         {
-            EPaymentMethod paymentMethod;
-            paymentMethod = CommonEntities.EPaymentMethods.Where(s => s.Name.Contains(paymentMethodName)).FirstOrDefault();
-            return paymentMethod;
+            return CommonEntities.EPaymentMethods.Where(s => s.Name.Contains(paymentMethodName)).FirstOrDefault();
         }
 
         internal string GetPaymentMethodCodeByName(string paymentMethodName)
         {
-            string paymentMethod;
-            paymentMethod = CommonEntities.EPaymentMethods.Where(s => s.Name == paymentMethodName).Select(s => s.Code).FirstOrDefault();
-            return paymentMethod;
+            return CommonEntities.EPaymentMethods.Where(s => s.Name == paymentMethodName).Select(s => s.Code).FirstOrDefault();
         }
 
 
         internal EPaymentMethod GetPaymentMethodByCode(string code)
         {
-            EPaymentMethod paymentMethod;
-            paymentMethod = CommonEntities.EPaymentMethods.Where(s => s.Code == code).FirstOrDefault();
-            return paymentMethod;
+            return CommonEntities.EPaymentMethods.Where(s => s.Code == code).FirstOrDefault();
         }
 
         internal EPaymentMethod GetPaymentMethodByEpaymentMode(long epaymentMode)
         {
-            EPaymentMethod paymentMethod;
-            paymentMethod = CommonEntities.EPaymentMethods.Where(s => s.EPaymentMode == epaymentMode).FirstOrDefault();
-            return paymentMethod;
+            return CommonEntities.EPaymentMethods.Where(s => s.EPaymentMode == epaymentMode).FirstOrDefault();
         }
 
         internal EPaymentMethod GetEpaymentModeByPaymentMethodCode(string paymentMethodCode)
@@ -67,9 +55,7 @@ namespace Melrinex.Common.Repositories
 
         internal List<EPaymentMethod> GetPaymentMethodsByName(string paymentMethodName)
         {
-            List<EPaymentMethod> paymentMethods;
-            paymentMethods =CommonEntities.EPaymentMethods.Where(s => s.Name.Contains(paymentMethodName)).Take(500).ToList();
-            return paymentMethods;
+            return CommonEntities.EPaymentMethods.Where(s => s.Name.Contains(paymentMethodName)).Take(500).ToList();
         }
 
         internal List<EPaymentMethod> GetPaymentMethods()

@@ -9,12 +9,12 @@ namespace Melrinex.Common.BC
 {
   public class PaymentMethodBc
   {
-    private readonly CommonEntities CfdContext;
+    private readonly CommonEntities _commonEntities;
     public EPaymentMethodRepository _ePaymentMethodRepository;
     public PaymentMethodBc()
     {
-      CfdContext = new CommonEntities();
-      _ePaymentMethodRepository = new EPaymentMethodRepository(CfdContext);
+      _commonEntities = new CommonEntities();
+      _ePaymentMethodRepository = new EPaymentMethodRepository(_commonEntities);
     }
     /// <summary>
     ///  El sistema cuenta con la opcion de descargar el campo en español
@@ -31,10 +31,10 @@ namespace Melrinex.Common.BC
     public Dictionary<string, string> GetPaymentMethods(ELANG elang)
     {
       Dictionary<string, string> items = new Dictionary<string, string>();
-      string[] keys = Enum.GetNames(typeof(ESatPaymentMethod));
-      foreach (string value in keys)
+      string[] names = Enum.GetNames(typeof(ESatPaymentMethod));
+      foreach (string name in names)
       {
-        long key = (int)Enum.Parse(typeof(ESatPaymentMethod), value);
+        long key = (int)Enum.Parse(typeof(ESatPaymentMethod), name);
         if (elang == ELANG.Spanish)
           items.Add(key.ToString().PadLeft(2, '0'), ConvertEnumToReadableString.GetSpanishSatPaymentMethodTitle((ESatPaymentMethod)key));
         else if (elang == ELANG.English)
@@ -54,8 +54,8 @@ namespace Melrinex.Common.BC
     }
     public string GetPaymentMethodNameByCode(string code)
     {
-      var name = (ESatPaymentMethod)Convert.ToInt64(code);
-      return ConvertEnumToReadableString.GetSpanishSatPaymentMethodTitle(name);
+      var paymentMethod = (ESatPaymentMethod)Convert.ToInt64(code);
+      return ConvertEnumToReadableString.GetSpanishSatPaymentMethodTitle(paymentMethod);
     }
     public string GetPaymentMethodNamesByCodeList(string codeList)
     {
@@ -63,8 +63,8 @@ namespace Melrinex.Common.BC
       var codes = codeList.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
       foreach (string code in codes)
       {
-        var name = (ESatPaymentMethod)Convert.ToInt64(code);
-        var result = ConvertEnumToReadableString.GetSpanishSatPaymentMethodTitle(name);
+        var paymentMethod = (ESatPaymentMethod)Convert.ToInt64(code);
+        var result = ConvertEnumToReadableString.GetSpanishSatPaymentMethodTitle(paymentMethod);
         if (result != null)
         {
           response = response + result + " ,";
