@@ -12,15 +12,15 @@ namespace Melrinex.Logging.BC
     public class ObjectLogBc
     {
         #region Private members
-        private readonly LoggingEntities _securityEntities;
+        private readonly LoggingEntities _loggingEntities;
         private readonly ObjectLogRepository _objectLogRepository;
         #endregion
 
         #region public methods
         public ObjectLogBc()
         {
-            _securityEntities = new LoggingEntities();
-            _objectLogRepository = new ObjectLogRepository(_securityEntities);
+            _loggingEntities = new LoggingEntities();
+            _objectLogRepository = new ObjectLogRepository(_loggingEntities);
         }
 
         public void AddOrUpdateObjectLog(ObjectLogVem objectLogVem)

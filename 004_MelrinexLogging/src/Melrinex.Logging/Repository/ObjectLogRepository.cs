@@ -6,12 +6,12 @@ namespace Melrinex.Logging.Repository
 {
     public class ObjectLogRepository
     {
-        private readonly LoggingEntities _securityEntities;
+        private readonly LoggingEntities _loggingEntities;
 
         public ObjectLogRepository(LoggingEntities context)
         {
-            _securityEntities = context;
-            _securityEntities.ContextOptions.LazyLoadingEnabled = true;
+            _loggingEntities = context;
+            _loggingEntities.ContextOptions.LazyLoadingEnabled = true;
         }
 
         /// <summary>
@@ -21,13 +21,13 @@ namespace Melrinex.Logging.Repository
         /// <returns></returns>
         internal void CreateNewObjectLog(Log objectLog)
         {
-            _securityEntities.Log.AddObject(objectLog);
-            _securityEntities.SaveChanges();
+            _loggingEntities.Log.AddObject(objectLog);
+            _loggingEntities.SaveChanges();
         }
 
         internal void UpdateLog()
         {
-            _securityEntities.SaveChanges();
+            _loggingEntities.SaveChanges();
         }
         /// <summary>
         /// Выбирает объект лога по id
@@ -36,7 +36,7 @@ namespace Melrinex.Logging.Repository
         /// <returns></returns>
         internal Log GetObjectLogById(long id)
         {
-            var objectLog = (from o in _securityEntities.Log
+            var objectLog = (from o in _loggingEntities.Log
                             where o.Id == id
                             select o).FirstOrDefault();
             return objectLog;
@@ -44,7 +44,7 @@ namespace Melrinex.Logging.Repository
 
         internal Log GetObjectLogByObjectId(long objectId, long entityType, long month, long year)
         {
-            var objectLog = (from o in _securityEntities.Log
+            var objectLog = (from o in _loggingEntities.Log
                              where o.ObjectId == objectId && o.ObjectType == entityType && o.Month == month && o.Year == year
                              select o).FirstOrDefault();
             return objectLog;
@@ -57,7 +57,7 @@ namespace Melrinex.Logging.Repository
         /// <returns></returns>
         internal List<Log> GetObjectLogByObjectType(long type)
         {
-            var objectLogs = (from o in _securityEntities.Log
+            var objectLogs = (from o in _loggingEntities.Log
                              where o.ObjectType == type
                              select o).Take(500).ToList();
             return objectLogs;
@@ -84,14 +84,14 @@ namespace Melrinex.Logging.Repository
                         {
                             if (objectType > 0)
                             {
-                                objectLogs = (from o in _securityEntities.Log
+                                objectLogs = (from o in _loggingEntities.Log
                                               where o.ObjectType == objectType && o.ObjectId == objectId
                                                     && o.BranchId == branchId && o.AppId == appId && o.PartnerId == partnerId
                                               select o).Take(500).ToList();
                             }
                             else
                             {
-                                objectLogs = (from o in _securityEntities.Log
+                                objectLogs = (from o in _loggingEntities.Log
                                               where o.ObjectId == objectId
                                                     && o.BranchId == branchId && o.AppId == appId && o.PartnerId == partnerId
                                               select o).Take(500).ToList();
@@ -101,14 +101,14 @@ namespace Melrinex.Logging.Repository
                         {
                             if (objectType > 0)
                             {
-                                objectLogs = (from o in _securityEntities.Log
+                                objectLogs = (from o in _loggingEntities.Log
                                               where o.ObjectType == objectType
                                                     && o.BranchId == branchId && o.AppId == appId && o.PartnerId == partnerId
                                               select o).Take(500).ToList();                                
                             }
                             else
                             {
-                                objectLogs = (from o in _securityEntities.Log
+                                objectLogs = (from o in _loggingEntities.Log
                                               where o.BranchId == branchId && o.AppId == appId && o.PartnerId == partnerId
                                               select o).Take(500).ToList();
                             }
@@ -120,14 +120,14 @@ namespace Melrinex.Logging.Repository
                         {
                             if (objectType > 0)
                             {
-                                objectLogs = (from o in _securityEntities.Log
+                                objectLogs = (from o in _loggingEntities.Log
                                               where o.ObjectType == objectType && o.ObjectId == objectId
                                                     && o.AppId == appId && o.PartnerId == partnerId
                                               select o).Take(500).ToList();
                             }
                             else
                             {
-                                objectLogs = (from o in _securityEntities.Log
+                                objectLogs = (from o in _loggingEntities.Log
                                               where o.ObjectId == objectId
                                                     && o.AppId == appId && o.PartnerId == partnerId
                                               select o).Take(500).ToList();
@@ -137,14 +137,14 @@ namespace Melrinex.Logging.Repository
                         {
                             if (objectType > 0)
                             {
-                                objectLogs = (from o in _securityEntities.Log
+                                objectLogs = (from o in _loggingEntities.Log
                                               where o.ObjectType == objectType
                                                     && o.AppId == appId && o.PartnerId == partnerId
                                               select o).Take(500).ToList();
                             }
                             else
                             {
-                                objectLogs = (from o in _securityEntities.Log
+                                objectLogs = (from o in _loggingEntities.Log
                                               where o.AppId == appId && o.PartnerId == partnerId
                                               select o).Take(500).ToList();
                             }
@@ -159,14 +159,14 @@ namespace Melrinex.Logging.Repository
                         {
                             if (objectType > 0)
                             {
-                                objectLogs = (from o in _securityEntities.Log
+                                objectLogs = (from o in _loggingEntities.Log
                                               where o.ObjectType == objectType && o.ObjectId == objectId
                                                     && o.BranchId == branchId && o.PartnerId == partnerId
                                               select o).Take(500).ToList();
                             }
                             else
                             {
-                                objectLogs = (from o in _securityEntities.Log
+                                objectLogs = (from o in _loggingEntities.Log
                                               where o.ObjectId == objectId
                                                     && o.BranchId == branchId && o.PartnerId == partnerId
                                               select o).Take(500).ToList();
@@ -176,14 +176,14 @@ namespace Melrinex.Logging.Repository
                         {
                             if (objectType > 0)
                             {
-                                objectLogs = (from o in _securityEntities.Log
+                                objectLogs = (from o in _loggingEntities.Log
                                               where o.ObjectType == objectType
                                                     && o.BranchId == branchId && o.PartnerId == partnerId
                                               select o).Take(500).ToList();
                             }
                             else
                             {
-                                objectLogs = (from o in _securityEntities.Log
+                                objectLogs = (from o in _loggingEntities.Log
                                               where o.BranchId == branchId && o.PartnerId == partnerId
                                               select o).Take(500).ToList();
                             }
@@ -195,14 +195,14 @@ namespace Melrinex.Logging.Repository
                         {
                             if (objectType > 0)
                             {
-                                objectLogs = (from o in _securityEntities.Log
+                                objectLogs = (from o in _loggingEntities.Log
                                               where o.ObjectType == objectType && o.ObjectId == objectId
                                                     && o.PartnerId == partnerId
                                               select o).Take(500).ToList();
                             }
                             else
                             {
-                                objectLogs = (from o in _securityEntities.Log
+                                objectLogs = (from o in _loggingEntities.Log
                                               where o.ObjectId == objectId
                                                     && o.PartnerId == partnerId
                                               select o).Take(500).ToList();
@@ -212,14 +212,14 @@ namespace Melrinex.Logging.Repository
                         {
                             if (objectType > 0)
                             {
-                                objectLogs = (from o in _securityEntities.Log
+                                objectLogs = (from o in _loggingEntities.Log
                                               where o.ObjectType == objectType
                                                     && o.PartnerId == partnerId
                                               select o).Take(500).ToList();
                             }
                             else
                             {
-                                objectLogs = (from o in _securityEntities.Log
+                                objectLogs = (from o in _loggingEntities.Log
                                               where o.PartnerId == partnerId
                                               select o).Take(500).ToList();
                             }
@@ -237,14 +237,14 @@ namespace Melrinex.Logging.Repository
                         {
                             if (objectType > 0)
                             {
-                                objectLogs = (from o in _securityEntities.Log
+                                objectLogs = (from o in _loggingEntities.Log
                                               where o.ObjectType == objectType && o.ObjectId == objectId
                                                     && o.BranchId == branchId && o.AppId == appId
                                               select o).Take(500).ToList();
                             }
                             else
                             {
-                                objectLogs = (from o in _securityEntities.Log
+                                objectLogs = (from o in _loggingEntities.Log
                                               where o.ObjectId == objectId
                                                     && o.BranchId == branchId && o.AppId == appId 
                                               select o).Take(500).ToList();
@@ -254,14 +254,14 @@ namespace Melrinex.Logging.Repository
                         {
                             if (objectType > 0)
                             {
-                                objectLogs = (from o in _securityEntities.Log
+                                objectLogs = (from o in _loggingEntities.Log
                                               where o.ObjectType == objectType
                                                     && o.BranchId == branchId && o.AppId == appId
                                               select o).Take(500).ToList();
                             }
                             else
                             {
-                                objectLogs = (from o in _securityEntities.Log
+                                objectLogs = (from o in _loggingEntities.Log
                                               where o.BranchId == branchId && o.AppId == appId
                                               select o).Take(500).ToList();
                             }
@@ -273,14 +273,14 @@ namespace Melrinex.Logging.Repository
                         {
                             if (objectType > 0)
                             {
-                                objectLogs = (from o in _securityEntities.Log
+                                objectLogs = (from o in _loggingEntities.Log
                                               where o.ObjectType == objectType && o.ObjectId == objectId
                                                     && o.AppId == appId
                                               select o).Take(500).ToList();
                             }
                             else
                             {
-                                objectLogs = (from o in _securityEntities.Log
+                                objectLogs = (from o in _loggingEntities.Log
                                               where o.ObjectId == objectId
                                                     && o.AppId == appId
                                               select o).Take(500).ToList();
@@ -290,14 +290,14 @@ namespace Melrinex.Logging.Repository
                         {
                             if (objectType > 0)
                             {
-                                objectLogs = (from o in _securityEntities.Log
+                                objectLogs = (from o in _loggingEntities.Log
                                               where o.ObjectType == objectType
                                                     && o.AppId == appId
                                               select o).Take(500).ToList();
                             }
                             else
                             {
-                                objectLogs = (from o in _securityEntities.Log
+                                objectLogs = (from o in _loggingEntities.Log
                                               where o.AppId == appId
                                               select o).Take(500).ToList();
                             }
@@ -312,14 +312,14 @@ namespace Melrinex.Logging.Repository
                         {
                             if (objectType > 0)
                             {
-                                objectLogs = (from o in _securityEntities.Log
+                                objectLogs = (from o in _loggingEntities.Log
                                               where o.ObjectType == objectType && o.ObjectId == objectId
                                                     && o.BranchId == branchId
                                               select o).Take(500).ToList();
                             }
                             else
                             {
-                                objectLogs = (from o in _securityEntities.Log
+                                objectLogs = (from o in _loggingEntities.Log
                                               where o.ObjectId == objectId
                                                     && o.BranchId == branchId
                                               select o).Take(500).ToList();
@@ -329,14 +329,14 @@ namespace Melrinex.Logging.Repository
                         {
                             if (objectType > 0)
                             {
-                                objectLogs = (from o in _securityEntities.Log
+                                objectLogs = (from o in _loggingEntities.Log
                                               where o.ObjectType == objectType
                                                     && o.BranchId == branchId
                                               select o).Take(500).ToList();
                             }
                             else
                             {
-                                objectLogs = (from o in _securityEntities.Log
+                                objectLogs = (from o in _loggingEntities.Log
                                               where o.BranchId == branchId
                                               select o).Take(500).ToList();
                             }
@@ -348,13 +348,13 @@ namespace Melrinex.Logging.Repository
                         {
                             if (objectType > 0)
                             {
-                                objectLogs = (from o in _securityEntities.Log
+                                objectLogs = (from o in _loggingEntities.Log
                                               where o.ObjectType == objectType && o.ObjectId == objectId
                                               select o).Take(500).ToList();
                             }
                             else
                             {
-                                objectLogs = (from o in _securityEntities.Log
+                                objectLogs = (from o in _loggingEntities.Log
                                               where o.ObjectId == objectId
                                               select o).Take(500).ToList();
                             }
@@ -363,13 +363,13 @@ namespace Melrinex.Logging.Repository
                         {
                             if (objectType > 0)
                             {
-                                objectLogs = (from o in _securityEntities.Log
+                                objectLogs = (from o in _loggingEntities.Log
                                               where o.ObjectType == objectType
                                               select o).Take(500).ToList();
                             }
                             else
                             {
-                                objectLogs = (from o in _securityEntities.Log
+                                objectLogs = (from o in _loggingEntities.Log
                                               select o).Take(500).ToList();
                             }
                         }
@@ -392,7 +392,7 @@ namespace Melrinex.Logging.Repository
             {
                 if (branchId > 0)
                 {
-                    objectLogs = (from lt in _securityEntities.Log
+                    objectLogs = (from lt in _loggingEntities.Log
                                   where lt.PartnerId == partnerId
                                   && lt.BranchId == branchId
                                   && lt.ObjectType == objectType
@@ -403,7 +403,7 @@ namespace Melrinex.Logging.Repository
                 }
                 else
                 {
-                    objectLogs = (from lt in _securityEntities.Log
+                    objectLogs = (from lt in _loggingEntities.Log
                                   where lt.PartnerId == partnerId
                                   && lt.ObjectType == objectType
                                   && lt.Month == month
@@ -417,7 +417,7 @@ namespace Melrinex.Logging.Repository
 
                 if (branchId > 0)
                 {
-                    objectLogs = (from lt in _securityEntities.Log
+                    objectLogs = (from lt in _loggingEntities.Log
                                   where lt.BranchId == branchId
                                   && lt.ObjectType == objectType
                                   && lt.Month == month
@@ -427,7 +427,7 @@ namespace Melrinex.Logging.Repository
                 }
                 else
                 {
-                    objectLogs = (from lt in _securityEntities.Log
+                    objectLogs = (from lt in _loggingEntities.Log
                                   where lt.ObjectType == objectType
                                   && lt.Month == month
                                   && lt.Year == year
@@ -441,7 +441,7 @@ namespace Melrinex.Logging.Repository
 
         internal List<long> GetEntityTypesByAppId(long appId)
         {
-            var objectLogs = (from a in _securityEntities.Log
+            var objectLogs = (from a in _loggingEntities.Log
                               where a.AppId == appId
                               group a by a.ObjectType into newGroup
                               orderby newGroup.Key

@@ -27,10 +27,10 @@ namespace Melrinex.Logging.BC
                     if (xmlAttribute.LocalName == "Date")
                         date = Convert.ToDateTime(xmlAttribute.Value);
                 }
-                DateTime date2 = date;
-                while (objectLogVem.CommentList.ContainsKey(date2))
-                    date2 = date2.AddTicks(1);
-                objectLogVem.CommentList.Add(date2, commentsDic);
+                DateTime commentDate = date;
+                while (objectLogVem.CommentList.ContainsKey(commentDate))
+                    commentDate = commentDate.AddTicks(1);
+                objectLogVem.CommentList.Add(commentDate, commentsDic);
             }
         }
     }
