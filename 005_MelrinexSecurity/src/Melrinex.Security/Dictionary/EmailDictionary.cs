@@ -9,7 +9,7 @@ namespace Melrinex.Security.Dictionary
     {
         internal static string GetExceptionByCode(long code, LoggedInUserVem loggedInUserVem)
         {
-            ELANG elan = (ELANG)(loggedInUserVem.ELanguageId > 0 ? (int)loggedInUserVem.ELanguageId : 1);
+            ELANG elan = loggedInUserVem.ELanguageId > 0 ? (ELANG)loggedInUserVem.ELanguageId : ELANG.Spanish;
             return GetExceptionByCode(code, elan, string.Empty, string.Empty, string.Empty, string.Empty);
         }
 

@@ -10,49 +10,49 @@ namespace Melrinex.Security.Dictionary
     {
         internal static string GetExceptionByCode(long code, string param1, string param2, string param3, LoggedInUserVem loggedInUserVem)
         {
-            ELANG elan = (ELANG)( loggedInUserVem.ELanguageId > 0? (int)loggedInUserVem.ELanguageId : 1);
+            ELANG elan = loggedInUserVem.ELanguageId > 0 ? (ELANG)loggedInUserVem.ELanguageId : ELANG.Spanish;
             return GetExceptionByCode(code, elan, param1, param2, param3);
         }
         
         internal static string GetExceptionByCode(long code, string param1, string param2, LoggedInUserVem loggedInUserVem)
         {
-            ELANG elan = (ELANG)(loggedInUserVem.ELanguageId > 0 ? (int)loggedInUserVem.ELanguageId : 1);
+            ELANG elan = loggedInUserVem.ELanguageId > 0 ? (ELANG)loggedInUserVem.ELanguageId : ELANG.Spanish;
             return GetExceptionByCode(code, elan, param1, param2, string.Empty);
         }
 
         public static string GetExceptionByCode(long code, string param1, LoggedInUserVem loggedInUserVem)
         {
-            ELANG elan = (ELANG)(loggedInUserVem.ELanguageId > 0 ? (int)loggedInUserVem.ELanguageId : 1);
+            ELANG elan = loggedInUserVem.ELanguageId > 0 ? (ELANG)loggedInUserVem.ELanguageId : ELANG.Spanish;
             return GetExceptionByCode(code, elan, param1, string.Empty, string.Empty);
         }
         
         internal static string GetExceptionByCode(long code, LoggedInUserVem loggedInUserVem)
         {
-            ELANG elan = (ELANG)(loggedInUserVem.ELanguageId > 0 ? (int)loggedInUserVem.ELanguageId : 1);
+            ELANG elan = loggedInUserVem.ELanguageId > 0 ? (ELANG)loggedInUserVem.ELanguageId : ELANG.Spanish;
             return GetExceptionByCode(code, elan, string.Empty, string.Empty, string.Empty);
         }
 
         internal static string GetExceptionByCode(long code, string param1, string param2, string param3, long languageId)
         {
-            ELANG elan = (ELANG)(languageId > 0 ? (int)languageId : 1);
+            ELANG elan = languageId > 0 ? (ELANG)languageId : ELANG.Spanish;
             return GetExceptionByCode(code, elan, param1, param2, param3);
         }
 
         internal static string GetExceptionByCode(long code, string param1, string param2, long languageId)
         {
-            ELANG elan = (ELANG)(languageId > 0 ? (int)languageId : 1);
+            ELANG elan = languageId > 0 ? (ELANG)languageId : ELANG.Spanish;
             return GetExceptionByCode(code, elan, param1, param2, string.Empty);
         }
 
         internal static string GetExceptionByCode(long code, string param1, long languageId)
         {
-            ELANG elan = (ELANG)(languageId > 0 ? (int)languageId : 1);
+            ELANG elan = languageId > 0 ? (ELANG)languageId : ELANG.Spanish;
             return GetExceptionByCode(code, elan, param1, string.Empty, string.Empty);
         }
 
         public static string GetExceptionByCode(long code, long languageId)
         {
-            ELANG elan = (ELANG)(languageId > 0 ? (int)languageId : 1);
+            ELANG elan = languageId > 0 ? (ELANG)languageId : ELANG.Spanish;
             return GetExceptionByCode(code, elan, string.Empty, string.Empty, string.Empty);
         }
 

@@ -26,14 +26,14 @@ namespace Melrinex.Security.Repositories
 
         internal Application GetApplicationById(long id)
         {
-            var result = SecurityContext.Applications.Where(a => a.Id == id).Cast<Application>().FirstOrDefault();
+            var result = SecurityContext.Applications.Where(a => a.Id == id).FirstOrDefault();
             
             return result;
         }
 
         internal List<Application> GetAppByFilters(string appName, bool state)
         {
-            var result = SecurityContext.Applications.Where(a => a.Name.Contains(appName) && a.IsActive == state).Cast<Application>().ToList();
+            var result = SecurityContext.Applications.Where(a => a.Name.Contains(appName) && a.IsActive == state).ToList();
             return result;
         }
 
@@ -64,7 +64,7 @@ namespace Melrinex.Security.Repositories
         internal Application GetAppById(long applicationId)
         {
             var result =
-                SecurityContext.Applications.Where(a => a.Id == applicationId).Cast<Application>().FirstOrDefault();
+                SecurityContext.Applications.Where(a => a.Id == applicationId).FirstOrDefault();
             return result;
         }
 

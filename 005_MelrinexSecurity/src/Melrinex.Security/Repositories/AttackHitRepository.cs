@@ -23,7 +23,7 @@ namespace Melrinex.Security.Repositories
 
         internal AttackHit GetAttackHitById(long id)
         {
-            var result = _securityContext.AttackHits.Where(r => r.Id == id).Cast<AttackHit>().FirstOrDefault();
+            var result = _securityContext.AttackHits.Where(r => r.Id == id).FirstOrDefault();
 
             return result;
         }

@@ -21,11 +21,11 @@ namespace Melrinex.Security.Repositories
         /// <summary>
         /// Create and save in the data base a new BlockIp
         /// </summary>
-        /// <param name="newAttackHit"> The new BlockIp to create</param>
-        internal void AddNewBloquedIp(BlockedIp newAttackHit)
+        /// <param name="newBlockedIp"> The new BlockIp to create</param>
+        internal void AddNewBloquedIp(BlockedIp newBlockedIp)
         {
 
-            _securityContext.BlockedIps.AddObject(newAttackHit);
+            _securityContext.BlockedIps.AddObject(newBlockedIp);
             _securityContext.SaveChanges();
         }
 

@@ -32,22 +32,22 @@ namespace Melrinex.Security.Repositories
 
         internal List<User> GetUsersByFirstNameOfPartnerId(string firstName, long partnerId)
         {
-            var user = (from p in SecurityContext.Partners
+            var users = (from p in SecurityContext.Partners
                         from u in p.Users
                         where u.FirstName == firstName && p.Id == partnerId && u.IsSystemUser == false
                         select u).ToList();
 
-            return user;
+            return users;
         }
 
         internal List<User> GetUsersByLastNameOfPartnerId(string lastName, long partnerId)
         {
-            var user = (from p in SecurityContext.Partners
+            var users = (from p in SecurityContext.Partners
                         from u in p.Users
                         where u.LastName == lastName && p.Id == partnerId && u.IsSystemUser == false
                         select u).ToList();
 
-            return user;
+            return users;
         }
 
         internal List<User> GetUsersByFiltersWithSystemUsersInBranch(bool status, string firstName, string lastName, long partnerId, long appId, long branchId)
@@ -138,8 +138,8 @@ namespace Melrinex.Security.Repositories
 
         internal List<Partner> GetAllPartner()
         {
-            var partners = SecurityContext.Partners.Select(p => p).ToList();
-            return partners.ToList();
+            var partners = SecurityContext.Partners.ToList();
+            return partners;
         }
 
         internal List<Role> GetPartnerRolesByApplication(long partnerId, long appId)
@@ -156,11 +156,11 @@ namespace Melrinex.Security.Repositories
 
         internal List<Role> GetPartnerSystemRoleOfApplication(long partnerId, long appId)
         {
-            var role = (from p in SecurityContext.Partners
+            var roles = (from p in SecurityContext.Partners
                         from r in p.Roles
                         where r.IsActive == true && r.ApplicationId == appId && r.IsSystemRole == true && r.Partner.Id == partnerId
                         select r).ToList();
-            return role;
+            return roles;
         }
 
         internal List<Partner> GetPartnersByApplicationId(long appId)
@@ -169,7 +169,7 @@ namespace Melrinex.Security.Repositories
                             from application in p.Applications
                             where application.Id == appId && p.IsActive == true
                             select p).ToList();
-            return partners.ToList();
+            return partners;
         }
 
         internal List<PartnerVem> GetLitePartnersByApplicationId(long appId)
@@ -178,7 +178,7 @@ namespace Melrinex.Security.Repositories
                           from application in p.Applications
                           where application.Id == appId && p.IsActive == true
                           select new PartnerVem() {Id= p.Id, Name= p.Name }).ToList();
-            return partners.ToList();
+            return partners;
         }
 
         internal String GetPartnerNameById(long id)

@@ -18,8 +18,8 @@ namespace Melrinex.Security.Repositories
             SecurityContext.ContextOptions.LazyLoadingEnabled = true;
         }
 
-        internal void AddNewPermissionCategory(PermissionCategory permission) {
-            SecurityContext.PermissionCategories.AddObject(permission);
+        internal void AddNewPermissionCategory(PermissionCategory permissionCategory) {
+            SecurityContext.PermissionCategories.AddObject(permissionCategory);
             SecurityContext.SaveChanges();
         }
 
@@ -59,19 +59,19 @@ namespace Melrinex.Security.Repositories
             ret.AddRange(SecurityContext.PermissionCategories.Where(p => p.Roles.Count == 0 && p.IsActive && p.ApplicationId == applicationId).Distinct().ToList());
     
             // Ids of the application's categories assigned to the role
-            var fromrol = (from r in SecurityContext.Roles from p in
+            var roleCategoryIds = (from r in SecurityContext.Roles from p in
                         r.PermissionCategories select new { r, p }).
                 Where(h => h.r.Id == rolId && h.p.ApplicationId == applicationId).
                             Select(h => h.p.Id).ToList();
 
-            var ret2 = new List<PermissionCategory>();
+            var categoriesNotInRole = new List<PermissionCategory>();
             // Subtract from the total list the categories assigned to the role
             foreach (var p in ret) {
-                if (!fromrol.Contains(p.Id))
-                    ret2.Add(p);
+                if (!roleCategoryIds.Contains(p.Id))
+                    categoriesNotInRole.Add(p);
             }
             
-            return ret2;
+            return categoriesNotInRole;
         }
 
         internal List<PermissionCategory> GetPermissionCategoriesByRolIdAndAppId(long rolId, long appId) {

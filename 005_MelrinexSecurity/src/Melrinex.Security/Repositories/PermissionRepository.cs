@@ -29,16 +29,16 @@ namespace Melrinex.Security.Repositories
 
         #region Methods
 
-        internal void AddNewPermission(Permission permision)
+        internal void AddNewPermission(Permission permission)
         {
-            SecurityContext.Permissions.AddObject(permision);
+            SecurityContext.Permissions.AddObject(permission);
             SecurityContext.SaveChanges();
         }
 
         internal Permission GetPermissionsById(long permissionId)
         {
-            var permision = (from p in SecurityContext.Permissions where p.Id == permissionId select p).FirstOrDefault();
-            return permision;
+            var permission = (from p in SecurityContext.Permissions where p.Id == permissionId select p).FirstOrDefault();
+            return permission;
         }
 
         /// <summary>
@@ -132,7 +132,7 @@ namespace Melrinex.Security.Repositories
         /// <returns>A List of the permissions in the role.</returns>
         internal List<Permission> GetPermissionsInRoleByRoleId(long appId, long roleId, long partnerId)
         {
-            var myPermission = (from p in SecurityContext.Permissions
+            var permissions = (from p in SecurityContext.Permissions
                                 from r in p.Roles
                                 where
                                     p.ApplicationId == appId &&
@@ -140,7 +140,7 @@ namespace Melrinex.Security.Repositories
                                     r.Id == roleId &&
                                     r.PartnerId == partnerId
                                 select p).ToList();
-            return myPermission;
+            return permissions;
         }
 
         /// <summary>
@@ -148,7 +148,7 @@ namespace Melrinex.Security.Repositories
         /// </summary>
         internal List<Permission> GetOrderedPermissionsInRoleByRoleId(long appId, long roleId, long partnerId, bool isActive)
         {
-            var myPermission = (from p in SecurityContext.Permissions
+            var permissions = (from p in SecurityContext.Permissions
                                 from r in p.Roles
                                 where
                                     p.ApplicationId == appId &&
@@ -156,13 +156,13 @@ namespace Melrinex.Security.Repositories
                                     r.Id == roleId &&
                                     r.PartnerId == partnerId
                                 select p).Distinct().OrderByDescending(p => p.Id).ToList();
-            return myPermission;
+            return permissions;
 
         }
 
         internal List<Permission> GetOrderedPermissionsInRoleByRoleId(long appId, long roleId, long partnerId)
         {
-            var myPermission = (from p in SecurityContext.Permissions
+            var permissions = (from p in SecurityContext.Permissions
                                 from r in p.Roles
                                 where
                                     p.ApplicationId == appId &&
@@ -170,7 +170,7 @@ namespace Melrinex.Security.Repositories
                                     r.Id == roleId &&
                                     r.PartnerId == partnerId
                                 select p).Distinct().OrderByDescending(p => p.Id).ToList();
-            return myPermission;
+            return permissions;
 
         }
 
@@ -181,32 +181,32 @@ namespace Melrinex.Security.Repositories
         /// <returns>A List of the active permissions of the application.</returns>
         internal List<Permission> GetPermissionsNotInRoleByRoleId(long appId, long roleId, long partnerId)
         {
-            var myPermission = (from p in SecurityContext.Permissions
+            var permissions = (from p in SecurityContext.Permissions
                                 where
                                     p.ApplicationId == appId &&
                                     p.IsActive
                                 select p).ToList();
-            return myPermission;
+            return permissions;
         }
 
         internal List<Permission> GetPermissionsByAppId(long appId, long partnerId)
         {
-            var myPermission = (from p in SecurityContext.Permissions
+            var permissions = (from p in SecurityContext.Permissions
                                 where p.ApplicationId == appId
                                 && p.IsActive
                                 select p).ToList();
-            return myPermission;
+            return permissions;
         }
 
         internal List<Permission> GetOrderedPermissionsNotInRoleByRoleId(long appId, long roleId, long partnerId)
         {
-            var myPermission = (from p in SecurityContext.Permissions
+            var permissions = (from p in SecurityContext.Permissions
                                 where
                                     p.ApplicationId == appId &&
                                     p.IsActive
                                 orderby p.Id
                                 select p).ToList();
-            return myPermission;
+            return permissions;
         }
 
         /// <summary>
@@ -216,10 +216,10 @@ namespace Melrinex.Security.Repositories
         /// <returns>A List of the active permissions of the application.</returns>
         internal List<Permission> GetPermissionsForAppByAppId(long appId)
         {
-            var myPermission = (from p in SecurityContext.Permissions
+            var permissions = (from p in SecurityContext.Permissions
                                 where p.ApplicationId == appId && p.IsActive
                                 select p).ToList();
-            return myPermission;
+            return permissions;
         }
 
         /// <summary>
@@ -285,7 +285,7 @@ namespace Melrinex.Security.Repositories
 
         internal List<Permission> GetOrderedPermissionsInRoleByRoleId(String name, long appId, long roleId, bool state, long partnerId)
         {
-            var myPermission = (from p in SecurityContext.Permissions
+            var permissions = (from p in SecurityContext.Permissions
                                 from r in p.Roles
                                 where
                                     p.ApplicationId == appId &&
@@ -295,7 +295,7 @@ namespace Melrinex.Security.Repositories
                                     p.Name.Contains(name)
                                 orderby p.Id descending
                                 select p).ToList();
-            return myPermission;
+            return permissions;
 
         }
 

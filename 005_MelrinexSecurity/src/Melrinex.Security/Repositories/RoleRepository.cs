@@ -48,15 +48,15 @@ namespace Melrinex.Security.Repositories
         }
         internal bool IsUniqueRoleName(string name)
         {
-            var r1 = _securityContext.Roles.Where(n => n.Name == name).FirstOrDefault();
-            if (r1 != null) { return true; }
+            var existingRole = _securityContext.Roles.Where(n => n.Name == name).FirstOrDefault();
+            if (existingRole != null) { return true; }
             return false;
         }
 
         internal bool IsUniqueRoleNameOnUpdate(Role role)
         {
-            var r1 = _securityContext.Roles.Where(r => r.Name == role.Name).FirstOrDefault();
-            if (r1 == null || role.Id == r1.Id) { return false; }
+            var existingRole = _securityContext.Roles.Where(r => r.Name == role.Name).FirstOrDefault();
+            if (existingRole == null || role.Id == existingRole.Id) { return false; }
             return true;
         }
 
@@ -73,37 +73,37 @@ namespace Melrinex.Security.Repositories
 
         internal List<Permission> GetPermissionsByRoleId(long roleId)
         {
-            var r1 = _securityContext.Roles.Where(r => r.Id == roleId).FirstOrDefault();
-            return r1 == null ? new List<Permission>() : r1.Permissions.ToList();
+            var role = _securityContext.Roles.Where(r => r.Id == roleId).FirstOrDefault();
+            return role == null ? new List<Permission>() : role.Permissions.ToList();
         }
 
         internal List<Role> GetRolesFromAppIdAndUserId(long appId, long userId)
         {
-            var r1 = _securityContext.Roles
+            var roles = _securityContext.Roles
                 .SelectMany(r => r.Users, (r, u) => new { r = r, u = u })
                 .Where(h => h.r.ApplicationId == appId && h.u.Id == userId)
                 .Select(h => h.r)
                 .ToList();
 
-            return r1;
+            return roles;
         }
 
         internal List<Role> GetRolesFromAppByFilters(long appId, bool state, string name, string codeName)
         {
-            var r1 = _securityContext.Roles.Where(r => r.ApplicationId == appId && 
+            var roles = _securityContext.Roles.Where(r => r.ApplicationId == appId && 
                                                        r.IsActive == state &&
                                                        r.Name.Contains(name) &&
                                                        r.CodeName.Contains(codeName)).ToList();
-            return r1;
+            return roles;
         }
 
         internal List<Role> GetRolesFromStatusAppAndPartner(long appId, bool state, long partnerId)
         {
 
-            var r1 = _securityContext.Roles.Where(r => r.ApplicationId == appId &&
+            var roles = _securityContext.Roles.Where(r => r.ApplicationId == appId &&
                                                        r.IsActive == state &&
                                                        r.PartnerId == partnerId).ToList();
-            return r1;
+            return roles;
         }
 
         internal List<Role> GetRolesByAppAndPartner(Boolean includeSystem, long appId, long partnerId)
@@ -125,15 +125,15 @@ namespace Melrinex.Security.Repositories
 
         internal List<Role> GetRolesByAppAndPartner(long appId, long partnerId)
         {
-            var r1 = _securityContext.Roles.Where(r => r.ApplicationId == appId && r.PartnerId == partnerId)
+            var roles = _securityContext.Roles.Where(r => r.ApplicationId == appId && r.PartnerId == partnerId)
                     .ToList();
-            return r1;
+            return roles;
         }
 
         internal List<Role> GetRolesByAppAndPartner(long appId, long partnerId, Boolean isActive)
         {
-            var r1 = _securityContext.Roles.Where(r => r.ApplicationId == appId && r.PartnerId == partnerId && r.IsActive == isActive).ToList();
-            return r1;
+            var roles = _securityContext.Roles.Where(r => r.ApplicationId == appId && r.PartnerId == partnerId && r.IsActive == isActive).ToList();
+            return roles;
         }
 
         internal Dictionary<long, string> GetRoleNamesByAppAndPartner(long appId, long partnerId, Boolean isActive)
@@ -144,14 +144,14 @@ namespace Melrinex.Security.Repositories
         }
 
 
-        internal List<Role> GetRolesByPemissionCategoryId(long category)
+        internal List<Role> GetRolesByPemissionCategoryId(long categoryId)
         {
-            var r1 = _securityContext.PermissionCategories
+            var roles = _securityContext.PermissionCategories
                 .SelectMany(p => p.Roles, (p, r) => new { p = p, r = r })
-                .Where(h => h.p.Id == category && h.r.IsActive)
+                .Where(h => h.p.Id == categoryId && h.r.IsActive)
                 .Select(h => h.r).ToList();
 
-            return r1;
+            return roles;
         }
 
         internal Role GetRoleByAppAndPartnerAndName(long appId, long partnerId, string name, string codeName)
@@ -162,17 +162,17 @@ namespace Melrinex.Security.Repositories
 
         internal List<Role> GetRolesByPemissionId(long permissionId)
         {
-            var r1 = _securityContext.Roles
+            var roles = _securityContext.Roles
                 .SelectMany(r => r.Permissions, (r, p) => new { r = r, p = p })
                 .Where(h => h.p.Id == permissionId && h.r.IsActive  )
                 .Select(h => h.r).ToList();
 
-            return r1;
+            return roles;
         }
 
         internal List<RoleVem> GetLiteRolesByAppAndPartner(long appId, long partnerId)
         {
-            var r1 = _securityContext.Roles
+            var roles = _securityContext.Roles
                     .Where(r => r.ApplicationId == appId && r.PartnerId == partnerId && r.IsActive)
                     .Select(r => new RoleVem
                     {
@@ -181,17 +181,17 @@ namespace Melrinex.Security.Repositories
                         Id = r.Id
                     }).ToList();
 
-            return r1;
+            return roles;
         } 
 
         internal IEnumerable<Role> GetRoleBySubpermissionId(long permissionId, long subPermissionId)
         {
-            var r1 = _securityContext.Roles
+            var roles = _securityContext.Roles
                 .SelectMany(r => r.Permissions, (r, p) => new { r = r, p = p })
                 .Where(h => h.p.Id == permissionId && h.p.SubPermissions.Any(sp => sp.Id == subPermissionId))
                 .Select(h => h.r).Distinct().ToList();
 
-            return r1;
+            return roles;
         }
 
         internal SubPermission GetSubPermissionFromRoleUserApp(long roleId, long subPermissionId, long userId, long appId)

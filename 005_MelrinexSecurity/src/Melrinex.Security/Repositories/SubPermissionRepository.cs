@@ -39,15 +39,15 @@ namespace Melrinex.Security.Repositories
 
         internal SubPermission GetSubPermissionsByCodeName( string codeName)
         {
-            var subpermissions = _securityContext.SubPermissions.Where(ps => (ps.CodeName == codeName && ps.IsActive)).FirstOrDefault();
+            var subPermission = _securityContext.SubPermissions.Where(ps => (ps.CodeName == codeName && ps.IsActive)).FirstOrDefault();
 
-            return subpermissions;
+            return subPermission;
         }
         internal SubPermission GetSubPermissionsBySubpermissionId( long id)
         {
-            var subpermissions = _securityContext.SubPermissions.Where(ps => (ps.Id == id && ps.IsActive)).FirstOrDefault();
+            var subPermission = _securityContext.SubPermissions.Where(ps => (ps.Id == id && ps.IsActive)).FirstOrDefault();
 
-            return subpermissions;
+            return subPermission;
         }
 
         internal List<SubPermission> GetSubPermissionsByPermissionId(long permissionId,  bool isActive)
@@ -58,28 +58,28 @@ namespace Melrinex.Security.Repositories
 
             var filterAnon = anon.Where(h => (h.p.Id == permissionId && h.ps.IsActive == isActive)).Select(h => h.ps);
 
-            var permissions = filterAnon.ToList();
+            var subPermissions = filterAnon.ToList();
 
-            return permissions;
+            return subPermissions;
         }
 
         internal List<SubPermission> GetSubPermissionsInApplicayions()
         {
-            var subPermisionsIds = _securityContext.SubPermissions.Select(ps => ps).ToList();
+            var subPermissions = _securityContext.SubPermissions.ToList();
             
-            return subPermisionsIds;
+            return subPermissions;
         }
 
         internal List<SubPermission> GetOrderedSubPermissionsInApplications()
         {
-            var subPermisionsIds = _securityContext.SubPermissions.Where(ps=>ps.IsActive).OrderBy(ps => ps.Id).ToList();
-            return subPermisionsIds;
+            var subPermissions = _securityContext.SubPermissions.Where(ps=>ps.IsActive).OrderBy(ps => ps.Id).ToList();
+            return subPermissions;
         }
 
         internal SubPermission GetSubPermissionOrDeactivatedSubpermissionById(long id)
         {
-            var subPermisionsIds = _securityContext.SubPermissions.Where(ps => ps.Id==id).FirstOrDefault();
-            return subPermisionsIds;
+            var subPermission = _securityContext.SubPermissions.Where(ps => ps.Id==id).FirstOrDefault();
+            return subPermission;
         }
 
         internal void UpdateSubpermission()

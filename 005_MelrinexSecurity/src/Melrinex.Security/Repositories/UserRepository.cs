@@ -27,8 +27,8 @@ namespace Melrinex.Security.Repositories
 
         internal List<User> GetUserListByIdList(List<long> userList)
         {
-            var userQuery = (SecurityContext.Users.Where(u => userList.Contains(u.Id))).ToList();
-            return userQuery;
+            var users = (SecurityContext.Users.Where(u => userList.Contains(u.Id))).ToList();
+            return users;
         }
 
         internal User GetUserByCredentials(string userName)
@@ -45,8 +45,7 @@ namespace Melrinex.Security.Repositories
                 .Where(h => h.t.Token == usertoken
                     && h.u.IsActive
                     && h.t.DueDate > DateTime.Now
-                    && h.t.IsActive
-                    && h.u.IsActive)
+                    && h.t.IsActive)
                 .Select(h => h.u)
                 .FirstOrDefault();
             return user;
@@ -198,7 +197,7 @@ namespace Melrinex.Security.Repositories
         }
 
 
-        internal List<User> GetUserByFilterAndRoleId(long roleId, string firstName, string lastName, string userName, bool isACtive)
+        internal List<User> GetUserByFilterAndRoleId(long roleId, string firstName, string lastName, string userName, bool isActive)
         {
             var result = SecurityContext.Users
                 .SelectMany(u => u.Roles, (u, r) => new { u, r })
@@ -206,7 +205,7 @@ namespace Melrinex.Security.Repositories
                     && (string.IsNullOrEmpty(firstName) || h.u.FirstName.Contains(firstName))
                     && (string.IsNullOrEmpty(lastName) || h.u.LastName.Contains(lastName))
                     && (string.IsNullOrEmpty(userName) || h.u.UserName.Contains(userName))
-                    && (h.u.IsActive == isACtive)
+                    && (h.u.IsActive == isActive)
                     )
                 .Select(h => h.u)
                 .Take(500)

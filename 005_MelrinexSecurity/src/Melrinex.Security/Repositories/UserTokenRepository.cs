@@ -24,9 +24,9 @@ namespace Melrinex.Security.Repositories
 
         #region Actions
 
-        internal void AddNewtoken(UserToken partner)
+        internal void AddNewtoken(UserToken userToken)
         {
-            SecurityContext.UserTokens.AddObject(partner);
+            SecurityContext.UserTokens.AddObject(userToken);
             SecurityContext.SaveChanges();
         }
 
@@ -43,8 +43,8 @@ namespace Melrinex.Security.Repositories
         }
         internal long GetTokenByUser(string token, DateTime dateTime)
         {
-            long Id = SecurityContext.UserTokens.Where(t => t.Token == token && t.IsActive && t.DueDate > dateTime).OrderBy(t => t.DueDate).Select(t => t.UserId).FirstOrDefault();
-            return Id;
+            long userId = SecurityContext.UserTokens.Where(t => t.Token == token && t.IsActive && t.DueDate > dateTime).OrderBy(t => t.DueDate).Select(t => t.UserId).FirstOrDefault();
+            return userId;
         }
 
         internal void UpdateUserToken()

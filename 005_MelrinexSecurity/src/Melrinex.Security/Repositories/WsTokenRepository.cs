@@ -16,9 +16,9 @@ namespace Melrinex.Security.Repositories
             SecurityContext.ContextOptions.LazyLoadingEnabled = true;
         }
 
-        internal void AddNewtoken(WsToken partner)
+        internal void AddNewtoken(WsToken wsToken)
         {
-            SecurityContext.WsTokens.AddObject(partner);
+            SecurityContext.WsTokens.AddObject(wsToken);
             SecurityContext.SaveChanges();
         }
 

@@ -1,3 +1,6 @@
+using Melrinex.Common.State;
+using Melrinex.Security.Type;
+
 namespace Melrinex.Security.Utilities
 {
     public class ConvertEnumToReadableString
@@ -6,19 +9,19 @@ namespace Melrinex.Security.Utilities
         {
             switch (eLang)
             {
-                case (2):
+                case (long)ELANG.English:
                     switch (eReason)
                     {
-                        case 1:
+                        case (long)EResetPasswordReason.MaxFailedLoginAttempts:
                             return "Your account has been deactivated for security reasons, max wrong attemps was reached, please contact your sistem administrator for more information.";
 
-                        case 2:
+                        case (long)EResetPasswordReason.NewUser:
                             return "Your password must be changed for security reasons.";
 
-                        case 3:
+                        case (long)EResetPasswordReason.UserInactivity:
                             return "Your account has been deactivated because you haven't logged in during the past four months.";
 
-                        case 4:
+                        case (long)EResetPasswordReason.ResetPasswordRequest:
                             return "To continue you must change your password.";
 
                         default:
@@ -28,16 +31,16 @@ namespace Melrinex.Security.Utilities
                 default:
                     switch (eReason)
                     {
-                        case 1:
+                        case (long)EResetPasswordReason.MaxFailedLoginAttempts:
                             return "Por razones de seguridad, Usuario desactivado por límite de intentos, contacte a su administrador para más información";
 
-                        case 2:
+                        case (long)EResetPasswordReason.NewUser:
                             return "Por razones de seguridad, Es necesario cambiar su contraseña para poder continuar ";
 
-                        case 3:
+                        case (long)EResetPasswordReason.UserInactivity:
                             return "Debido a la inactividad de tu cuenta por medidas de seguridad se ha deshabilitado tu usuario por lo que deberás restablecer tu contraseña";
 
-                        case 4:
+                        case (long)EResetPasswordReason.ResetPasswordRequest:
                             return "Antes de continuar es necesario que cambie su contraseña";
 
                         default:
@@ -50,19 +53,19 @@ namespace Melrinex.Security.Utilities
         {
             switch (eLang)
             {
-                case (2):
+                case (long)ELANG.English:
                     switch (eReason)
                     {
-                        case 1:
+                        case (long)EResetPasswordReason.MaxFailedLoginAttempts:
                             return "Max failed attempt limit reached";
 
-                        case 2:
+                        case (long)EResetPasswordReason.NewUser:
                             return "New user";
 
-                        case 3:
+                        case (long)EResetPasswordReason.UserInactivity:
                             return "User inactivity";
 
-                        case 4:
+                        case (long)EResetPasswordReason.ResetPasswordRequest:
                             return "Reset password request";
 
                         default:
@@ -72,16 +75,16 @@ namespace Melrinex.Security.Utilities
                 default:
                     switch (eReason)
                     {
-                        case 1:
+                        case (long)EResetPasswordReason.MaxFailedLoginAttempts:
                             return "Máximo número de intentos alcanzados";
 
-                        case 2:
+                        case (long)EResetPasswordReason.NewUser:
                             return "Nuevo usuario";
 
-                        case 3:
+                        case (long)EResetPasswordReason.UserInactivity:
                             return "Inactividad del usuario";
 
-                        case 4:
+                        case (long)EResetPasswordReason.ResetPasswordRequest:
                             return "Solicitud de Restablecimiento de contraseña";
 
                         default:

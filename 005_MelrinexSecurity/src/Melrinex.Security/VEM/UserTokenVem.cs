@@ -17,7 +17,7 @@ namespace Melrinex.Security.VEM
         /// </summary>
         public DateTime DueDate { get; set; }
         /// <summary>
-        /// Stypring que representa el Token
+        /// String que representa el Token
         /// </summary>
         public string Token { get; set; }
         /// <summary>
