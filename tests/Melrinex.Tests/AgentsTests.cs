@@ -47,7 +47,6 @@ namespace Melrinex.Tests
             return agentBc.GetAllAgentsByAppId(user.AppId).Single(a => a.Name == name).Id;
         }
 
-        // A1
         [Fact]
         public void AgentsAreAddedUpdatedActivatedAndTrackedThroughAgentBc()
         {
@@ -98,7 +97,7 @@ namespace Melrinex.Tests
             Assert.Equal(DateTime.MinValue, new AgentBc().GetAgentLastRunDate(AddAgent(user, Unique("agent"), 0)));
         }
 
-        // A1: the branches AgentBc checks
+        // The branches AgentBc checks
         [Fact]
         public void DebuggingSuspendedAndUnknownAgentsAreHandledAsAgentBcChecks()
         {
@@ -128,7 +127,6 @@ namespace Melrinex.Tests
             Assert.DoesNotContain(new AgentBc().GetAllAgentsByAppId(long.MaxValue), a => a.Name == unknownApplication.Name);
         }
 
-        // A2
         [Fact]
         public void AgentSettingsAreSavedAndReadAsXmlGroups()
         {
@@ -156,7 +154,6 @@ namespace Melrinex.Tests
             Assert.Equal("2121", reader.GetAppSettingsWithRefresh(id).Single(s => s.Key == "Port").Value);
         }
 
-        // A3
         [Fact]
         public void ServicesAreStoredAndQueriedByNameAndState()
         {
@@ -199,7 +196,6 @@ namespace Melrinex.Tests
             }
         }
 
-        // G1
         [Fact]
         public void AgentMainRunsUntilDeactivatedAsASingleInstance()
         {
@@ -232,7 +228,6 @@ namespace Melrinex.Tests
             return new EventLog("MelrinexAgentsPool", ".", source);
         }
 
-        // G2
         [Fact]
         public void AgentManagerStartsRestartsAndKillsTheAgentProcess()
         {
@@ -273,7 +268,6 @@ namespace Melrinex.Tests
             Assert.DoesNotContain(entries, e => e.EntryType == EventLogEntryType.Error);
         }
 
-        // G3
         [Fact]
         public void AppConfigurationReadsThePoolSettings()
         {
@@ -353,7 +347,6 @@ namespace Melrinex.Tests
             return bytes;
         }
 
-        // G4
         [Fact]
         public void FtpManagerDownloadsResumesUploadsListsAndDeletes()
         {
@@ -398,7 +391,7 @@ namespace Melrinex.Tests
             }
         }
 
-        // G4: a failed download is retried, then reported
+        // A failed download is retried, then reported
         [Fact]
         public void FtpManagerRetriesAFailedDownloadAndRaisesTheFailedEvent()
         {
@@ -420,7 +413,7 @@ namespace Melrinex.Tests
             }
         }
 
-        // G4: over TLS
+        // Over TLS
         [Fact]
         public void FtpManagerDownloadsOverSsl()
         {
