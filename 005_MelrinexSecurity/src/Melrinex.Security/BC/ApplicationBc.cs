@@ -223,7 +223,6 @@ namespace Melrinex.Security.BC
         public long UpdateApplication(ApplicationVem application, LoggedInUserVem loggedInUserVem)
         {
             User loggedInUser = UserRepository.GetUserById(loggedInUserVem.UserId);
-            var bc = new UserBc();
             if (loggedInUser.IsSystemUser && loggedInUser.IsActive)
             {
                 EDM.Application upApplication = ApplicationRepository.GetApplicationById(application.Id);
@@ -326,24 +325,24 @@ namespace Melrinex.Security.BC
                     vemPartner.IsActive = entityPartner.IsActive;
                     result.Add(vemPartner);
                 }
-                var pbc = new PartnerBc();
+                var partnerBc = new PartnerBc();
                 ApplicationVem app = GetApplicationById(appId, loggedInUserVem);
 
                 //Adding the "main partner" partner of the app to the list to return
                 if (app.MainPartnerId != 0)
                 {
-                    long mainPId = app.MainPartnerId;
-                    PartnerVem mainP = pbc.GetPartnerById(mainPId);
+                    long mainPartnerId = app.MainPartnerId;
+                    PartnerVem mainPartnerVem = partnerBc.GetPartnerById(mainPartnerId);
 
-                    List<Partner> appPInDb = ApplicationRepository.GetAppPartnersByFilters(appId, status, name);
-                    Partner mainPartner = PartnerRepository.GetPartnerById(mainPId);
+                    List<Partner> appPartnersInDb = ApplicationRepository.GetAppPartnersByFilters(appId, status, name);
+                    Partner mainPartner = PartnerRepository.GetPartnerById(mainPartnerId);
 
                     //it is not already in the list that the method returned
-                    if (!(appPInDb.Contains(mainPartner)))
+                    if (!(appPartnersInDb.Contains(mainPartner)))
                     {
                         //the main partner match with the status value and it is not inside the returned list
-                        if (status == mainP.IsActive)
-                            result.Add(mainP);
+                        if (status == mainPartnerVem.IsActive)
+                            result.Add(mainPartnerVem);
                     }
 
                 }
@@ -446,17 +445,17 @@ namespace Melrinex.Security.BC
         public void CopyPermissionsToApplicationByAnotherApplication(long appliationId, long toApplication, LoggedInUserVem loggedInUserVem)
         {
             var userBc = new UserBc();
-            UserVem user = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
+            userBc.ReturnUserBasicsIfValid(loggedInUserVem);
 
-            var bc = new PermissionBc();
-            List<PermissionVem> permissions = bc.GetPermissionsWithSubPermissionForAppByAppId(appliationId, loggedInUserVem);
+            var permissionBc = new PermissionBc();
+            List<PermissionVem> permissions = permissionBc.GetPermissionsWithSubPermissionForAppByAppId(appliationId, loggedInUserVem);
             foreach (PermissionVem permission in permissions)
             {
                 if (permission.IsActive)
                 {
                     permission.Id = 0;
                     permission.AppId = toApplication;
-                    bc.CreateNewPermission(permission, loggedInUserVem);
+                    permissionBc.CreateNewPermission(permission, loggedInUserVem);
                 }
             }
         }

@@ -14,14 +14,14 @@ namespace Melrinex.Security.BC
 
         private readonly UserRepository _userRepository;
 
-        private readonly ApplicationReposirtory _applicationReposirtory;
+        private readonly ApplicationReposirtory _applicationRepository;
 
         public AttackHitBc()
         {
             _securityContext = new SecurityEntities();
             _attackHitRepository = new AttackHitRepository(_securityContext);
             _userRepository = new UserRepository(_securityContext);
-            _applicationReposirtory = new ApplicationReposirtory(_securityContext);
+            _applicationRepository = new ApplicationReposirtory(_securityContext);
         }
 
         public long CreateAttackHit(AttackHitVem hit)
@@ -63,7 +63,7 @@ namespace Melrinex.Security.BC
 
 
 
-            var applicationInDb = _applicationReposirtory.GetAppById(hit.ApplicationId);
+            var applicationInDb = _applicationRepository.GetAppById(hit.ApplicationId);
 
             long? maxHits = 0;
 

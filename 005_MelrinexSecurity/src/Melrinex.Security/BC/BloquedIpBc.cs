@@ -29,14 +29,14 @@ namespace Melrinex.Security.BC
 
         #region Actions
 
-        public long CreateBloquedIp(BloquedIpVem hit)
+        public long CreateBloquedIp(BloquedIpVem bloquedIpVem)
         {
-            BlockedIp bloquedIp = _bloquedIpRepository.GetBloquedIpByIp(hit.Ip);
+            BlockedIp bloquedIp = _bloquedIpRepository.GetBloquedIpByIp(bloquedIpVem.Ip);
             if (bloquedIp == null)
             {
                 var entity = new BlockedIp
                                  {
-                                     Ip = hit.Ip,
+                                     Ip = bloquedIpVem.Ip,
                                      UpdateDate = DateTime.Now,
                                      CreationDate = DateTime.Now,
                                      IsActive = true,
@@ -50,8 +50,8 @@ namespace Melrinex.Security.BC
 
         public bool IsIpBloqued(string ip)
         {
-            BlockedIp hit = _bloquedIpRepository.GetBloquedIpByIp(ip);
-            if (hit != null && hit.IsBlocked)
+            BlockedIp bloquedIp = _bloquedIpRepository.GetBloquedIpByIp(ip);
+            if (bloquedIp != null && bloquedIp.IsBlocked)
                 return true;
 
             return false;
@@ -59,24 +59,24 @@ namespace Melrinex.Security.BC
 
         public long UnBloqueIp(string ip)
         {
-            BlockedIp hit = _bloquedIpRepository.GetBloquedIpByIp(ip);
-            if (hit == null)
+            BlockedIp bloquedIp = _bloquedIpRepository.GetBloquedIpByIp(ip);
+            if (bloquedIp == null)
                 return 0;
-            hit.IsBlocked = false;
-            hit.UpdateDate = DateTime.Now;
+            bloquedIp.IsBlocked = false;
+            bloquedIp.UpdateDate = DateTime.Now;
             _bloquedIpRepository.UpdateBloquedIp();
-            return hit.Id;
+            return bloquedIp.Id;
         }
 
         public long BloqueIp(string ip)
         {
-            BlockedIp hit = _bloquedIpRepository.GetBloquedIpByIp(ip);
-            if (hit == null)
+            BlockedIp bloquedIp = _bloquedIpRepository.GetBloquedIpByIp(ip);
+            if (bloquedIp == null)
                 return CreateBloquedIp(new BloquedIpVem { Ip = ip });
-            hit.IsBlocked = true;
-            hit.UpdateDate = DateTime.Now;
+            bloquedIp.IsBlocked = true;
+            bloquedIp.UpdateDate = DateTime.Now;
             _bloquedIpRepository.UpdateBloquedIp();
-            return hit.Id;
+            return bloquedIp.Id;
         }
 
         public List<BloquedIpVem> GetAllBloquedIps()

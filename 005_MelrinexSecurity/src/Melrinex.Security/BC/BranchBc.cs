@@ -26,7 +26,7 @@ namespace Melrinex.Security.BC
         public void CreateNewBranch(BranchVem branchVem, LoggedInUserVem loggedInUserVem)
         {
             var userBc = new UserBc();
-            var user = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
+            userBc.ReturnUserBasicsIfValid(loggedInUserVem);
             var branches = _branchRepository.GetAllBranches();
             var partnerBc = new PartnerBc();
             var partnerVem = partnerBc.GetPartnerById(branchVem.PartnerId);
@@ -46,8 +46,7 @@ namespace Melrinex.Security.BC
         public List<BranchVem> GetAllOutletBranch(LoggedInUserVem loggedInUserVem)
         {
             var userBc = new UserBc();
-            var user = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
-            var branchBc = new BranchBc();
+            userBc.ReturnUserBasicsIfValid(loggedInUserVem);
             var branches = _branchRepository.GetAllBranches();
             var branchVems = new List<BranchVem>();
             foreach (var branch in branches)
@@ -64,24 +63,23 @@ namespace Melrinex.Security.BC
         public BranchVem GetOutletBranchById(long branchId, LoggedInUserVem loggedInUserVem)
         {
             var userBc = new UserBc();
-            var user = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
-            var branchBc = new BranchBc();
+            userBc.ReturnUserBasicsIfValid(loggedInUserVem);
             var branch = _branchRepository.GetBranchById(branchId);
-            var newBranch = new BranchVem();
+            var branchVem = new BranchVem();
             if (branch != null)
             {
-                newBranch.Name = branch.Name;
-                newBranch.Id = branch.Id;
-                newBranch.IsActive = branch.IsActive;
-                newBranch.Name = branch.Name;
+                branchVem.Name = branch.Name;
+                branchVem.Id = branch.Id;
+                branchVem.IsActive = branch.IsActive;
+                branchVem.Name = branch.Name;
             }
-            return newBranch;
+            return branchVem;
         }
 
         public void UpdateBranchById(long branchId, string name, LoggedInUserVem loggedInUserVem)
         {
             var userBc = new UserBc();
-            var user = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
+            userBc.ReturnUserBasicsIfValid(loggedInUserVem);
             var branch = _branchRepository.GetBranchWithoutIsActivateById(branchId);
             if (branch != null)
             {
@@ -93,7 +91,7 @@ namespace Melrinex.Security.BC
         public void DeactivateBranchById(long branchId, LoggedInUserVem loggedInUserVem)
         {
             var userBc = new UserBc();
-            var user = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
+            userBc.ReturnUserBasicsIfValid(loggedInUserVem);
             var branch = _branchRepository.GetBranchWithoutIsActivateById(branchId);
             if (branch != null)
             {
@@ -109,7 +107,7 @@ namespace Melrinex.Security.BC
         public void ActivateBranchById(long branchId, LoggedInUserVem loggedInUserVem)
         {
             var userBc = new UserBc();
-            var user = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
+            userBc.ReturnUserBasicsIfValid(loggedInUserVem);
             var branch = _branchRepository.GetBranchWithoutIsActivateById(branchId);
             if (branch != null)
             {
@@ -141,8 +139,7 @@ namespace Melrinex.Security.BC
         public BranchVem GetBranchById(long branchId, LoggedInUserVem loggedInUserVem)
         {
             var userBc = new UserBc();
-            var user = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
-            var branchBc = new BranchBc();
+            userBc.ReturnUserBasicsIfValid(loggedInUserVem);
             var branch = _branchRepository.GetBranchWithoutIsActivateById(branchId);
             if (branch != null)
             {
@@ -169,23 +166,19 @@ namespace Melrinex.Security.BC
 
         public string PublicGetBranchNameById(long branchId)
         {
-            var branchName = _branchRepository.GetBranchNameById(branchId);
-
-            return branchName ?? null;
+            return _branchRepository.GetBranchNameById(branchId);
         }
 
         public List<BranchVem> PublicGetBranchNamesByPartnerId(long partnerId)
         {
-            var branches = _branchRepository.GetBranchNameByPartnerId(partnerId);
-
-            return branches;
+            return _branchRepository.GetBranchNameByPartnerId(partnerId);
         }
 
         public void GetAllBranchesByPartnerId(bool isActive, string name, LoggedInUserVem loggedInUserVem,
                                               List<BranchVem> branchVems)
         {
             var userBc = new UserBc();
-            var user = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
+            userBc.ReturnUserBasicsIfValid(loggedInUserVem);
             var branches = _branchRepository.GetAllBranchesByPartnerId(isActive, name,loggedInUserVem.PartnerId);
             foreach (var branch in branches)
             {

@@ -12,18 +12,18 @@ namespace Melrinex.Security.BC
 {
     public class LogCreatorBc
     {
-        private const long UserLogObjectType = 2;
+        private const long UserLogObjectType = (long)Melrinex.Logging.Type.EEntitiyType.User;
 
-        internal void CreateNewUserLog(User user, long userId, string logDescription, LoggedInUserVem loggedInUserVem)
+        internal void CreateNewUserLog(User user, long updaterUserId, string logDescription, LoggedInUserVem loggedInUserVem)
         {
-            var logVem = new LogVem {UserId = userId, Date = DateTime.Now, LogDescription = logDescription};
+            var logVem = new LogVem {UserId = updaterUserId, Date = DateTime.Now, LogDescription = logDescription};
 
             CreateNewUserLog(user.Id, logVem, loggedInUserVem);
         }
 
-        internal void CreateNewUserLog(User user, long userId, string logDescription, long appId)
+        internal void CreateNewUserLog(User user, long updaterUserId, string logDescription, long appId)
         {
-            var logVem = new LogVem { UserId = userId, Date = DateTime.Now, LogDescription = logDescription };
+            var logVem = new LogVem { UserId = updaterUserId, Date = DateTime.Now, LogDescription = logDescription };
 
             CreateNewUserLog(user.Id, logVem, appId);
         }

@@ -34,7 +34,6 @@ namespace Melrinex.Security.BC
 
         public PartnerVem CreateNewPartner(String name, long appId, long loggedInUserId)
         {
-            var userBc = new UserBc();
             var consultUser = UserRepository.GetUserById(loggedInUserId);
             if (consultUser.IsActive)
             {
@@ -56,13 +55,12 @@ namespace Melrinex.Security.BC
             }
             else
             {
-                throw new SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(301, 1));
+                throw new SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(301, (long)ELanguages.Spanish));
             }
         }
 
         public PartnerVem CreateNewPartnerToZalvavexTech(String name,bool useMainPartnerRoles, long appId, long loggedInUserId)
         {
-            var userBc = new UserBc();
             var consultUser = UserRepository.GetUserById(loggedInUserId);
             if (consultUser.IsActive)
             {
@@ -87,13 +85,12 @@ namespace Melrinex.Security.BC
             }
             else
             {
-                throw new SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(301, 1));
+                throw new SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(301, (long)ELanguages.Spanish));
             }
         }
 
         public PartnerVem CreateNewPartnerToZalvavexTechByDistributor(String name, bool useMainPartnerRoles, long appId, long loggedInUserId)
         {
-            var userBc = new UserBc();
             var consultUser = UserRepository.GetUserById(loggedInUserId);
             if (consultUser.IsActive)
             {
@@ -118,13 +115,12 @@ namespace Melrinex.Security.BC
             }
             else
             {
-                throw new SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(301, 1));
+                throw new SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(301, (long)ELanguages.Spanish));
             }
         }
 
         public PartnerVem CreateNewPartnerForTelrerexSite(String name, long appId, long loggedInUserId)
         {
-            var userBc = new UserBc();
             var consultUser = UserRepository.GetUserById(loggedInUserId);
             if (consultUser.IsActive)
             {
@@ -150,7 +146,7 @@ namespace Melrinex.Security.BC
             }
             else
             {
-                throw new SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(301, 1));
+                throw new SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(301, (long)ELanguages.Spanish));
             }
 
         }
@@ -512,19 +508,19 @@ namespace Melrinex.Security.BC
         public void AddSystemUserToPartnerInApp(long partnerId, long appId)
         {
             Role systemRole = PartnerRepository.GetPartnerSystemRoleByApplication(partnerId, appId);
-            UserBc UserBc = new UserBc();
+            UserBc userBc = new UserBc();
             if (systemRole != null)
-            UserBc.AddRolesToSystemUsers(systemRole.Id);
+            userBc.AddRolesToSystemUsers(systemRole.Id);
 
         }
 
         public void AddSystemUserToPartnerInAppIfExists(long partnerId, long appId)
         {
             Role systemRole = PartnerRepository.GetPartnerSystemRoleByApplication(partnerId, appId);
-            UserBc UserBc = new UserBc();
+            UserBc userBc = new UserBc();
 
             if (systemRole != null)
-            UserBc.AddRolesToSystemUsers(systemRole.Id);
+            userBc.AddRolesToSystemUsers(systemRole.Id);
         }
 
 
@@ -600,8 +596,7 @@ namespace Melrinex.Security.BC
             {
                 foreach (Role role in roleInNewPartner)
                 {
-                    Role roleTemp = role;
-                    roleTemp.IsActive = true;
+                    role.IsActive = true;
                     RoleRepository.UpdateRole();
                 }
             }
@@ -612,10 +607,9 @@ namespace Melrinex.Security.BC
                                                                                   applicationId);
                 foreach (Role role in roles)
                 {
-                    Role roleTemp = role;
-                    if (!partner.Roles.Contains(roleTemp))
+                    if (!partner.Roles.Contains(role))
                     {
-                        var roleById = RoleRepository.GetRoleById(roleTemp.Id);
+                        var roleById = RoleRepository.GetRoleById(role.Id);
                         var newRole = new Role
                             {
                                 Name = roleById.Name,
@@ -684,8 +678,8 @@ namespace Melrinex.Security.BC
             var userVem = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
             var consultUser = UserRepository.GetUserById(userVem.Id);
 
-            List<Partner> newAppPartners;
-            var currentAppPartners = new List<Partner>();
+            List<Partner> appPartnersInDb;
+            var requestedAppPartners = new List<Partner>();
 
             Application application = ApplicationRepository.GetApplicationById(applicationId);
             if (consultUser.IsSystemUser && consultUser.IsActive)
@@ -693,17 +687,17 @@ namespace Melrinex.Security.BC
                 foreach (PartnerVem partnerVem in partners)
                 {
                     Partner partner = PartnerRepository.GetPartnerById(partnerVem.Id);
-                    currentAppPartners.Add(partner);
+                    requestedAppPartners.Add(partner);
                 }
 
-                newAppPartners = ApplicationRepository.GetAppPartnersByFilters(applicationId, true,
+                appPartnersInDb = ApplicationRepository.GetAppPartnersByFilters(applicationId, true,
                                                                                String.Empty);
 
-                foreach (Partner newPartner in newAppPartners)
+                foreach (Partner partnerInDb in appPartnersInDb)
                 {
-                    if (!currentAppPartners.Contains(newPartner))
+                    if (!requestedAppPartners.Contains(partnerInDb))
                     {
-                        var rolesInPartner = PartnerRepository.GetPartnerRoles(newPartner.Id, applicationId);
+                        var rolesInPartner = PartnerRepository.GetPartnerRoles(partnerInDb.Id, applicationId);
                         foreach (var roleInPartner in rolesInPartner)
                         {
                             if(roleInPartner.Application.Id==applicationId)
@@ -716,13 +710,13 @@ namespace Melrinex.Security.BC
 
                 application.Partners.Clear();
 
-                foreach (Partner currentAppPartner in currentAppPartners)
+                foreach (Partner requestedPartner in requestedAppPartners)
                 {
-                    if (!newAppPartners.Contains(currentAppPartner))
+                    if (!appPartnersInDb.Contains(requestedPartner))
                     {
-                        AddRolesToPartner(consultUser, applicationId, currentAppPartner);
+                        AddRolesToPartner(consultUser, applicationId, requestedPartner);
                     }
-                    currentAppPartner.Applications.Add(ApplicationRepository.GetApplicationById(applicationId));
+                    requestedPartner.Applications.Add(ApplicationRepository.GetApplicationById(applicationId));
                     PartnerRepository.UpdatePartner();
                 }
 
@@ -869,9 +863,7 @@ namespace Melrinex.Security.BC
                 }
             }
 
-            var resultOrdered = RolesVem.OrderBy(b => b.Id).ToList();
-
-            return resultOrdered;
+            return RolesVem.OrderBy(b => b.Id).ToList();
         }
 
 
@@ -908,9 +900,7 @@ namespace Melrinex.Security.BC
                 }
             }
 
-            var resultOrdered = rolesVem.OrderBy(b => b.Id).ToList();
-
-            return resultOrdered;
+            return rolesVem.OrderBy(b => b.Id).ToList();
         }
 
 
@@ -972,7 +962,7 @@ namespace Melrinex.Security.BC
         public Dictionary<long, string> GetLitePartnersByApplicationId(long appId, LoggedInUserVem loggedInUserVem)
         {
             var userBc = new UserBc();
-            var userVem = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
+            userBc.ReturnUserBasicsIfValid(loggedInUserVem);
 
             var allPartner = PartnerRepository.GetLitePartnersByApplicationId(appId);
 
@@ -981,14 +971,12 @@ namespace Melrinex.Security.BC
 
         public List<long> PublicGetPartnerIdsByApplicationId(long appId)
         {
-            var result = PartnerRepository.GetPartnerIdsByApplicationId(appId);
-            return result;
+            return PartnerRepository.GetPartnerIdsByApplicationId(appId);
         }
 
         public String GetPartnersName(long partnerId)
         {
-            String result = PartnerRepository.GetPartnerNameById(partnerId);
-            return result;
+            return PartnerRepository.GetPartnerNameById(partnerId);
         }
 
         public List<UserVem> GetUsersFromPartnerByFilters(

@@ -66,8 +66,7 @@ namespace Melrinex.Security.BC
             var userBc = new UserBc();
             userBc.ReturnUserBasicsIfValid(loggedInUserVem);
 
-            var partnerOperationSettingsVem = GetPartnerOperationSettings(partnerId, applicationId, loggedInUserVem.ELanguageId);
-           return partnerOperationSettingsVem;
+            return GetPartnerOperationSettings(partnerId, applicationId, loggedInUserVem.ELanguageId);
         }
 
         public PartnerOperationSettingsVem GetPartnerOperationSettings(LoggedInUserVem loggedInUserVem)
@@ -76,8 +75,7 @@ namespace Melrinex.Security.BC
             var userBc = new UserBc();
             userBc.ReturnUserBasicsIfValid(loggedInUserVem);
 
-            var partnerOperationSettingsVem = GetPartnerOperationSettings(loggedInUserVem.PartnerId, loggedInUserVem.AppId, loggedInUserVem.ELanguageId);
-            return partnerOperationSettingsVem;
+            return GetPartnerOperationSettings(loggedInUserVem.PartnerId, loggedInUserVem.AppId, loggedInUserVem.ELanguageId);
         }
 
         private PartnerOperationSettingsVem GetPartnerOperationSettings(long partnerId, long applicationId, long eLang)

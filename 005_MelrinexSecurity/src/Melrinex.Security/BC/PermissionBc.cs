@@ -502,7 +502,7 @@ namespace Melrinex.Security.BC
             {
                 var subpermissionVemList = new List<SubPermissionVem>();
 
-                List<SubPermission> SubpermissionInOtherList;
+                List<SubPermission> subpermissionsInPermission;
 
                 Permission permision = PermissionRepository.GetPermissionsById(permisionId);
 
@@ -512,13 +512,13 @@ namespace Melrinex.Security.BC
                 if (permision == null || !permision.IsActive)
                     throw new SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(506, permisionId.ToString(), loggedInUserVem));
 
-				SubpermissionInOtherList = PermissionRepository.GetSubpermissionsToPermission(permisionId);
+				subpermissionsInPermission = PermissionRepository.GetSubpermissionsToPermission(permisionId);
 
-				List<SubPermission> SubpermissionInOtherAvaliblenList = SubpermissionRepository.GetOrderedSubPermissionsByFilters(string.Empty, string.Empty, true);
+				List<SubPermission> activeSubpermissions = SubpermissionRepository.GetOrderedSubPermissionsByFilters(string.Empty, string.Empty, true);
 
-				foreach (var subpermisionEntity in SubpermissionInOtherAvaliblenList)
+				foreach (var subpermisionEntity in activeSubpermissions)
 				{
-						if(!SubpermissionInOtherList.Contains(subpermisionEntity)){
+						if(!subpermissionsInPermission.Contains(subpermisionEntity)){
 
 							var subpermissionVem = new SubPermissionVem()
 							{
@@ -598,9 +598,9 @@ namespace Melrinex.Security.BC
 
                 foreach(var subPemissionVem in subPermissionsInApplication)
                 {
-                    var permissionEntity = SubpermissionRepository.GetSubPermissionsBySubpermissionId(subPemissionVem.Id);
+                    var subPermissionEntity = SubpermissionRepository.GetSubPermissionsBySubpermissionId(subPemissionVem.Id);
 
-                    subPermissions.Add(permissionEntity);   
+                    subPermissions.Add(subPermissionEntity);   
                 }
 
                 foreach (var subPermissionInOther in subPermissionInOthers)
@@ -801,10 +801,10 @@ namespace Melrinex.Security.BC
                 {
                     newPermission.PermissionCategories.Add(targetCategoryPermissionCategory);          
                 }        
-                Role targetCategoryRole = _roleRepository.GetRoleById(targetRole);
-                if(targetCategoryRole != null)
+                Role targetRoleEntity = _roleRepository.GetRoleById(targetRole);
+                if(targetRoleEntity != null)
                 {
-                    newPermission.Roles.Add(targetCategoryRole);
+                    newPermission.Roles.Add(targetRoleEntity);
                 }
                 _roleRepository.UpdateRole();
                 return newPermission.Id;
@@ -993,11 +993,11 @@ namespace Melrinex.Security.BC
                 if (permissionEntity == null)
                     throw new SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(506, permissionId.ToString(), loggedInUserVem));
                 permissionEntity.SubPermissions.Clear();
-                SubPermission sp;
-                foreach( var subp in subpermissionVems)
+                SubPermission subpermissionEntity;
+                foreach( var subpermissionVem in subpermissionVems)
                 {
-                    sp = SubpermissionRepository.GetSubPermissionsBySubpermissionId(subp.Id);
-                    permissionEntity.SubPermissions.Add(sp);
+                    subpermissionEntity = SubpermissionRepository.GetSubPermissionsBySubpermissionId(subpermissionVem.Id);
+                    permissionEntity.SubPermissions.Add(subpermissionEntity);
                 }
         
                 PermissionRepository.UpdatePermission();

@@ -35,22 +35,22 @@ namespace Melrinex.Security.BC
             User systemUser = _userRepository.GetUserById(loggedInUserVem.UserId);
             if (systemUser.IsSystemUser && systemUser.IsActive)
             {
-                var newPermission = new PermissionCategory();
-                newPermission.CodeName = permissionVem.CodeName;
-                newPermission.Id = permissionVem.Id;
-                newPermission.IsActive = true;
-                newPermission.Name = permissionVem.Name;
-                newPermission.ApplicationId = appId;
-                newPermission.CreationDate = DateTime.Now;
-                newPermission.UpdateDate = DateTime.Now;
-                newPermission.CreationUserId = systemUser.Id;
-                newPermission.UpdaterUserId = systemUser.Id;
-                newPermission.FrName = permissionVem.FrName;
-                newPermission.PtName = permissionVem.PtName;
-                newPermission.EnName = permissionVem.EnName;
-                newPermission.DefaultCategory = permissionVem.DefaultCategory;
-                _permissionCategoryRepository.AddNewPermissionCategory(newPermission);
-                return newPermission.Id;
+                var newPermissionCategory = new PermissionCategory();
+                newPermissionCategory.CodeName = permissionVem.CodeName;
+                newPermissionCategory.Id = permissionVem.Id;
+                newPermissionCategory.IsActive = true;
+                newPermissionCategory.Name = permissionVem.Name;
+                newPermissionCategory.ApplicationId = appId;
+                newPermissionCategory.CreationDate = DateTime.Now;
+                newPermissionCategory.UpdateDate = DateTime.Now;
+                newPermissionCategory.CreationUserId = systemUser.Id;
+                newPermissionCategory.UpdaterUserId = systemUser.Id;
+                newPermissionCategory.FrName = permissionVem.FrName;
+                newPermissionCategory.PtName = permissionVem.PtName;
+                newPermissionCategory.EnName = permissionVem.EnName;
+                newPermissionCategory.DefaultCategory = permissionVem.DefaultCategory;
+                _permissionCategoryRepository.AddNewPermissionCategory(newPermissionCategory);
+                return newPermissionCategory.Id;
             }
             throw new Melrinex.Security.Exception.SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(501, loggedInUserVem));
         }
@@ -61,16 +61,16 @@ namespace Melrinex.Security.BC
             Role rol = _rolRepository.GetRoleById(roleId);
             if (rol == null)
                 throw new Melrinex.Security.Exception.SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(604, loggedInUserVem));
-            long newPermissionId = CreateNewPermissionCategory(permissionVem, appId, loggedInUserVem);
-            PermissionCategory permission = _permissionCategoryRepository.GetPermissionCategoriesById(newPermissionId);
+            long newPermissionCategoryId = CreateNewPermissionCategory(permissionVem, appId, loggedInUserVem);
+            PermissionCategory permissionCategory = _permissionCategoryRepository.GetPermissionCategoriesById(newPermissionCategoryId);
             if (rol != null)
             {
-                permission.Roles.Add(rol);
+                permissionCategory.Roles.Add(rol);
                 _permissionCategoryRepository.UpdatePermissionCategory();
             }
             else
                 throw new Melrinex.Security.Exception.SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(604, loggedInUserVem));
-            return newPermissionId;
+            return newPermissionCategoryId;
         }
 
         public long UpdatePermissionCategoryInfo(long permissionId, PermissionCategoryVem permission, LoggedInUserVem loggedInUserVem)
@@ -78,20 +78,20 @@ namespace Melrinex.Security.BC
             User systemUser = _userRepository.GetUserById(loggedInUserVem.UserId);
             if (systemUser.IsSystemUser && systemUser.IsActive)
             {
-                PermissionCategory permit = _permissionCategoryRepository.GetPermissionCategoriesById(permissionId);
-                if (permit == null)
+                PermissionCategory permissionCategory = _permissionCategoryRepository.GetPermissionCategoriesById(permissionId);
+                if (permissionCategory == null)
                     throw new
                         Melrinex.Security.Exception.SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(506, permissionId.ToString(), loggedInUserVem));
-                permit.Name = permission.Name;
-                permit.UpdateDate = DateTime.Now;
-                permit.UpdaterUserId = systemUser.Id;
-                permit.CodeName = permission.CodeName;
-                permit.DefaultCategory = permission.DefaultCategory;
-                permit.FrName = permission.FrName;
-                permit.PtName = permission.PtName;
-                permit.EnName = permission.EnName;
+                permissionCategory.Name = permission.Name;
+                permissionCategory.UpdateDate = DateTime.Now;
+                permissionCategory.UpdaterUserId = systemUser.Id;
+                permissionCategory.CodeName = permission.CodeName;
+                permissionCategory.DefaultCategory = permission.DefaultCategory;
+                permissionCategory.FrName = permission.FrName;
+                permissionCategory.PtName = permission.PtName;
+                permissionCategory.EnName = permission.EnName;
                 _permissionCategoryRepository.UpdatePermissionCategory();
-                return permit.Id;
+                return permissionCategory.Id;
             }
             throw new
                 Melrinex.Security.Exception.SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(505, systemUser.Id.ToString(),loggedInUserVem));
@@ -114,13 +114,13 @@ namespace Melrinex.Security.BC
             User systemUser = _userRepository.GetUserById(loggedInUserVem.UserId);
             if (systemUser.IsSystemUser && systemUser.IsActive)
             {
-                PermissionCategory routine = _permissionCategoryRepository.GetPermissionCategoriesById(permissionId);
+                PermissionCategory permissionCategory = _permissionCategoryRepository.GetPermissionCategoriesById(permissionId);
 
-                if (routine != null)
+                if (permissionCategory != null)
                 {
-                    routine.IsActive = false;
-                    routine.UpdateDate = DateTime.Now;
-                    routine.UpdaterUserId = systemUser.Id;
+                    permissionCategory.IsActive = false;
+                    permissionCategory.UpdateDate = DateTime.Now;
+                    permissionCategory.UpdaterUserId = systemUser.Id;
                     _permissionCategoryRepository.UpdatePermissionCategory();
                 }
                 else
@@ -137,12 +137,12 @@ namespace Melrinex.Security.BC
             User systemUser = _userRepository.GetUserById(loggedInUserVem.UserId);
             if (systemUser.IsSystemUser && systemUser.IsActive)
             {
-                PermissionCategory routine = _permissionCategoryRepository.GetPermissionCategoriesById(permissionId);
-                if (routine != null)
+                PermissionCategory permissionCategory = _permissionCategoryRepository.GetPermissionCategoriesById(permissionId);
+                if (permissionCategory != null)
                 {
-                    routine.IsActive = true;
-                    routine.UpdateDate = DateTime.Now;
-                    routine.UpdaterUserId = systemUser.Id;
+                    permissionCategory.IsActive = true;
+                    permissionCategory.UpdateDate = DateTime.Now;
+                    permissionCategory.UpdaterUserId = systemUser.Id;
                     _permissionCategoryRepository.UpdatePermissionCategory();
                 }
                 else
@@ -266,7 +266,7 @@ namespace Melrinex.Security.BC
                                                           LoggedInUserVem loggedInUserVem)
         {
             var userBc = new UserBc();
-            UserVem systemUser = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
+            userBc.ReturnUserBasicsIfValid(loggedInUserVem);
             PermissionCategory permissionCategory =
                 _permissionCategoryRepository.GetPermissionCategoriesById(permissionCategoryId);
             if (permissionCategory != null)
@@ -293,24 +293,22 @@ namespace Melrinex.Security.BC
             List<Permission> permissions = _permissionRepository.GetPermissionsByAppId(appId, partnerId);
             foreach (Permission permit in permitCategory.Permissions)
             {
-                Permission permition = permit;
-                if (permissions.Contains(permition))
-                    permissions.Remove(permition);
+                if (permissions.Contains(permit))
+                    permissions.Remove(permit);
             }
             
             var permissionIds = new List<long>();
             foreach (Permission permit in permissions)
             {
-                Permission permition = permit;
                 var permitVemTemp = new PermissionLiteVem();
-                permitVemTemp.CodeName = permition.CodeName;
-                permitVemTemp.Description = permition.Description;
-                permitVemTemp.Id = permition.Id;
-                permitVemTemp.IsActive = permition.IsActive;
-                permitVemTemp.IsSystemPermission = permition.IsSystemPermision;
-                permitVemTemp.Name = permition.Name;
+                permitVemTemp.CodeName = permit.CodeName;
+                permitVemTemp.Description = permit.Description;
+                permitVemTemp.Id = permit.Id;
+                permitVemTemp.IsActive = permit.IsActive;
+                permitVemTemp.IsSystemPermission = permit.IsSystemPermision;
+                permitVemTemp.Name = permit.Name;
                 permissionsToReturn.Add(permitVemTemp);
-                permissionIds.Add(permition.Id);
+                permissionIds.Add(permit.Id);
             }
             
         }
@@ -329,21 +327,19 @@ namespace Melrinex.Security.BC
             List<Permission> permissions = _permissionRepository.GetPermissionsByAppId(appId, partnerId);
             foreach (Permission permit in permitCategory.Permissions)
             {
-                Permission permition = permit;
-                if (permissions.Contains(permition))
-                    permissions.Remove(permition);
+                if (permissions.Contains(permit))
+                    permissions.Remove(permit);
             }
                 
             foreach (Permission permit in permissions)
             {
-                Permission permition = permit;
                 var permitVemTemp = new PermissionVem();
-                permitVemTemp.CodeName = permition.CodeName;
-                permitVemTemp.Description = permition.Description;
-                permitVemTemp.Id = permition.Id;
-                permitVemTemp.IsActive = permition.IsActive;
-                permitVemTemp.IsSystemPermission = permition.IsSystemPermision;
-                permitVemTemp.Name = permition.Name;
+                permitVemTemp.CodeName = permit.CodeName;
+                permitVemTemp.Description = permit.Description;
+                permitVemTemp.Id = permit.Id;
+                permitVemTemp.IsActive = permit.IsActive;
+                permitVemTemp.IsSystemPermission = permit.IsSystemPermision;
+                permitVemTemp.Name = permit.Name;
                 permissionsToReturn.Add(permitVemTemp);
             }
             
@@ -374,7 +370,7 @@ namespace Melrinex.Security.BC
                                                  LoggedInUserVem loggedInUserVem)
         {
             var userBc = new UserBc();
-            UserVem systemUser = userBc.ReturnUserBasicsIfValidWithoutPasswordValidation(loggedInUserVem);
+            userBc.ReturnUserBasicsIfValidWithoutPasswordValidation(loggedInUserVem);
             List<PermissionCategory> permissionCategories =
                 _permissionCategoryRepository.GetPermissionCategoriesByAppId(appId);
 
@@ -400,7 +396,7 @@ namespace Melrinex.Security.BC
                                                  LoggedInUserVem loggedInUserVem)
         {
             var userBc = new UserBc();
-            UserVem systemUser = userBc.ReturnUserBasicsIfValidWithoutPasswordValidation(loggedInUserVem);
+            userBc.ReturnUserBasicsIfValidWithoutPasswordValidation(loggedInUserVem);
             List<PermissionCategory> permissionCategories = _permissionCategoryRepository.GetPermissionCategoriesByAppId(appId);
             
             var permissionIds = new List<long>();
@@ -441,7 +437,7 @@ namespace Melrinex.Security.BC
                                                  LoggedInUserVem loggedInUserVem)
         {
             var userBc = new UserBc();
-            UserVem systemUser = userBc.ReturnUserBasicsIfValidWithoutPasswordValidation(loggedInUserVem);
+            userBc.ReturnUserBasicsIfValidWithoutPasswordValidation(loggedInUserVem);
             List<PermissionCategory> permissionCategories =
                 _permissionCategoryRepository.GetPermissionCategoriesByRolIdAndAppId(rolId, appId);
 
@@ -531,7 +527,7 @@ namespace Melrinex.Security.BC
                                                  LoggedInUserVem loggedInUserVem)
         {
             var userBc = new UserBc();
-            UserVem systemUser = userBc.ReturnUserBasicsIfValidWithoutPasswordValidation(loggedInUserVem);
+            userBc.ReturnUserBasicsIfValidWithoutPasswordValidation(loggedInUserVem);
             List<PermissionCategory> permissionCategories =
                 _permissionCategoryRepository.GetPermissionCategoriesByRolIdAndAppId(rolId, loggedInUserVem.AppId);
 
@@ -597,7 +593,7 @@ namespace Melrinex.Security.BC
                                                  LoggedInUserVem loggedInUserVem)
         {
             var userBc = new UserBc();
-            UserVem systemUser = userBc.ReturnUserBasicsIfValidWithoutPasswordValidation(loggedInUserVem);
+            userBc.ReturnUserBasicsIfValidWithoutPasswordValidation(loggedInUserVem);
             List<PermissionCategory> permissionCategories =
                 _permissionCategoryRepository.GetPermissionCategoriesByRolIdAndAppId(rolId, loggedInUserVem.AppId);
 
@@ -667,7 +663,7 @@ namespace Melrinex.Security.BC
         public void GetPermissionCategoryNotInRolId(long rolId, List<PermissionCategoryVem> permissionCategoryVems, LoggedInUserVem loggedInUserVem)
         {
             var userBc = new UserBc();
-            UserVem systemUser = userBc.ReturnUserBasicsIfValidWithoutPasswordValidation(loggedInUserVem);
+            userBc.ReturnUserBasicsIfValidWithoutPasswordValidation(loggedInUserVem);
             List<PermissionCategory> permissionCategories =
                 _permissionCategoryRepository.GetPermissionCategoriesByRolIdAndAppId(rolId, loggedInUserVem.AppId);
 
@@ -732,7 +728,7 @@ namespace Melrinex.Security.BC
         public void GetPermissionCategoryNotInRolId(long rolId, long applicationId, List<PermissionCategoryLiteVem> permissionCategoryVems, LoggedInUserVem loggedInUserVem)
         {
             var userBc = new UserBc();
-            UserVem systemUser = userBc.ReturnUserBasicsIfValidWithoutPasswordValidation(loggedInUserVem);
+            userBc.ReturnUserBasicsIfValidWithoutPasswordValidation(loggedInUserVem);
             List<PermissionCategory> permissionCategories =
                 _permissionCategoryRepository.GetPermissionCategoriesNotInRolId(rolId, applicationId);
 
@@ -795,8 +791,8 @@ namespace Melrinex.Security.BC
                 _permissionCategoryRepository.UpdatePermissionCategory();
                 foreach (long permissionCatId in permissionCategoiesId)
                 {
-                    PermissionCategory permission = _permissionCategoryRepository.GetPermissionCategoriesById(permissionCatId);
-                    rol.PermissionCategories.Add(permission);
+                    PermissionCategory permissionCategory = _permissionCategoryRepository.GetPermissionCategoriesById(permissionCatId);
+                    rol.PermissionCategories.Add(permissionCategory);
                 }
                 _permissionCategoryRepository.UpdatePermissionCategory();
             }
@@ -824,7 +820,7 @@ namespace Melrinex.Security.BC
         public void GetPermissionsInPermissionCategory(long permissionCategoryId, List<PermissionVem> permissionlist, LoggedInUserVem loggedInUserVem)
         {
             var userBc = new UserBc();
-            UserVem systemUser = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
+            userBc.ReturnUserBasicsIfValid(loggedInUserVem);
 
             List<Permission> permits = _permissionCategoryRepository.GetPermissionListByPermissionCategory(permissionCategoryId);
             foreach(Permission permit in permits)
@@ -844,16 +840,16 @@ namespace Melrinex.Security.BC
         {
             var userBc = new UserBc();
             userBc.ReturnUserBasicsIfValid(loggedInUserVem);
-            var permissVemTemp = new List<PermissionCategoryVem>();
-            List<PermissionCategory> permissionCategory = _permissionCategoryRepository.GetPermissionCategoriesByPermissionId(permissionId);
-            foreach (PermissionCategory permit in permissionCategory)
+            var permissionCategoryVems = new List<PermissionCategoryVem>();
+            List<PermissionCategory> permissionCategories = _permissionCategoryRepository.GetPermissionCategoriesByPermissionId(permissionId);
+            foreach (PermissionCategory permissionCategory in permissionCategories)
             {
                 var newPermissionCategory = new PermissionCategoryVem();
-                newPermissionCategory.Id = permit.Id;
-                newPermissionCategory.Name = permit.Name;
-                permissVemTemp.Add(newPermissionCategory);
+                newPermissionCategory.Id = permissionCategory.Id;
+                newPermissionCategory.Name = permissionCategory.Name;
+                permissionCategoryVems.Add(newPermissionCategory);
             }
-            return permissVemTemp;
+            return permissionCategoryVems;
 
         }
 
@@ -862,8 +858,8 @@ namespace Melrinex.Security.BC
             Role rol = _rolRepository.GetRoleById(newrolId);
             rol.PermissionCategories.Clear();
             _rolRepository.UpdateRole();
-            List<PermissionCategory> permissionCategory = _permissionCategoryRepository.GetPermissionCategoriesByRolId(rolId);
-            foreach (PermissionCategory pCategoryTemp in permissionCategory)
+            List<PermissionCategory> permissionCategories = _permissionCategoryRepository.GetPermissionCategoriesByRolId(rolId);
+            foreach (PermissionCategory pCategoryTemp in permissionCategories)
             {
                 var roleids = pCategoryTemp.Roles.Select(r => r.Id).ToList();
                 if (!roleids.Contains(newrolId))
@@ -879,17 +875,17 @@ namespace Melrinex.Security.BC
             var userBc = new UserBc();
             userBc.ReturnUserBasicsIfValid(loggedInUserVem);
             var returnValue = new List<PermissionCategoryLiteVem>();
-            List<PermissionCategory> permissionCategory = _permissionCategoryRepository.GetPermissionCategoriesByRolIdAndAppId(roleId, appId, permissionCategoryIsActive);
-            foreach (PermissionCategory pCategoryTemp in permissionCategory)
+            List<PermissionCategory> permissionCategories = _permissionCategoryRepository.GetPermissionCategoriesByRolIdAndAppId(roleId, appId, permissionCategoryIsActive);
+            foreach (PermissionCategory pCategoryTemp in permissionCategories)
             {
-                var permitTemp = new PermissionCategoryLiteVem();
-                permitTemp.Name = pCategoryTemp.Name;
-                permitTemp.Id = pCategoryTemp.Id;
-                permitTemp.IsActive = pCategoryTemp.IsActive;
-                permitTemp.CodeName = pCategoryTemp.CodeName;
+                var permissionCategoryLiteVem = new PermissionCategoryLiteVem();
+                permissionCategoryLiteVem.Name = pCategoryTemp.Name;
+                permissionCategoryLiteVem.Id = pCategoryTemp.Id;
+                permissionCategoryLiteVem.IsActive = pCategoryTemp.IsActive;
+                permissionCategoryLiteVem.CodeName = pCategoryTemp.CodeName;
                 if (pCategoryTemp.DefaultCategory.HasValue)
-                    permitTemp.DefaultCategory = pCategoryTemp.DefaultCategory.Value;
-                returnValue.Add(permitTemp);
+                    permissionCategoryLiteVem.DefaultCategory = pCategoryTemp.DefaultCategory.Value;
+                returnValue.Add(permissionCategoryLiteVem);
             }
             return returnValue;
         }
@@ -898,10 +894,10 @@ namespace Melrinex.Security.BC
         {
             var userBc = new UserBc();
             userBc.ReturnUserBasicsIfValid(loggedInUserVem);
-            Dictionary<long,string> rerurnValue = _permissionCategoryRepository.GetPermissionCategoriesNamesByRolIdAndAppId(roleId, appId, permissionCategoryIsActive);
-            if (rerurnValue == null)
-                rerurnValue = new Dictionary<long, string>();
-            return rerurnValue;
+            Dictionary<long,string> returnValue = _permissionCategoryRepository.GetPermissionCategoriesNamesByRolIdAndAppId(roleId, appId, permissionCategoryIsActive);
+            if (returnValue == null)
+                returnValue = new Dictionary<long, string>();
+            return returnValue;
             
         }
 
@@ -911,73 +907,71 @@ namespace Melrinex.Security.BC
             PermissionCategory permissionCategory = _permissionCategoryRepository.GetPermissionCategoriesById(permissionCategoryId);
             if (systemUser.IsSystemUser && systemUser.IsActive && permissionCategory != null)
             {
-                var newPermission = new PermissionCategory();
-                newPermission.CodeName = permissioncategoryVem.CodeName;
-                newPermission.IsActive = true;
-                newPermission.Name = permissioncategoryVem.Name;
-                newPermission.ApplicationId = targetAppId;
-                newPermission.CreationDate = DateTime.Now;
-                newPermission.UpdateDate = DateTime.Now;
-                newPermission.CreationUserId = systemUser.Id;
-                newPermission.UpdaterUserId = systemUser.Id;
-                newPermission.FrName = permissioncategoryVem.FrName;
-                newPermission.PtName = permissioncategoryVem.PtName;
-                newPermission.EnName = permissioncategoryVem.EnName;
-                _permissionCategoryRepository.AddNewPermissionCategory(newPermission);
+                var newPermissionCategory = new PermissionCategory();
+                newPermissionCategory.CodeName = permissioncategoryVem.CodeName;
+                newPermissionCategory.IsActive = true;
+                newPermissionCategory.Name = permissioncategoryVem.Name;
+                newPermissionCategory.ApplicationId = targetAppId;
+                newPermissionCategory.CreationDate = DateTime.Now;
+                newPermissionCategory.UpdateDate = DateTime.Now;
+                newPermissionCategory.CreationUserId = systemUser.Id;
+                newPermissionCategory.UpdaterUserId = systemUser.Id;
+                newPermissionCategory.FrName = permissioncategoryVem.FrName;
+                newPermissionCategory.PtName = permissioncategoryVem.PtName;
+                newPermissionCategory.EnName = permissioncategoryVem.EnName;
+                _permissionCategoryRepository.AddNewPermissionCategory(newPermissionCategory);
 
                 Role rol = _rolRepository.GetRoleById(targetRoleId);
                 if (rol != null)
                 {
-                    newPermission.Roles.Add(rol);
+                    newPermissionCategory.Roles.Add(rol);
                 }
 
                 foreach(Permission permit in permissionCategory.Permissions)
                 {
-                    Permission permition = permit;
-                    newPermission.Permissions.Add(permition);
+                    newPermissionCategory.Permissions.Add(permit);
                 }
                 foreach (Permission permit in permissionCategory.Permissions)
                 {
-                    Permission permition = permit;
-                    Role rolToDelete = permition.Roles.Where(pr => pr.Id == targetRoleId).FirstOrDefault();
+                    Role rolToDelete = permit.Roles.Where(pr => pr.Id == targetRoleId).FirstOrDefault();
                     if (rolToDelete == null && rol != null)
-                        permition.Roles.Add(rol);
+                        permit.Roles.Add(rol);
                 }
                 _permissionCategoryRepository.UpdatePermissionCategory();
-                return newPermission.Id;
+                return newPermissionCategory.Id;
             }
             throw new Melrinex.Security.Exception.SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(501, loggedInUserVem));
         }
 
         #region private methods
-        private void PrivateGetPermissionCategoryById(long permissionId, PermissionCategoryVem permissionVem, LoggedInUserVem loggedInUserVem)
+        private void PrivateGetPermissionCategoryById(long permissionCategoryId, PermissionCategoryVem permissionCategoryVem, LoggedInUserVem loggedInUserVem)
         {
             User systemUser = _userRepository.GetUserById(loggedInUserVem.UserId);
             if (systemUser.IsSystemUser && systemUser.IsActive)
             {
-                PermissionCategory permit = _permissionCategoryRepository.GetPermissionCategoriesById(permissionId);
+                PermissionCategory permissionCategory = _permissionCategoryRepository.GetPermissionCategoriesById(permissionCategoryId);
 
-                if (permit != null)
+                if (permissionCategory != null)
                 {
-                    User updaterUser = _userRepository.GetUserById(permit.UpdaterUserId);
-                    User createUser = _userRepository.GetUserById(permit.CreationUserId);
+                    User updaterUser = _userRepository.GetUserById(permissionCategory.UpdaterUserId);
+                    User createUser = _userRepository.GetUserById(permissionCategory.CreationUserId);
 
-                    permissionVem.CodeName = permit.CodeName;
-                    permissionVem.Id = permit.Id;
-                    permissionVem.IsActive = permit.IsActive;
-                    permissionVem.Name = permit.Name;
-                    permissionVem.EnName = permit.EnName;
-                    permissionVem.FrName = permit.FrName;
-                    permissionVem.PtName = permit.PtName;
-                    permissionVem.CreationDate = permit.CreationDate;
-                    if(permit.DefaultCategory.HasValue)
-                        permissionVem.DefaultCategory = permit.DefaultCategory.Value;
-                    permissionVem.UpdateDate = permit.UpdateDate;
-                    permissionVem.CreatorName = createUser.FirstName + " " + createUser.LastName;
-                    permissionVem.UpdaterName = updaterUser.FirstName + " " + updaterUser.LastName;
+                    permissionCategoryVem.CodeName = permissionCategory.CodeName;
+                    permissionCategoryVem.Id = permissionCategory.Id;
+                    permissionCategoryVem.IsActive = permissionCategory.IsActive;
+                    permissionCategoryVem.Name = permissionCategory.Name;
+                    permissionCategoryVem.EnName = permissionCategory.EnName;
+                    permissionCategoryVem.FrName = permissionCategory.FrName;
+                    permissionCategoryVem.PtName = permissionCategory.PtName;
+                    permissionCategoryVem.CreationDate = permissionCategory.CreationDate;
+                    if(permissionCategory.DefaultCategory.HasValue)
+                        permissionCategoryVem.DefaultCategory = permissionCategory.DefaultCategory.Value;
+                    permissionCategoryVem.UpdateDate = permissionCategory.UpdateDate;
+                    permissionCategoryVem.CreatorName = createUser.FirstName + " " + createUser.LastName;
+                    permissionCategoryVem.UpdaterName = updaterUser.FirstName + " " + updaterUser.LastName;
                     return;
                 }
-                throw new Melrinex.Security.Exception.SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(506, permissionId.ToString(), loggedInUserVem));
+                throw new Melrinex.Security.Exception.SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(506, permissionCategoryId.ToString(), loggedInUserVem));
             }
             throw new Melrinex.Security.Exception.SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(503, loggedInUserVem));
 

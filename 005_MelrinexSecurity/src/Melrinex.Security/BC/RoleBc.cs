@@ -304,11 +304,11 @@ namespace Melrinex.Security.BC
         public List<RoleLiteVem> GetLiteRolesByPermisionId(long permissionId,  LoggedInUserVem loggedInUserVem)
         {
             UserBc userBc = new UserBc();
-            UserVem user=  userBc.ReturnUserBasicsIfValidWithoutPasswordValidation(loggedInUserVem);
+            userBc.ReturnUserBasicsIfValidWithoutPasswordValidation(loggedInUserVem);
 
             var roles = _roleRepository.GetRolesByPemissionId(permissionId);
 
-            var sysRoles = new List<RoleLiteVem>();
+            var roleLiteVems = new List<RoleLiteVem>();
 
             foreach (var role in roles)
             {
@@ -317,9 +317,9 @@ namespace Melrinex.Security.BC
                         r.Name = role.Name;
                         r.Description = role.Description;
                         r.CodeName = role.CodeName;
-                        sysRoles.Add(r);
+                        roleLiteVems.Add(r);
             }
-            return sysRoles;
+            return roleLiteVems;
         }
 
 
@@ -359,7 +359,7 @@ namespace Melrinex.Security.BC
                 return newRole.Id;
             }
             else
-                throw new SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(604, 1  ));
+                throw new SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(604, (long)Melrinex.Common.State.ELANG.Spanish  ));
 
         }
 
@@ -370,40 +370,40 @@ namespace Melrinex.Security.BC
 
             if (role != null)
             {
-                var newRole = _roleRepository.GetRoleByAppAndPartnerAndName(appId, partnerId, role.Name,role.CodeName);
-                if (newRole == null)
+                var existingRole = _roleRepository.GetRoleByAppAndPartnerAndName(appId, partnerId, role.Name,role.CodeName);
+                if (existingRole == null)
                 {
-                    var newRole2 = new Role();
-                    newRole2.Name = role.Name;
-                    newRole2.CodeName = role.CodeName;
-                    newRole2.RoleLevel = role.RoleLevel;
-                    newRole2.Description = role.Description;
-                    newRole2.IsSystemRole = role.IsSystemRole;
+                    var newRole = new Role();
+                    newRole.Name = role.Name;
+                    newRole.CodeName = role.CodeName;
+                    newRole.RoleLevel = role.RoleLevel;
+                    newRole.Description = role.Description;
+                    newRole.IsSystemRole = role.IsSystemRole;
                     foreach (var permission in role.Permissions)
                     {
-                        newRole2.Permissions.Add(permission);
+                        newRole.Permissions.Add(permission);
                     }
 
-                    newRole2.ApplicationId = appId;
-                    newRole2.Application = _applicationRepository.GetApplicationById(appId);
-                    newRole2.PartnerId = partnerId;
-                    newRole2.Partner = _partnerRepository.GetPartnerById(partnerId);
+                    newRole.ApplicationId = appId;
+                    newRole.Application = _applicationRepository.GetApplicationById(appId);
+                    newRole.PartnerId = partnerId;
+                    newRole.Partner = _partnerRepository.GetPartnerById(partnerId);
 
-                    newRole2.UpdateDate = DateTime.Now;
-                    newRole2.CreationDate = DateTime.Now;
-                    newRole2.UpdaterUserId =loggedUserId;
-                    newRole2.CreationUserId = loggedUserId;
+                    newRole.UpdateDate = DateTime.Now;
+                    newRole.CreationDate = DateTime.Now;
+                    newRole.UpdaterUserId =loggedUserId;
+                    newRole.CreationUserId = loggedUserId;
 
-                    newRole2.IsActive = true;
-                    newRole2.IsSystemRole = role.IsSystemRole;
+                    newRole.IsActive = true;
+                    newRole.IsSystemRole = role.IsSystemRole;
 
-                    _roleRepository.AddNewRole(newRole2);
-                    return newRole2.Id;
+                    _roleRepository.AddNewRole(newRole);
+                    return newRole.Id;
                 }
-                return newRole.Id;
+                return existingRole.Id;
             }
             else
-                throw new SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(604, 1  ));
+                throw new SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(604, (long)Melrinex.Common.State.ELANG.Spanish  ));
         }
         /// <summary>
         /// return a list  of RoleVems actives or inactives by filters
@@ -562,7 +562,6 @@ namespace Melrinex.Security.BC
         /// <returns></returns>
         public bool RoleLevelIsContainedInRolesList(string[] roles,long loggedRole)
         {
-            var roleVem = new RoleVem();
             var dic=new Dictionary<long,long>();
             var list = new List<long>();
 
@@ -611,15 +610,15 @@ namespace Melrinex.Security.BC
         public bool  RoleLevelIsLowerThanLoggedRoleLevel(long roleId,long loggedRoleId)
         {
             var loggedRole = _roleRepository.GetRoleById(loggedRoleId);
-            var adminRole = _roleRepository.GetRoleById(roleId);
+            var role = _roleRepository.GetRoleById(roleId);
 
-            if (loggedRole != null && adminRole != null)
+            if (loggedRole != null && role != null)
             {
-                return (adminRole.RoleLevel >= loggedRole.RoleLevel&&adminRole.RoleLevel.HasValue&&loggedRole.RoleLevel.HasValue);
+                return (role.RoleLevel >= loggedRole.RoleLevel&&role.RoleLevel.HasValue&&loggedRole.RoleLevel.HasValue);
                 
             }
             else
-                throw new SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(607, 1  ));
+                throw new SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(607, (long)Melrinex.Common.State.ELANG.Spanish  ));
 
 
         }
@@ -786,17 +785,17 @@ namespace Melrinex.Security.BC
 
             var roles = _roleRepository.GetRolesByAppAndPartner(loggedInUserVem.AppId, loggedInUserVem.PartnerId);
 
-            foreach (var role1 in roles)
+            foreach (var appRole in roles)
             {
-                if (role1.RoleLevel > role.RoleLevel &&role1.IsActive)
+                if (appRole.RoleLevel > role.RoleLevel &&appRole.IsActive)
                 {
-                    var role2 = new RoleVem();
-                    role2.Id = role1.Id;
-                    role2.Name = role1.Name;
-                    if(role1.RoleLevel.HasValue)
-                        role2.RoleLevel = role1.RoleLevel.Value;
+                    var roleVem = new RoleVem();
+                    roleVem.Id = appRole.Id;
+                    roleVem.Name = appRole.Name;
+                    if(appRole.RoleLevel.HasValue)
+                        roleVem.RoleLevel = appRole.RoleLevel.Value;
 
-                    roleVems.Add(role2);
+                    roleVems.Add(roleVem);
                 }
             }
 
@@ -819,17 +818,17 @@ namespace Melrinex.Security.BC
 
             var roles = _roleRepository.GetRolesFromAppIdAndUserId(appId, userId);
 
-            foreach (var role1 in roles)
+            foreach (var role in roles)
             {
 
-                var role2 = new RoleVem();
-                role2.Id = role1.Id;
-                role2.PartnerId = role1.PartnerId;
-                role2.Name = role1.Name;
-                if (role1.RoleLevel.HasValue)
-                    role2.RoleLevel = role1.RoleLevel.Value;
+                var roleVem = new RoleVem();
+                roleVem.Id = role.Id;
+                roleVem.PartnerId = role.PartnerId;
+                roleVem.Name = role.Name;
+                if (role.RoleLevel.HasValue)
+                    roleVem.RoleLevel = role.RoleLevel.Value;
 
-                returnRoleVems.Add(role2);
+                returnRoleVems.Add(roleVem);
 
             }
 
@@ -854,11 +853,11 @@ namespace Melrinex.Security.BC
                 rol.PermissionCategories.Clear();
                 _roleRepository.UpdateRole();
 
-                foreach (var p in permissionCategoryList)
+                foreach (var permissionCategoryId in permissionCategoryList)
                 {
-                    var p2 = _permissionCategoryRepository.GetPermissionCategoriesById(p);
+                    var permissionCategory = _permissionCategoryRepository.GetPermissionCategoriesById(permissionCategoryId);
 
-                    rol.PermissionCategories.Add(p2);
+                    rol.PermissionCategories.Add(permissionCategory);
                 }
                 _roleRepository.UpdateRole();
             }
@@ -883,11 +882,11 @@ namespace Melrinex.Security.BC
             {
                 rol.Permissions.Clear();
 
-                foreach (var p in permissionsId)
+                foreach (var permissionId in permissionsId)
                 {
-                    var p2 = _permissionRepository.GetPermissionsById(p);
-                    if(!rol.Permissions.Contains(p2))
-                        rol.Permissions.Add(p2);
+                    var permission = _permissionRepository.GetPermissionsById(permissionId);
+                    if(!rol.Permissions.Contains(permission))
+                        rol.Permissions.Add(permission);
                     
                 }
                 _roleRepository.UpdateRole();
@@ -906,7 +905,7 @@ namespace Melrinex.Security.BC
         {
 
             var userBc = new UserBc();
-            var userVem = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
+            userBc.ReturnUserBasicsIfValid(loggedInUserVem);
 
 
 
@@ -914,17 +913,17 @@ namespace Melrinex.Security.BC
 
             var roles = _roleRepository.GetRolesByPemissionCategoryId(categoryId);
 
-            foreach (var role1 in roles)
+            foreach (var role in roles)
             {
 
-                var role2 = new RoleVem();
-                role2.Id = role1.Id;
-                role2.PartnerId = role1.PartnerId;
-                role2.Name = role1.Name;
-                if (role1.RoleLevel.HasValue)
-                    role2.RoleLevel = role1.RoleLevel.Value;
+                var roleVem = new RoleVem();
+                roleVem.Id = role.Id;
+                roleVem.PartnerId = role.PartnerId;
+                roleVem.Name = role.Name;
+                if (role.RoleLevel.HasValue)
+                    roleVem.RoleLevel = role.RoleLevel.Value;
 
-                returnRoleVems.Add(role2);
+                returnRoleVems.Add(roleVem);
 
             }
 
@@ -950,7 +949,7 @@ namespace Melrinex.Security.BC
         {
 
             var userBc = new UserBc();
-            var userVem = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
+            userBc.ReturnUserBasicsIfValid(loggedInUserVem);
 
 
 
@@ -1025,7 +1024,7 @@ namespace Melrinex.Security.BC
         public List<RoleLiteVem> GetCompleteRoleListByAppId(long appId, long partnerId, bool roleIsActive , LoggedInUserVem loggedInUserVem)
         {
             var userBc = new UserBc();
-            var userVem = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
+            userBc.ReturnUserBasicsIfValid(loggedInUserVem);
 
             var returnRoles = new List<RoleLiteVem>();
 
@@ -1056,7 +1055,7 @@ namespace Melrinex.Security.BC
         public Dictionary<long,string> GetRoleNameListByAppId(long appId, long partnerId, bool roleIsActive, LoggedInUserVem loggedInUserVem)
         {
             var userBc = new UserBc();
-            var userVem = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
+            userBc.ReturnUserBasicsIfValid(loggedInUserVem);
 
             var roleList = _roleRepository.GetRoleNamesByAppAndPartner(appId, partnerId, roleIsActive);
             if(roleList == null)
@@ -1074,15 +1073,15 @@ namespace Melrinex.Security.BC
         public  long CloneRole(long roleId,long appId, RoleVem roleVem, LoggedInUserVem loggedInUserVem)
         {
             var userBc = new UserBc();
-            var userVem = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
+            userBc.ReturnUserBasicsIfValid(loggedInUserVem);
 
-           var roleO= _roleRepository.GetRoleById(roleId);
-            if (roleO == null)
+           var sourceRole= _roleRepository.GetRoleById(roleId);
+            if (sourceRole == null)
                 throw new SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(604, loggedInUserVem));
 
             var role = new Role();
             role.Name = roleVem.Name;
-            role.EnName = roleVem.EnName; ;
+            role.EnName = roleVem.EnName;
             role.FrName = roleVem.FrName;
             role.PtName = roleVem.PtName;
             role.Description = roleVem.Description;
@@ -1101,12 +1100,12 @@ namespace Melrinex.Security.BC
             role.RoleLevel = roleVem.RoleLevel;
             _roleRepository.AddNewRole(role);
 
-            foreach(var permissionCat in roleO.PermissionCategories)
+            foreach(var permissionCat in sourceRole.PermissionCategories)
             {
                 role.PermissionCategories.Add(permissionCat);
             }
 
-            foreach(var permission in roleO.Permissions)
+            foreach(var permission in sourceRole.Permissions)
             {
                 role.Permissions.Add(permission);
             }
@@ -1121,14 +1120,14 @@ namespace Melrinex.Security.BC
         public void GetRoleSubpermissionAssignation(  long appId, long partnerId, List<RoleLiteVem> roleLiteVems, List<SubPermissionLiteVem> subPermissionLiteVems, LoggedInUserVem loggedInUserVem)
         {
             var userBc = new UserBc();
-            var userVem = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
+            userBc.ReturnUserBasicsIfValid(loggedInUserVem);
 
-            var returnRoles = _roleRepository.GetRolesByAppAndPartner( appId, partnerId);
+            var roles = _roleRepository.GetRolesByAppAndPartner( appId, partnerId);
 
             var subpermissionsIds=new List<long>();
 
 
-            foreach (var role in returnRoles)
+            foreach (var role in roles)
             {
                 if (role.IsActive)
                 {
@@ -1187,7 +1186,7 @@ namespace Melrinex.Security.BC
         public  void CreateNewRoleAssignation(  long rolId, long categoryId, long permissionId, long subpermissionId, LoggedInUserVem loggedInUserVem)
         {
             var userBc = new UserBc();
-            var userVem = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
+            userBc.ReturnUserBasicsIfValid(loggedInUserVem);
 
             var rol = _roleRepository.GetRoleById(rolId);
             var permission = _permissionRepository.GetPermissionsById(permissionId);
@@ -1245,7 +1244,7 @@ namespace Melrinex.Security.BC
             {
                 foreach (var role in roles)
                 {
-                    var key = role.RoleLevel + " - " + role.Name;;
+                    var key = role.RoleLevel + " - " + role.Name;
                     if (returnDic.ContainsKey(key))
                     {
                         returnDic[key] = returnDic[key] + "|" + role.Id;
@@ -1263,7 +1262,7 @@ namespace Melrinex.Security.BC
         private void GetRoleByIdPrivate(long roleId, LoggedInUserVem loggedInUserVem, RoleVem roleVem)
         {
             var userBc = new UserBc();
-            var userVem = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
+            userBc.ReturnUserBasicsIfValid(loggedInUserVem);
 
             var role = _roleRepository.GetRoleById(roleId);
             if (role == null)

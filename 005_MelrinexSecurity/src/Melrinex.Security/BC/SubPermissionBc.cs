@@ -22,34 +22,34 @@ namespace Melrinex.Security.BC
             this._userRepository = new UserRepository(_securityContext);
             this._permissionRepository = new PermissionRepository(_securityContext);
         }
-        public Int64 CreateNewSubPermission(SubPermissionVem permissionVem, LoggedInUserVem loggedInUserVem)
+        public Int64 CreateNewSubPermission(SubPermissionVem subPermissionVem, LoggedInUserVem loggedInUserVem)
         {
 
             var userBc = new UserBc();
-            UserVem userVem = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
+            userBc.ReturnUserBasicsIfValid(loggedInUserVem);
 
             User creatorUser = _userRepository.GetUserById(loggedInUserVem.UserId);
 
             if (creatorUser.IsSystemUser && creatorUser.IsActive)
             {
-                var testCodeName = _subPermissionRepository.GetSubPermissionsByCodeName(permissionVem.CodeName);
-                if (testCodeName == null)
+                var subPermissionWithCodeName = _subPermissionRepository.GetSubPermissionsByCodeName(subPermissionVem.CodeName);
+                if (subPermissionWithCodeName == null)
                 {
 
                     SubPermission subPermission = new SubPermission()
                     {
-                        CodeName = permissionVem.CodeName,
-                        Description = permissionVem.Description,
-                        Id = permissionVem.Id,
-                        Name = permissionVem.Name,
-                        FrName = permissionVem.FrName,
-                        PtName = permissionVem.PtName,
-                        EnName = permissionVem.EnName,
+                        CodeName = subPermissionVem.CodeName,
+                        Description = subPermissionVem.Description,
+                        Id = subPermissionVem.Id,
+                        Name = subPermissionVem.Name,
+                        FrName = subPermissionVem.FrName,
+                        PtName = subPermissionVem.PtName,
+                        EnName = subPermissionVem.EnName,
                         CreationDate = DateTime.Now,
                         UpdateDate = DateTime.Now,
                         CreationUserId = creatorUser.Id,
                         UpdaterUserId = creatorUser.Id,
-                        IsSystemPermission = permissionVem.IsSubpermissionSystem,
+                        IsSystemPermission = subPermissionVem.IsSubpermissionSystem,
                         IsActive = true
 
                     };
@@ -74,29 +74,29 @@ namespace Melrinex.Security.BC
         public List<SubPermissionVem> GetSubPermissionsByFilters(string name, string codeName, bool isActive, LoggedInUserVem loggedInUserVem)
         {
             var userBc = new UserBc();
-            UserVem userVem = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
+            userBc.ReturnUserBasicsIfValid(loggedInUserVem);
 
-            User creatorUser = _userRepository.GetUserById(loggedInUserVem.UserId);
+            User loggedInUser = _userRepository.GetUserById(loggedInUserVem.UserId);
 
-            if (creatorUser.IsSystemUser && creatorUser.IsActive)
+            if (loggedInUser.IsSystemUser && loggedInUser.IsActive)
             {
 
                 List<SubPermissionVem> subPermissions = new List<SubPermissionVem>();
 
                 List<SubPermission> getSubPermissions = _subPermissionRepository.GetSubPermissionsByFilters(name, codeName, isActive);
 
-                foreach (var permission in getSubPermissions)
+                foreach (var subPermission in getSubPermissions)
                 {
 
-                    SubPermissionVem permissionVem = new SubPermissionVem();
+                    SubPermissionVem subPermissionVem = new SubPermissionVem();
 
-                    permissionVem.Id = permission.Id;
-                    permissionVem.Name = permission.Name;
-                    permissionVem.CodeName = permission.CodeName;
-                    permissionVem.IsActive = permission.IsActive;
-                    permissionVem.Description = permission.Description;
-                    permissionVem.IsSubpermissionSystem = permission.IsSystemPermission;
-                    subPermissions.Add(permissionVem);
+                    subPermissionVem.Id = subPermission.Id;
+                    subPermissionVem.Name = subPermission.Name;
+                    subPermissionVem.CodeName = subPermission.CodeName;
+                    subPermissionVem.IsActive = subPermission.IsActive;
+                    subPermissionVem.Description = subPermission.Description;
+                    subPermissionVem.IsSubpermissionSystem = subPermission.IsSystemPermission;
+                    subPermissions.Add(subPermissionVem);
 
                 }
                 return subPermissions;
@@ -112,30 +112,30 @@ namespace Melrinex.Security.BC
         public List<SubPermissionVem> GetSubPermissionsInApplications(LoggedInUserVem loggedInUserVem)
         {
             var userBc = new UserBc();
-            UserVem userVem = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
+            userBc.ReturnUserBasicsIfValid(loggedInUserVem);
 
-            User creatorUser = _userRepository.GetUserById(loggedInUserVem.UserId);
+            User loggedInUser = _userRepository.GetUserById(loggedInUserVem.UserId);
 
-            if (creatorUser.IsSystemUser && creatorUser.IsActive)
+            if (loggedInUser.IsSystemUser && loggedInUser.IsActive)
             {
 
                 List<SubPermissionVem> subPermissions = new List<SubPermissionVem>();
 
                 List<SubPermission> getSubPermissions = _subPermissionRepository.GetOrderedSubPermissionsInApplications();
 
-                foreach (var permission in getSubPermissions)
+                foreach (var subPermission in getSubPermissions)
                 {
 
-                    SubPermissionVem permissionVem = new SubPermissionVem();
+                    SubPermissionVem subPermissionVem = new SubPermissionVem();
 
-                    permissionVem.Id = permission.Id;
-                    permissionVem.Name = permission.Name;
-                    permissionVem.CodeName = permission.CodeName;
-                    permissionVem.IsActive = permission.IsActive;
-                    permissionVem.Description = permission.Description;
-                    permissionVem.IsSubpermissionSystem = permission.IsSystemPermission;
+                    subPermissionVem.Id = subPermission.Id;
+                    subPermissionVem.Name = subPermission.Name;
+                    subPermissionVem.CodeName = subPermission.CodeName;
+                    subPermissionVem.IsActive = subPermission.IsActive;
+                    subPermissionVem.Description = subPermission.Description;
+                    subPermissionVem.IsSubpermissionSystem = subPermission.IsSystemPermission;
 
-                    subPermissions.Add(permissionVem);
+                    subPermissions.Add(subPermissionVem);
 
                 }
                 return subPermissions;
@@ -153,7 +153,7 @@ namespace Melrinex.Security.BC
 
             var user = _userRepository.GetUserById(loggedInUserVem.UserId);
 
-            UserVem userVem = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
+            userBc.ReturnUserBasicsIfValid(loggedInUserVem);
 
             SubPermission subPermission = _subPermissionRepository.GetSubPermissionOrDeactivatedSubpermissionById(subPermissionId);
             if (user.IsSystemUser && user.IsActive)
@@ -268,7 +268,7 @@ namespace Melrinex.Security.BC
 
             var user = _userRepository.GetUserById(loggedInUserVem.UserId);
 
-            UserVem userVem = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
+            userBc.ReturnUserBasicsIfValid(loggedInUserVem);
 
             SubPermission subPermission = _subPermissionRepository.GetSubPermissionOrDeactivatedSubpermissionById(subPermissionId);
             if (user.IsSystemUser && user.IsActive)
@@ -301,7 +301,7 @@ namespace Melrinex.Security.BC
         public List<SubPermissionLiteVem> GetSubPermissonListByAppId(long permissionId, long partnerId, bool permissionIsActive, LoggedInUserVem loggedInUserVem)
         {
             var userBc = new UserBc();
-            var userVem = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
+            userBc.ReturnUserBasicsIfValid(loggedInUserVem);
 
             List<SubPermissionLiteVem> subPermissionsVem = new List<SubPermissionLiteVem>();
 
@@ -331,7 +331,7 @@ namespace Melrinex.Security.BC
 
             var user = _userRepository.GetUserById(loggedInUserVem.UserId);
 
-            var userVem = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
+            userBc.ReturnUserBasicsIfValid(loggedInUserVem);
 
             SubPermission subPermission = _subPermissionRepository.GetSubPermissionsBySubpermissionId(subPermissionId);
 

@@ -95,9 +95,9 @@ namespace Melrinex.Security.BC
                     if (!user.IsActive) 
                     { 
                         if(user.ResetPasswordReason != null)
-                            throw new SecurityFriendlyException(ConvertEnumToReadableString.GetSpanishResetPasswordReasonExceptions((long)user.ResetPasswordReason,1));
+                            throw new SecurityFriendlyException(ConvertEnumToReadableString.GetSpanishResetPasswordReasonExceptions((long)user.ResetPasswordReason,(long)Language.Español));
                         else
-                            throw new SecurityFriendlyException(ConvertEnumToReadableString.GetSpanishResetPasswordReasonExceptions(0, 1));
+                            throw new SecurityFriendlyException(ConvertEnumToReadableString.GetSpanishResetPasswordReasonExceptions(0, (long)Language.Español));
                     }
                 }
 
@@ -168,9 +168,9 @@ namespace Melrinex.Security.BC
                     if (!user.IsActive)
                     {
                         if (user.ResetPasswordReason != null)
-                            throw new SecurityFriendlyException(ConvertEnumToReadableString.GetSpanishResetPasswordReasonExceptions((long)user.ResetPasswordReason, 1));
+                            throw new SecurityFriendlyException(ConvertEnumToReadableString.GetSpanishResetPasswordReasonExceptions((long)user.ResetPasswordReason, (long)Language.Español));
                         else
-                            throw new SecurityFriendlyException(ConvertEnumToReadableString.GetSpanishResetPasswordReasonExceptions(0, 1));
+                            throw new SecurityFriendlyException(ConvertEnumToReadableString.GetSpanishResetPasswordReasonExceptions(0, (long)Language.Español));
                     }
                 }
 
@@ -458,16 +458,16 @@ namespace Melrinex.Security.BC
 
             foreach (User user in usersList)
             {
-                UserVem x = new UserVem();
-                x.Id = user.Id;
-                x.UserName = user.UserName;
-                x.FirstName = user.FirstName;
-                x.LastName = user.LastName;
-                x.Email = user.Email;
-                x.IsActive = user.IsActive;
-                x.LastAccessDate = user.LastAccessDate;
-                x.IsPublic = user.IsPublic;
-                usersvem.Add(x);
+                UserVem userVem = new UserVem();
+                userVem.Id = user.Id;
+                userVem.UserName = user.UserName;
+                userVem.FirstName = user.FirstName;
+                userVem.LastName = user.LastName;
+                userVem.Email = user.Email;
+                userVem.IsActive = user.IsActive;
+                userVem.LastAccessDate = user.LastAccessDate;
+                userVem.IsPublic = user.IsPublic;
+                usersvem.Add(userVem);
             }
             return usersvem;
         }
@@ -513,18 +513,18 @@ namespace Melrinex.Security.BC
 
             foreach (User user in usersList)
             {
-                UserVem x = new UserVem();
-                x.Id = user.Id;
-                x.UserName = user.UserName;
-                x.FirstName = user.FirstName;
-                x.LastName = user.LastName;
-                x.Email = user.Email;
-                x.IsActive = user.IsActive;
-                x.LastAccessDate = user.LastAccessDate;
-                x.IsPublic = user.IsPublic;
+                UserVem userVem = new UserVem();
+                userVem.Id = user.Id;
+                userVem.UserName = user.UserName;
+                userVem.FirstName = user.FirstName;
+                userVem.LastName = user.LastName;
+                userVem.Email = user.Email;
+                userVem.IsActive = user.IsActive;
+                userVem.LastAccessDate = user.LastAccessDate;
+                userVem.IsPublic = user.IsPublic;
                 if (user.BlockedByBillingServices != null)
-                    x.BlockedByBillingServices = (bool)user.BlockedByBillingServices;
-                usersvem.Add(x);
+                    userVem.BlockedByBillingServices = (bool)user.BlockedByBillingServices;
+                usersvem.Add(userVem);
             }
             return usersvem;
         }
@@ -532,11 +532,9 @@ namespace Melrinex.Security.BC
         public List<UserVem> GetLiteUsersFromPartnerinApp(long partnerId, long appId, LoggedInUserVem loggedInUserVem)
         {
             UserBc userBc = new UserBc();
-            UserVem loggerUserVem = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
+            userBc.ReturnUserBasicsIfValid(loggedInUserVem);
 
-            List<UserVem> usersList=PartnerRepository.GetUsersByFiltersWithoutSystemUsers(partnerId, appId);
-
-            return usersList;
+            return PartnerRepository.GetUsersByFiltersWithoutSystemUsers(partnerId, appId);
         }
 
         public List<UserVem> GetUsersFromPartnerinApp(long partnerId, long appId, long userId)
@@ -555,16 +553,16 @@ namespace Melrinex.Security.BC
 
             foreach (User user in usersList)
             {
-                UserVem x = new UserVem();
-                x.Id = user.Id;
-                x.UserName = user.UserName;
-                x.FirstName = user.FirstName;
-                x.LastName = user.LastName;
-                x.Email = user.Email;
-                x.IsActive = user.IsActive;
-                x.LastAccessDate = user.LastAccessDate;
-                x.IsPublic = user.IsPublic;
-                usersvem.Add(x);
+                UserVem userVem = new UserVem();
+                userVem.Id = user.Id;
+                userVem.UserName = user.UserName;
+                userVem.FirstName = user.FirstName;
+                userVem.LastName = user.LastName;
+                userVem.Email = user.Email;
+                userVem.IsActive = user.IsActive;
+                userVem.LastAccessDate = user.LastAccessDate;
+                userVem.IsPublic = user.IsPublic;
+                usersvem.Add(userVem);
             }
             return usersvem;
         }
@@ -575,7 +573,6 @@ namespace Melrinex.Security.BC
             UserVem loggerUserVem = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
             User logger = UserRepository.GetUserById(loggerUserVem.Id);
             List<User> usersList = null;
-            List<UserVem> usersvem = new List<UserVem>();
             if (logger.IsSystemUser)
             {
                 usersList = PartnerRepository.GetUsersIsNotSystemByPartnerAndApp(partnerId,appId);
@@ -605,23 +602,23 @@ namespace Melrinex.Security.BC
         public List<UserVem> GetNoSystemUsersInApp(LoggedInUserVem loggedInUserVem)
         {
             UserBc userBc = new UserBc();
-            UserVem loggerUserVem = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
+            userBc.ReturnUserBasicsIfValid(loggedInUserVem);
             List<User> users;
             List<UserVem> usersvem = new List<UserVem>();
             users = PartnerRepository.GetUsersByFiltersWithoutSystemUsers(true, string.Empty, string.Empty, loggedInUserVem.PartnerId, loggedInUserVem.AppId);
 
             foreach (User user in users)
             {
-                UserVem x = new UserVem();
-                x.Id = user.Id;
-                x.UserName = user.UserName;
-                x.FirstName = user.FirstName;
-                x.LastName = user.LastName;
-                x.Email = user.Email;
-                x.IsActive = user.IsActive;
-                x.LastAccessDate = user.LastAccessDate;
-                x.IsPublic = user.IsPublic;
-                usersvem.Add(x);
+                UserVem userVem = new UserVem();
+                userVem.Id = user.Id;
+                userVem.UserName = user.UserName;
+                userVem.FirstName = user.FirstName;
+                userVem.LastName = user.LastName;
+                userVem.Email = user.Email;
+                userVem.IsActive = user.IsActive;
+                userVem.LastAccessDate = user.LastAccessDate;
+                userVem.IsPublic = user.IsPublic;
+                usersvem.Add(userVem);
             }
             return usersvem;
         }
@@ -856,11 +853,11 @@ namespace Melrinex.Security.BC
             List<PartnerVem> result = new List<PartnerVem>();
             foreach (Partner partner in partnerList)
             {
-                PartnerVem x = new PartnerVem();
-                x.Id = partner.Id;
-                x.Name = partner.Name;
-                x.IsActive = partner.IsActive;
-                result.Add(x);
+                PartnerVem partnerVem = new PartnerVem();
+                partnerVem.Id = partner.Id;
+                partnerVem.Name = partner.Name;
+                partnerVem.IsActive = partner.IsActive;
+                result.Add(partnerVem);
             }
             return result;
         }
@@ -876,15 +873,14 @@ namespace Melrinex.Security.BC
                 {
                     foreach (Branch branch in user.Branches)
                     {
-                            Branch br = branch;
-                            if (br.IsActive && br.PartnerId == partnerId)
+                            if (branch.IsActive && branch.PartnerId == partnerId)
                             {
-                                BranchVem b = new BranchVem();
-                                b.Id = br.Id;
-                                b.Name = br.Name;
-                                b.IsActive = br.IsActive;
-                                b.PartnerId = br.PartnerId;
-                                result.Add(b);
+                                BranchVem branchVem = new BranchVem();
+                                branchVem.Id = branch.Id;
+                                branchVem.Name = branch.Name;
+                                branchVem.IsActive = branch.IsActive;
+                                branchVem.PartnerId = branch.PartnerId;
+                                result.Add(branchVem);
                             }
                     }
                 }
@@ -892,15 +888,14 @@ namespace Melrinex.Security.BC
                 {
                     foreach (Branch branch in user.Branches)
                     {
-                        Branch br = branch;
-                        if (br.PartnerId == partnerId)
+                        if (branch.PartnerId == partnerId)
                         {
-                            BranchVem b = new BranchVem();
-                            b.Id = br.Id;
-                            b.Name = br.Name;
-                            b.IsActive = br.IsActive;
-                            b.PartnerId = br.PartnerId;
-                            result.Add(b);
+                            BranchVem branchVem = new BranchVem();
+                            branchVem.Id = branch.Id;
+                            branchVem.Name = branch.Name;
+                            branchVem.IsActive = branch.IsActive;
+                            branchVem.PartnerId = branch.PartnerId;
+                            result.Add(branchVem);
                         }
                     }
                 }
@@ -921,14 +916,13 @@ namespace Melrinex.Security.BC
                 {
                     foreach (Branch branch in user.Branches)
                     {
-                            Branch br = branch;
-                            if (br.IsActive && br.PartnerId == loggedInUserVem.PartnerId)
+                            if (branch.IsActive && branch.PartnerId == loggedInUserVem.PartnerId)
                             {
-                                BranchVem b = new BranchVem();
-                                b.Id = br.Id;
-                                b.Name = br.Name;
-                                b.PartnerId = branch.PartnerId;
-                                result.Add(b);
+                                BranchVem branchVem = new BranchVem();
+                                branchVem.Id = branch.Id;
+                                branchVem.Name = branch.Name;
+                                branchVem.PartnerId = branch.PartnerId;
+                                result.Add(branchVem);
                             }
                     }
                 }
@@ -936,14 +930,13 @@ namespace Melrinex.Security.BC
                 {
                     foreach (Branch branch in user.Branches)
                     {
-                        Branch br = branch;
-                        if (br.PartnerId == loggedInUserVem.PartnerId)
+                        if (branch.PartnerId == loggedInUserVem.PartnerId)
                         {
-                            BranchVem b = new BranchVem();
-                            b.Id = br.Id;
-                            b.Name = br.Name;
-                            b.PartnerId = branch.PartnerId;
-                            result.Add(b);
+                            BranchVem branchVem = new BranchVem();
+                            branchVem.Id = branch.Id;
+                            branchVem.Name = branch.Name;
+                            branchVem.PartnerId = branch.PartnerId;
+                            result.Add(branchVem);
                         }
                     }
                 }
@@ -954,9 +947,9 @@ namespace Melrinex.Security.BC
                 throw new SecurityFriendlyException(Dictionary.SecurityDictionary.GetExceptionByCode(810, loggedInUserVem));
         }
 
-        public List<Application> GetApplicationForPartner(long partmerId)
+        public List<Application> GetApplicationForPartner(long partnerId)
         {
-            return PartnerRepository.GetPartnerApplications(partmerId);
+            return PartnerRepository.GetPartnerApplications(partnerId);
         }
 
         public bool IsUserAllowedToCreatePartner(long userId, long appId)
@@ -1004,17 +997,17 @@ namespace Melrinex.Security.BC
 
         public List<long> GetRoles(long userId, long appId, long partnerId)
         {
-            List<long> roleUser = new List<long>();
+            List<long> roleIds = new List<long>();
             User user = UserRepository.GetUserById(userId);
 
-            List<Role> role = UserRepository.GetUserRolesInApp(userId, appId, partnerId);
-            if (role != null)
+            List<Role> roles = UserRepository.GetUserRolesInApp(userId, appId, partnerId);
+            if (roles != null)
             {
-                foreach (Role r in role)
+                foreach (Role r in roles)
                 {
-                    roleUser.Add(r.Id);
+                    roleIds.Add(r.Id);
                 }
-                return roleUser;
+                return roleIds;
             }
             else
                 throw new SecurityFriendlyException(Dictionary.SecurityDictionary.GetExceptionByCode(811, (long)Language.Español));
@@ -1099,7 +1092,7 @@ namespace Melrinex.Security.BC
 
         public LoggedInUserVem GetUserLoggedByIdWithPartner(long partnerId, long userId, LoggedInUserVem loggedInUserVem)
         {
-            UserVem loggerUserVem = ReturnUserBasicsIfValid(loggedInUserVem);
+            ReturnUserBasicsIfValid(loggedInUserVem);
 
             User userToBeRead = UserRepository.GetUserById(userId);
             LoggedInUserVem user;
@@ -1199,7 +1192,7 @@ namespace Melrinex.Security.BC
 
         public UserVem GetUserBasicInformationForSearchByFiltersByUserId(long userId, LoggedInUserVem loggedInUserVem)
         {
-            UserVem loggerUserVem = ReturnUserBasicsIfValid(loggedInUserVem);
+            ReturnUserBasicsIfValid(loggedInUserVem);
             User userToBeRead = UserRepository.GetUserById(userId);
                 UserVem user = new UserVem();
                 user.Id = userToBeRead.Id;
@@ -1216,7 +1209,7 @@ namespace Melrinex.Security.BC
 
         public UserVem GetUserDataInformationByUserId(long userId, LoggedInUserVem loggedInUserVem)
         {
-            UserVem loggerUserVem = ReturnUserBasicsIfValid(loggedInUserVem);
+            ReturnUserBasicsIfValid(loggedInUserVem);
             User userToBeRead = UserRepository.GetUserById(userId);
             UserVem user = new UserVem();
             user.Id = userToBeRead.Id;
@@ -1267,10 +1260,10 @@ namespace Melrinex.Security.BC
             User loggerUser = UserRepository.GetUserById(loggerUserVem.Id);
 
             Role userLoggerRole = UserRepository.GetUserRoleInApp(loggerUserVem.Id, loggedInUserVem.AppId, loggedInUserVem.PartnerId);
-            Role userToDeactivateRole = UserRepository.GetUserRoleInApp(userToBeRead.Id, loggedInUserVem.AppId, loggedInUserVem.PartnerId);
+            Role userToBeReadRole = UserRepository.GetUserRoleInApp(userToBeRead.Id, loggedInUserVem.AppId, loggedInUserVem.PartnerId);
            
             
-            if (userLoggerRole.RoleLevel <= userToDeactivateRole.RoleLevel)
+            if (userLoggerRole.RoleLevel <= userToBeReadRole.RoleLevel)
             {
                 if (IsUpdateAllowed(loggerUser, userToBeRead, loggedInUserVem.ELanguageId))
                 {
@@ -1357,9 +1350,9 @@ namespace Melrinex.Security.BC
             {
                 UserVem loggerUserVem = ReturnUserBasicsIfValid(loggedInUserVem);
 
-                bool existsUser = UserRepository.IsUniqueUserNameOnUpdate(userToUpdate);
+                bool isUniqueUserName = UserRepository.IsUniqueUserNameOnUpdate(userToUpdate);
 
-                if (existsUser)
+                if (isUniqueUserName)
                 {
                     UpdateUser(userToUpdate, loggedInUserVem, loggerUserVem);
                 }
@@ -1376,9 +1369,9 @@ namespace Melrinex.Security.BC
             {
                 UserVem loggerUserVem = ReturnUserBasicsIfValid(loggedInUserVem);
 
-                bool existsUser = UserRepository.IsUniqueUserNameOnUpdate(userToUpdate);
+                bool isUniqueUserName = UserRepository.IsUniqueUserNameOnUpdate(userToUpdate);
 
-                if (existsUser)
+                if (isUniqueUserName)
                 {
                     UpdateUserWithoutRoles(userToUpdate, loggedInUserVem, loggerUserVem);
                 }
@@ -1395,9 +1388,9 @@ namespace Melrinex.Security.BC
             {
                 UserVem loggerUserVem = ReturnUserBasicsIfValid(loggedInUserVem);
 
-                bool existsUser = UserRepository.IsUniqueUserNameOnUpdate(userToUpdate);
+                bool isUniqueUserName = UserRepository.IsUniqueUserNameOnUpdate(userToUpdate);
 
-                if (existsUser)
+                if (isUniqueUserName)
                 {
                     UpdateRolesUser(userToUpdate, loggedInUserVem, loggerUserVem);
                 }
@@ -1414,9 +1407,9 @@ namespace Melrinex.Security.BC
             {
                 UserVem loggerUserVem = ReturnUserBasicsIfValid(loggedInUserVem);
 
-                bool existsUser = UserRepository.IsUniqueUserNameOnUpdate(userToUpdate);
+                bool isUniqueUserName = UserRepository.IsUniqueUserNameOnUpdate(userToUpdate);
 
-                if (existsUser)
+                if (isUniqueUserName)
                 {
                     UpdateUser(userToUpdate, loggedInUserVem, loggerUserVem);
                 }
@@ -1433,9 +1426,9 @@ namespace Melrinex.Security.BC
             User userLoggerUpdater = UserRepository.GetUserById(loggedInUserVem.UserId);
             if (IsUpdateAllowed(userLoggerUpdater, updateUser, loggedInUserVem.ELanguageId))
             {
-                bool existsUser = UserRepository.IsUniqueUserNameOnUpdate(userId, email);
+                bool isUniqueUserName = UserRepository.IsUniqueUserNameOnUpdate(userId, email);
 
-                if (existsUser)
+                if (isUniqueUserName)
                 {
                     string changes = "User Updated;";
                     if (updateUser.UserName != email) changes += string.Format(" prevUserName {0}, new {1} ;", updateUser.UserName, email);
@@ -1467,9 +1460,9 @@ namespace Melrinex.Security.BC
 
             if (IsUpdateAllowed(userLoggerUpdater, updateUser, loggedInUserVem.ELanguageId))
             {
-                bool existsUser = UserRepository.IsUniqueUserNameOnUpdate(userId, userName);
+                bool isUniqueUserName = UserRepository.IsUniqueUserNameOnUpdate(userId, userName);
 
-                if (existsUser)
+                if (isUniqueUserName)
                 {
                     string changes = "User Updated;";
                     if (updateUser.UserName != userName) changes += string.Format(" prevUserName {0}, new {1} ;", updateUser.UserName, userName);
@@ -1612,14 +1605,14 @@ namespace Melrinex.Security.BC
             }
         }
 
-        public void AddRolesToSystemUsers(long systemRole)
+        public void AddRolesToSystemUsers(long systemRoleId)
         {
             List<User> sysUsers = UserRepository.GetSystemUsers();
 
             foreach (User usr in sysUsers)
             {
-                if (!usr.Roles.Contains(RoleRepository.GetRoleById(systemRole)))
-                    usr.Roles.Add(RoleRepository.GetRoleById(systemRole));
+                if (!usr.Roles.Contains(RoleRepository.GetRoleById(systemRoleId)))
+                    usr.Roles.Add(RoleRepository.GetRoleById(systemRoleId));
             }
 
             UserRepository.UpdateUser();
@@ -1699,8 +1692,8 @@ namespace Melrinex.Security.BC
             userUpdated.IsPasswordGenerationRequired = true;
             userUpdated.IsEmailConfirmationRequired = true;
             userUpdated.SkipEmailConfirmation = 0;
-            userUpdated.ResetPasswordReason = 2;
-            userUpdated.ConfirmationCode = PasswordGenerator.CreateRandomPassword(5); ;
+            userUpdated.ResetPasswordReason = (long)EResetPasswordReason.NewUser;
+            userUpdated.ConfirmationCode = PasswordGenerator.CreateRandomPassword(5);
             userUpdated.UdateDate = System.DateTime.Now;
             userUpdated.UdaterUserId = updateUserId;
             UserRepository.UpdateUser();
@@ -1949,9 +1942,9 @@ namespace Melrinex.Security.BC
         {
             UserVem loggerUserVem = ReturnUserBasicsIfValid(loggedInUserVem);
 
-            bool existsUser = UserRepository.IsUniqueUserName(userToCreate.UserName);
+            bool isUniqueUserName = UserRepository.IsUniqueUserName(userToCreate.UserName);
 
-            if (existsUser)
+            if (isUniqueUserName)
             {
                 User created = CreateNewUser(userToCreate, loggerUserVem, loggedInUserVem.ELanguageId);
                 LogCreatorBc logCreator = new LogCreatorBc();
@@ -1967,8 +1960,8 @@ namespace Melrinex.Security.BC
         {
             UserVem loggerUserVem = ReturnUserBasicsIfValid(loggedInUserVem);
 
-            bool existsUser = UserRepository.IsUniqueUserName(userToCreate.UserName);
-            if (existsUser)
+            bool isUniqueUserName = UserRepository.IsUniqueUserName(userToCreate.UserName);
+            if (isUniqueUserName)
             {
 
                 RoleBc roleBc = new RoleBc();
@@ -2030,9 +2023,9 @@ namespace Melrinex.Security.BC
         {
             UserVem loggerUserVem = ReturnUserBasicsIfValid(loggedInUserVem);
 
-            bool existsUser = UserRepository.IsUniqueUserName(userToCreate.UserName);
+            bool isUniqueUserName = UserRepository.IsUniqueUserName(userToCreate.UserName);
 
-                if (existsUser)
+                if (isUniqueUserName)
                 {
                     User created = CreateNewUserWithoutRole(userToCreate, loggerUserVem, loggedInUserVem.ELanguageId);
                     return created.Id;
@@ -2045,9 +2038,9 @@ namespace Melrinex.Security.BC
         {
             UserVem loggerUserVem = ReturnUserBasicsIfValid(loggedInUserVem);
 
-            bool existsUser = UserRepository.IsUniqueUserName(userToCreate.UserName);
+            bool isUniqueUserName = UserRepository.IsUniqueUserName(userToCreate.UserName);
 
-            if (existsUser)
+            if (isUniqueUserName)
             {
                 User created = CreateNewUserWithBranch(userToCreate, loggerUserVem);
                 return created.Id;
@@ -2058,9 +2051,9 @@ namespace Melrinex.Security.BC
 
         public long CreateUserWithBranch(UserVem userToCreate, long appUserId)
         {
-            bool existsUser = UserRepository.IsUniqueUserName(userToCreate.UserName);
+            bool isUniqueUserName = UserRepository.IsUniqueUserName(userToCreate.UserName);
 
-            if (existsUser)
+            if (isUniqueUserName)
             {
                 User created = CreateNewUserWithBranch(userToCreate,appUserId);
                 return created.Id;
@@ -2071,9 +2064,9 @@ namespace Melrinex.Security.BC
 
         public long CreateUserIfEmailIsUserNameWithBranch(UserVem userToCreate, long appUserId)
         {
-            bool existsUser = UserRepository.IsUniqueUserName(userToCreate.UserName);
+            bool isUniqueUserName = UserRepository.IsUniqueUserName(userToCreate.UserName);
 
-            if (existsUser)
+            if (isUniqueUserName)
             {
                 User created = CreateNewUserWithBranch(userToCreate, appUserId);
                 return created.Id;
@@ -2086,9 +2079,9 @@ namespace Melrinex.Security.BC
         {
             UserVem loggerUserVem = ReturnUserBasicsIfValid(loggedInUserVem);
 
-            bool existsUser = UserRepository.IsUniqueUserName(userToCreate.UserName);
+            bool isUniqueUserName = UserRepository.IsUniqueUserName(userToCreate.UserName);
 
-            if (existsUser)
+            if (isUniqueUserName)
             {
                 User createdUser = CreateNewUser(userToCreate, loggerUserVem, loggedInUserVem.ELanguageId);
                 if (createdUser != null)
@@ -2142,9 +2135,9 @@ namespace Melrinex.Security.BC
         {
             UserVem loggerUserVem = ReturnUserBasicsIfValid(loggedInUserVem);
 
-            bool existsUser = UserRepository.IsUniqueUserName(userToCreate.UserName);
+            bool isUniqueUserName = UserRepository.IsUniqueUserName(userToCreate.UserName);
 
-            if (existsUser)
+            if (isUniqueUserName)
             {
                 User createdUser = CreateNewUser(userToCreate, loggerUserVem, loggedInUserVem.ELanguageId);
                 if (createdUser != null)
@@ -2158,9 +2151,9 @@ namespace Melrinex.Security.BC
 
         public long CreatePublicUser(UserVem userToCreate, long applicationUserId)
         {
-            bool existsUser = UserRepository.IsUniqueUserName(userToCreate.UserName);
+            bool isUniqueUserName = UserRepository.IsUniqueUserName(userToCreate.UserName);
 
-            if (existsUser)
+            if (isUniqueUserName)
             {
                 User created = new User();
                 created.UserName = userToCreate.UserName;
@@ -2331,29 +2324,28 @@ namespace Melrinex.Security.BC
 
         public long AddBrachToUser(List<BranchVem> brachIdList, long userId, LoggedInUserVem loggedInUserVem)
         {
-            UserBc userBc = new UserBc();
-            UserVem loggerUserVem = ReturnUserBasicsIfValid(loggedInUserVem);
+            ReturnUserBasicsIfValid(loggedInUserVem);
             User user = UserRepository.GetUserById(userId);
             BranchBc branchBc = new BranchBc();
-            bool userIsSystem = false;
+            bool isChangeAllowed = false;
 
 
             if (user != null && !user.IsSystemUser) 
             {
                 if (loggedInUserVem.UserId != userId)
                 {
-                    userIsSystem = true;
+                    isChangeAllowed = true;
                 }
                 else
                 {
                     foreach (BranchVem brch in brachIdList)
                     {
                         if (brch.Id == loggedInUserVem.BranchId)
-                            userIsSystem = true;
+                            isChangeAllowed = true;
                     }
                 }
 
-                if (userIsSystem)
+                if (isChangeAllowed)
                 {
                     foreach (BranchVem brch in brachIdList)
                     {
@@ -2381,9 +2373,9 @@ namespace Melrinex.Security.BC
                         }
                     }                    
 
-                    foreach (BranchVem brcId in brachIdList)
+                    foreach (BranchVem branchVem in brachIdList)
                     {
-                        Branch branch = BranchRepository.GetBranchById(brcId.Id);
+                        Branch branch = BranchRepository.GetBranchById(branchVem.Id);
                         user.Branches.Add(branch);
                         UserRepository.UpdateUser();
                     }
@@ -2422,16 +2414,16 @@ namespace Melrinex.Security.BC
         public List<UserVem> GetNoSystemUserFromPartnerinApp(LoggedInUserVem loggedInUserVem)
         {
             UserBc userBc = new UserBc();
-            UserVem loggerUserVem = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
+            userBc.ReturnUserBasicsIfValid(loggedInUserVem);
             List<User> usersList;
             List<UserVem> usersvem = new List<UserVem>();
             usersList = PartnerRepository.GetNoSystemUserFromPartnerinApp(loggedInUserVem.PartnerId, loggedInUserVem.AppId);
             foreach (User user in usersList)
             {
-                UserVem x = new UserVem();
-                x.Id = user.Id;
-                x.FirstName = user.FirstName + " " + user.LastName;
-                usersvem.Add(x);
+                UserVem userVem = new UserVem();
+                userVem.Id = user.Id;
+                userVem.FirstName = user.FirstName + " " + user.LastName;
+                usersvem.Add(userVem);
             }
             return usersvem;
         }
@@ -2439,10 +2431,8 @@ namespace Melrinex.Security.BC
         public bool CheckIfUserIsUnique(string userName, LoggedInUserVem loggedInUserVem)
         {
             UserBc userBc = new UserBc();
-            UserVem loggerUserVem = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
-            bool existsUser = UserRepository.IsUniqueUserName(userName);
-
-            return existsUser;
+            userBc.ReturnUserBasicsIfValid(loggedInUserVem);
+            return UserRepository.IsUniqueUserName(userName);
         }
 
         public string GetNameUserById(long userId)
@@ -2506,29 +2496,28 @@ namespace Melrinex.Security.BC
 
         public long AddPartnerToUser(List<PartnerVem> partnerVems, long userId,long appId, LoggedInUserVem loggedInUserVem)
         {
-            UserBc userBc = new UserBc();
-            UserVem loggerUserVem = ReturnUserBasicsIfValid(loggedInUserVem);
+            ReturnUserBasicsIfValid(loggedInUserVem);
             User user = UserRepository.GetUserById(userId);
             PartnerBc partnerBc = new PartnerBc();
-            bool userIsSystem = false;
+            bool isChangeAllowed = false;
 
 
             if (user != null && !user.IsSystemUser)
             {
                 if (loggedInUserVem.UserId != userId)
                 {
-                    userIsSystem = true;
+                    isChangeAllowed = true;
                 }
                 else
                 {
                     foreach (PartnerVem part in partnerVems)
                     {
                         if (part.Id == loggedInUserVem.PartnerId)
-                            userIsSystem = true;
+                            isChangeAllowed = true;
                     }
                 }
 
-                if (userIsSystem)
+                if (isChangeAllowed)
                 {
                     foreach (PartnerVem part in partnerVems)
                     {
@@ -2546,16 +2535,16 @@ namespace Melrinex.Security.BC
 
                     List<PartnerVem> userPartner = GetPartnerByUserId(user.Id,appId, loggedInUserVem);
 
-                    foreach (PartnerVem brch in userPartner)
+                    foreach (PartnerVem partnerVem in userPartner)
                     {
-                            Partner partner = PartnerRepository.GetPartnerById(brch.Id);
+                            Partner partner = PartnerRepository.GetPartnerById(partnerVem.Id);
                             user.Partners.Remove(partner);
                             UserRepository.UpdateUser();
                     }
 
-                    foreach (PartnerVem brcId in partnerVems)
+                    foreach (PartnerVem partnerVem in partnerVems)
                     {
-                        Partner partner = PartnerRepository.GetPartnerById(brcId.Id);
+                        Partner partner = PartnerRepository.GetPartnerById(partnerVem.Id);
                         user.Partners.Add(partner);
                         UserRepository.UpdateUser();
                     }
@@ -2581,12 +2570,11 @@ namespace Melrinex.Security.BC
 
                 foreach (Partner partner in part)
                 {
-                        Partner pr = partner;
-                            PartnerVem b = new PartnerVem();
-                            b.Id = pr.Id;
-                            b.Name = pr.Name;
-                            b.IsActive = pr.IsActive;
-                            result.Add(b);
+                            PartnerVem partnerVem = new PartnerVem();
+                            partnerVem.Id = partner.Id;
+                            partnerVem.Name = partner.Name;
+                            partnerVem.IsActive = partner.IsActive;
+                            result.Add(partnerVem);
                 }
                 return result;
             }
@@ -2636,11 +2624,11 @@ namespace Melrinex.Security.BC
             {
                 if (partner.Branches.Count > 0)
                 {
-                    PartnerVem x = new PartnerVem();
-                    x.Id = partner.Id;
-                    x.Name = partner.Name;
-                    x.IsActive = partner.IsActive;
-                    result.Add(x);
+                    PartnerVem partnerVem = new PartnerVem();
+                    partnerVem.Id = partner.Id;
+                    partnerVem.Name = partner.Name;
+                    partnerVem.IsActive = partner.IsActive;
+                    result.Add(partnerVem);
                 }
             }
             return result;
@@ -2817,31 +2805,19 @@ namespace Melrinex.Security.BC
 
         public UserVem PublicLiteGetUserById(long userId)
         {
-            UserVem userFounded = UserRepository.GetLiteUserById(userId);
-
-            if (userFounded != null)
-            {
-                return userFounded;
-            }
-
-            return null;
+            return UserRepository.GetLiteUserById(userId);
         }
 
         public bool GetUserHasPartner(long userId, long appId, long partnerId)
         {
-            bool userHasPartner = UserRepository.UserIsInPartnerForAppId(userId, appId, partnerId);
-
-
-            return userHasPartner;
+            return UserRepository.UserIsInPartnerForAppId(userId, appId, partnerId);
         }
 
         public long GetFirstPartnerByUserId (long userId)
         {
             User user = UserRepository.GetUserById(userId);
 
-            long partnerId = user.Partners.Where(p => p.IsActive).Select(p => p.Id).FirstOrDefault();
-
-            return partnerId;
+            return user.Partners.Where(p => p.IsActive).Select(p => p.Id).FirstOrDefault();
         }
 
 
@@ -2955,7 +2931,7 @@ namespace Melrinex.Security.BC
             created.Branches.Add(BranchRepository.GetBranchById(userToCreate.BranchId));
             created.IsSystemUser = role.IsSystemRole;
             created.IsPasswordGenerationRequired = true;
-            created.ResetPasswordReason = 2;
+            created.ResetPasswordReason = (long)EResetPasswordReason.NewUser;
             created.FailedPasswordAttempts = 0;
 
             UserRepository.AddNewUser(created);
@@ -3138,7 +3114,7 @@ namespace Melrinex.Security.BC
         public List<UserVem> GetUserByFilterAndRoleId(long roleId, string firstName, string lastName, string userName, bool isActive, LoggedInUserVem loggedInUserVem)
         {
             UserBc userBc = new UserBc();
-            UserVem loggerUserVem = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
+            userBc.ReturnUserBasicsIfValid(loggedInUserVem);
 
             List<UserVem> users = new List<UserVem>();
             List<User> usersByFilterAndRoleId = UserRepository.GetUserByFilterAndRoleId(roleId, firstName, lastName, userName, isActive);
@@ -3177,7 +3153,7 @@ namespace Melrinex.Security.BC
         public List<UserVem> GetUserByFilterAndRoleIdWithPassword(long roleId, string firstName, string lastName, string userName, bool isActive, LoggedInUserVem loggedInUserVem)
         {
             UserBc userBc = new UserBc();
-            UserVem loggerUserVem = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
+            userBc.ReturnUserBasicsIfValid(loggedInUserVem);
 
             List<UserVem> users = new List<UserVem>();
             List<User> usersByFilterAndRoleId = UserRepository.GetUserByFilterAndRoleId(roleId, firstName, lastName, userName, isActive);

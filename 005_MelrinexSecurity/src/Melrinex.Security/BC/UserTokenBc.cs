@@ -7,6 +7,7 @@ using Melrinex.Security.Type;
 using Melrinex.Security.Exception;
 using Melrinex.Security.Utilities;
 using Melrinex.Security.VEM;
+using Melrinex.Common.State;
 
 namespace Melrinex.Security.BC
 {
@@ -27,7 +28,7 @@ namespace Melrinex.Security.BC
             _userRepository = new UserRepository(_securityContext);
         }
         #endregion
-        public long CreateNewUserToken(long partnerId, long appId, string token, LoggedInUserVem loggedInUserVem)
+        public long CreateNewUserToken(long userId, long appId, string token, LoggedInUserVem loggedInUserVem)
         {
             var userBc = new UserBc();
             var userVem = userBc.ReturnUserBasicsIfValid(loggedInUserVem);
@@ -36,7 +37,7 @@ namespace Melrinex.Security.BC
                     CreationDate = DateTime.Now,
                     CreationUserId = userVem.Id,
                     IsActive = true,
-                    UserId = partnerId,
+                    UserId = userId,
                     Token = token,
                     DueDate = DateTime.Now.AddMonths(1),
                     UpdateDate = DateTime.Now,
@@ -88,11 +89,11 @@ namespace Melrinex.Security.BC
                     {
                         if (logInUser.ResetPasswordReason != null)
                         {
-                            throw new SecurityFriendlyException(ConvertEnumToReadableString.GetSpanishResetPasswordReasonExceptions(logInUser.ResetPasswordReason ?? default(long), 1));
+                            throw new SecurityFriendlyException(ConvertEnumToReadableString.GetSpanishResetPasswordReasonExceptions(logInUser.ResetPasswordReason ?? default(long), (long)ELANG.Spanish));
                         }
                         else
                         {
-                            throw new SecurityFriendlyException(ConvertEnumToReadableString.GetSpanishResetPasswordReasonExceptions(default(long), 1));
+                            throw new SecurityFriendlyException(ConvertEnumToReadableString.GetSpanishResetPasswordReasonExceptions(default(long), (long)ELANG.Spanish));
                         }
                     }
                 }

@@ -31,8 +31,8 @@ namespace Melrinex.Security.BC
                 return UpdateUsersApplication(theUsersApplication.Id, theUsersApplication, loggedInUserVem);
             }
 
-            var exceptionVem = SecurityDictionary.GetExceptionByCode(901, loggedInUserVem);
-            throw new Exception.SecurityFriendlyException(exceptionVem);
+            var exceptionMessage = SecurityDictionary.GetExceptionByCode(901, loggedInUserVem);
+            throw new Exception.SecurityFriendlyException(exceptionMessage);
         }
 
         private long CreateUsersApplication(UsersApplicationVem theUsersApplication, long appId, long partnerId, LoggedInUserVem loggedInUserVem) 
@@ -42,7 +42,7 @@ namespace Melrinex.Security.BC
 
             if (sysUser.IsSystemUser && sysUser.IsActive)
             {
-                var thenUsersApplication = new UsersApplication
+                var usersApplication = new UsersApplication
                 {
                     NumberOfUsers = theUsersApplication.NumberOfUsers,
                     ApplicationId = appId,
@@ -54,13 +54,13 @@ namespace Melrinex.Security.BC
                     IsActive = true
                 };
 
-                this._usersApplicationRepository.AddNewUsersApplication(thenUsersApplication);
+                this._usersApplicationRepository.AddNewUsersApplication(usersApplication);
 
-                return thenUsersApplication.Id;
+                return usersApplication.Id;
             }
 
-            var exceptionVem = SecurityDictionary.GetExceptionByCode(901, loggedInUserVem);
-            throw new Exception.SecurityFriendlyException(exceptionVem);
+            var exceptionMessage = SecurityDictionary.GetExceptionByCode(901, loggedInUserVem);
+            throw new Exception.SecurityFriendlyException(exceptionMessage);
         }
 
         private long UpdateUsersApplication(long usersApplicationId, UsersApplicationVem theUsersApplication, LoggedInUserVem loggedInUserVem) 
@@ -68,20 +68,20 @@ namespace Melrinex.Security.BC
             var sysUser = this._userRepository.GetUserById(loggedInUserVem.UserId);
             if (sysUser.IsSystemUser && sysUser.IsActive)
             {
-                var thenUsersApplication = this._usersApplicationRepository.GetUsersApplicationById(usersApplicationId);
-                if (thenUsersApplication == null)
+                var usersApplication = this._usersApplicationRepository.GetUsersApplicationById(usersApplicationId);
+                if (usersApplication == null)
                     throw new Exception.SecurityFriendlyException(SecurityDictionary.GetExceptionByCode(604, loggedInUserVem));
 
-                thenUsersApplication.NumberOfUsers = theUsersApplication.NumberOfUsers;
-                thenUsersApplication.UpdateDate = DateTime.Now;
-                thenUsersApplication.UpdaterUserId = sysUser.Id;
+                usersApplication.NumberOfUsers = theUsersApplication.NumberOfUsers;
+                usersApplication.UpdateDate = DateTime.Now;
+                usersApplication.UpdaterUserId = sysUser.Id;
 
                 this._usersApplicationRepository.UpdateUsersApplication();
 
-                return thenUsersApplication.Id;
+                return usersApplication.Id;
             }
-            var exceptionVem = SecurityDictionary.GetExceptionByCode(601, loggedInUserVem);
-            throw new Exception.SecurityFriendlyException(exceptionVem);
+            var exceptionMessage = SecurityDictionary.GetExceptionByCode(601, loggedInUserVem);
+            throw new Exception.SecurityFriendlyException(exceptionMessage);
         }
 
         public UsersApplicationVem GetUsersApplicationById(long usersApplicationId, LoggedInUserVem loggedInUserVem)
@@ -120,26 +120,26 @@ namespace Melrinex.Security.BC
 
             if (sysUser.IsSystemUser && sysUser.IsActive)
             {
-                var thenUsersApplication = this._usersApplicationRepository.GetUsersApplicationById(usersApplicationId);
+                var usersApplication = this._usersApplicationRepository.GetUsersApplicationById(usersApplicationId);
 
-                if (thenUsersApplication != null)
+                if (usersApplication != null)
                 {
-                    thenUsersApplication.IsActive = false;
-                    thenUsersApplication.UpdateDate = DateTime.Now;
-                    thenUsersApplication.UpdaterUserId = sysUser.Id;
+                    usersApplication.IsActive = false;
+                    usersApplication.UpdateDate = DateTime.Now;
+                    usersApplication.UpdaterUserId = sysUser.Id;
 
                     this._usersApplicationRepository.UpdateUsersApplication();
                 }
                 else
                 {
-                    var exceptionVem = SecurityDictionary.GetExceptionByCode(604, loggedInUserVem);
-                    throw new Exception.SecurityFriendlyException(exceptionVem);
+                    var exceptionMessage = SecurityDictionary.GetExceptionByCode(604, loggedInUserVem);
+                    throw new Exception.SecurityFriendlyException(exceptionMessage);
                 }
             }
             else
             {
-                var exceptionVem = SecurityDictionary.GetExceptionByCode(608, loggedInUserVem);
-                throw new Exception.SecurityFriendlyException(exceptionVem);
+                var exceptionMessage = SecurityDictionary.GetExceptionByCode(608, loggedInUserVem);
+                throw new Exception.SecurityFriendlyException(exceptionMessage);
             }
         }
 
@@ -149,26 +149,26 @@ namespace Melrinex.Security.BC
 
             if (sysUser.IsSystemUser && sysUser.IsActive)
             {
-                var thenUsersApplication = this._usersApplicationRepository.GetUsersApplicationById(usersApplicationId);
+                var usersApplication = this._usersApplicationRepository.GetUsersApplicationById(usersApplicationId);
 
-                if (thenUsersApplication != null)
+                if (usersApplication != null)
                 {
-                    thenUsersApplication.IsActive = true;
-                    thenUsersApplication.UpdateDate = DateTime.Now;
-                    thenUsersApplication.UpdaterUserId = sysUser.Id;
+                    usersApplication.IsActive = true;
+                    usersApplication.UpdateDate = DateTime.Now;
+                    usersApplication.UpdaterUserId = sysUser.Id;
 
                     this._usersApplicationRepository.UpdateUsersApplication();
                 }
                 else
                 {
-                    var exceptionVem = SecurityDictionary.GetExceptionByCode(604, loggedInUserVem);
-                    throw new Exception.SecurityFriendlyException(exceptionVem);
+                    var exceptionMessage = SecurityDictionary.GetExceptionByCode(604, loggedInUserVem);
+                    throw new Exception.SecurityFriendlyException(exceptionMessage);
                 }
             }
             else
             {
-                var exceptionVem = SecurityDictionary.GetExceptionByCode(609, loggedInUserVem);
-                throw new Exception.SecurityFriendlyException(exceptionVem);
+                var exceptionMessage = SecurityDictionary.GetExceptionByCode(609, loggedInUserVem);
+                throw new Exception.SecurityFriendlyException(exceptionMessage);
             }
         }
 
@@ -182,19 +182,19 @@ namespace Melrinex.Security.BC
 
             if (usersApplications != null)
             {
-                foreach (var thenUsersApplication in usersApplications)
+                foreach (var usersApplication in usersApplications)
                 {
-                    thenUsersApplication.IsActive = false;
-                    thenUsersApplication.UpdateDate = DateTime.Now;
-                    thenUsersApplication.UpdaterUserId = loggedInUserVem.UserId;
+                    usersApplication.IsActive = false;
+                    usersApplication.UpdateDate = DateTime.Now;
+                    usersApplication.UpdaterUserId = loggedInUserVem.UserId;
 
                     this._usersApplicationRepository.UpdateUsersApplication();
                 }
             }
             else
             {
-                var exceptionVem = SecurityDictionary.GetExceptionByCode(610, loggedInUserVem);
-                throw new Exception.SecurityFriendlyException(exceptionVem);
+                var exceptionMessage = SecurityDictionary.GetExceptionByCode(610, loggedInUserVem);
+                throw new Exception.SecurityFriendlyException(exceptionMessage);
             }
 
         }

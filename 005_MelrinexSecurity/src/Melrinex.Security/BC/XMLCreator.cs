@@ -78,14 +78,14 @@ namespace Melrinex.Security.BC
                 if (hitsXmlElement != null)
                 {
                     AttackHitVem attackHitVem;
-                    XAttribute ipXmlAttr, usersIpXmlAttr,  dnsIpXmlAtr, dnsMachineUserXmlAtr, dateXmlAtr, urlXmlAtr, requestedUrlXmlAtr, hitSourceXmlAtr, methodXmlAtr;
+                    XAttribute ipXmlAttr, machineUserXmlAttr,  dnsIpXmlAtr, dnsMachineUserXmlAtr, dateXmlAtr, urlXmlAtr, requestedUrlXmlAtr, hitSourceXmlAtr, methodXmlAtr;
                     foreach (XElement hit in hitsXmlElement.Elements())
                     {
                         attackHitVem = new AttackHitVem();
                         ipXmlAttr = hit.Attribute("Ip");
                         if (ipXmlAttr != null) attackHitVem.Ip = ipXmlAttr.Value;
-                        usersIpXmlAttr = hit.Attribute("MachineUser");
-                        if (usersIpXmlAttr != null) attackHitVem.ManchineUser = usersIpXmlAttr.Value;
+                        machineUserXmlAttr = hit.Attribute("MachineUser");
+                        if (machineUserXmlAttr != null) attackHitVem.ManchineUser = machineUserXmlAttr.Value;
                         dnsIpXmlAtr = hit.Attribute("DNSIp");
                         if (dnsIpXmlAtr != null) attackHitVem.DNSIp = dnsIpXmlAtr.Value;
                         dnsMachineUserXmlAtr = hit.Attribute("DNSMachineUser");
